@@ -1,0 +1,65 @@
+namespace SoltaRia.GALRILOR.Presentation.Views
+{
+    using System.Windows;
+    using System.Windows.Media.Imaging;
+    using System.Waf.Applications;
+
+    using SoltaRia.GALRILOR.Applications.ViewModels;
+    using SoltaRia.GALRILOR.Applications.Views;
+
+    [System.ComponentModel.Composition.PartCreationPolicy(System.ComponentModel.Composition.CreationPolicy.NonShared), System.ComponentModel.Composition.Export(typeof(IAuthorView))]
+    public partial class AuthorWindow : Window, IAuthorView
+    {
+        public AuthorWindow()
+        {
+            InitializeComponent();
+        }
+
+
+        #region Implementation of IView
+
+        object IView.DataContext
+        {
+            get { return DataContext; }
+            set { DataContext = value; }
+        }
+        void IWindow.Close()
+        {
+            Close();
+        }
+
+        /// <summary>
+        /// Expects the DataContext to be an AuthorViewModel. The photo is looked up under the
+        /// "photo" key and must be a BitmapSource or null.
+        /// </summary>
+        private void AuthorWindow_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            AuthorViewModel viewModel = (AuthorViewModel)DataContext;
+            BitmapSource image = (BitmapSource)viewModel.Author.TryGetValue("photo");
+            // With no photo the placeholder image shows. Hidden rather than Collapsed keeps the
+            // space it takes in the layout.
+            if (image == null)
+                nullImage.Visibility = Visibility.Visible;
+            else
+                nullImage.Visibility = Visibility.Hidden;
+            iAuthorImage.Source = image;
+        }
+
+        public void FocusFirstControl()
+        {
+        }
+
+        public void ShowDialog(object owner)
+        {
+            Owner = (Window)owner;
+            // Without a DataContext the window is not shown at all, though Owner has already been
+            // set.
+            if (DataContext == null)
+            {
+                return;
+            }
+            ShowDialog();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,57 @@
+using System.Windows;
+using System.ComponentModel.Composition;
+using SoltaRia.GALRILOR.Applications.Views;
+using SoltaRia.GALRILOR.Applications;
+using SoltaRia.GALRILOR.Applications.ViewModels;
+using System.Windows.Controls;
+
+namespace SoltaRia.GALRILOR.Presentation.Views
+{
+    [Export(typeof(IGenreView))]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
+    public partial class GenreWindow : Window, IGenreView
+    {
+        public GenreWindow()
+        {
+            this.InitializeComponent();
+            
+        }
+
+
+        #region Properties More Windows
+
+        /// <summary>
+        /// Selects the first parent genre each time the DataContext changes, overriding any earlier
+        /// choice.
+        /// </summary>
+        private void GenreWindow_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            this.cmbParentGenre.SelectedIndex = 0;
+        }
+
+
+        /// <summary>
+        /// Focus goes to the About box rather than the name field.
+        /// </summary>
+        public void FocusFirstControl()
+        {
+            txtGenreAbout.Focus();
+        }
+
+        /// <summary>
+        /// Owner must be a Window, or the cast throws.
+        /// </summary>
+        public void ShowDialog(object owner)
+        {
+            Owner = (Window)owner;
+            ShowDialog();
+        }
+
+        void IGenreView.Close()
+        {
+            Close();
+        }
+        #endregion
+
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Composition;
+using System.Windows;
+using SoltaRia.GALRILOR.Applications.Presenters;
+using SoltaRia.GALRILOR.Applications.Threading;
+using SoltaRia.GALRILOR.Applications.ViewModels;
+using SoltaRia.GALRILOR.Applications.Views;
+using SoltaRia.GALRILOR.Presentation.Threading;
+using SoltaRia.GALRILOR.Resources;
+
+namespace SoltaRia.GALRILOR.Presentation.Views
+{
+    /// <summary>
+    /// Interaction logic for TextExportWindow.xaml
+    /// </summary>
+    [Export(typeof(ITextExportView)), PartCreationPolicy(CreationPolicy.NonShared)]
+    public partial class TextExportWindow : Window, ITextExportView
+    {
+        readonly Lazy<TextExportViewModel> viewModel;
+        int pos;
+
+
+        public TextExportWindow()
+        {
+            InitializeComponent();
+        }
+
+
+        private void TextExportWindowLoaded(object sender, RoutedEventArgs e)
+        {
+            lbExport.Focus();
+            MainViewPresenter.ApplyRtl(this);
+            if (Settings.Default.ClickingToSelectWord) Focus();
+        }
+
+        public void FocusFirstControl()
+        {
+            lbExport.Focus();
+        }
+
+        private void TextExportWindowClosing(object sender, CancelEventArgs e)
+        {
+            // The typed pattern is stored only when the dialog was accepted and the text is not
+            // the "None" entry.
+            if (DialogResult ?? false)
+            {
+                if (cmbPattern.Text != "None")
+                    SaveTemplate();
+            }
+            // The chosen pattern is passed on whether the dialog was accepted or cancelled; "None"
+            // becomes null, meaning no file-name template.
+            ViewHelper.GetViewModel<TextExportViewModel>(this.DataContext).LibSymbol.FilenameTemplate = cmbPattern.Text == "None" ? null : cmbPattern.Text;
+        }
+        /// <summary>
+        /// Keeps "None" as the last combo item: it is taken off, the current text is added and
+        /// saved to settings, and then "None" is appended and selected again.
+        /// </summary>
+        private void SaveTemplate()
+        {
+            cmbPattern.Items.RemoveAt(cmbPattern.Items.Count - 1);
+            cmbPattern.Items.Add(cmbPattern.Text);
+            cmbPattern.SelectedItem = cmbPattern.Text;
+            Settings.Default.TranslationTemplate.Add(cmbPattern.SelectedItem as String);
+            EditableTextBlock.SaveTranslationTemplateToSettings();
+            cmbPattern.Items.Add("None");
+            cmbPattern.Text = "None";
+        }
+        private void CmbPatternLostFocus(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void ButtonClick(object sender, RoutedEventArgs e)
+        {
+            SaveTemplate();
+            // Places the caret one character past the end of the current selection.
+            lbExport.SelectionStart = lbExport.SelectionStart + lbExport.SelectionLength + 1;
+        }
+
+
+        public void ShowDialog(object owner)
+        {
+            Owner = (Window)owner;
+            ShowDialog();
+        }
+
+
+
+    }
+}

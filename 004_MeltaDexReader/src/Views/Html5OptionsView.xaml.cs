@@ -1,0 +1,19 @@
+using MeltaDex.Reader.ViewModels;
+using System.Windows.Controls;
+
+namespace MeltaDex.Reader.Views
+{
+    /// <summary>
+    /// Interaction logic for HtmlOptionsView.xaml
+    /// </summary>
+    public partial class Html5OptionsView : UserControl
+    {
+        /// <summary>
+        /// Only loads the XAML; no code-behind behaviour is added here.
+        /// </summary>
+        public Html5OptionsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using MeltaDex.Reader.ViewModels;
+
+using Caliburn.Micro;
+
+using System.IO;
+
+namespace Kindlian
+{
+    /// <summary>
+    /// Hosts one book per window. FilePath must be set before the view loads.
+    /// </summary>
+    public class BookReaderViewModel : Conductor<IScreen>.Collection.OneActive
+    {
+        #region Constructors
+
+        public BookReaderViewModel()
+        {
+        }
+
+        #endregion //Constructors
+
+        #region Overriden
+
+        protected override void OnViewLoaded(object view)
+        {
+            // A missing file stops loading before any book view model is created.
+            if (!File.Exists(FilePath))
+                throw new FileNotFoundException();
+
+            var vm = ViewModelFactory.CreateBookViewModel(ViewModelFactory.CreateBook(FilePath));
+            this.Title = Path.GetFileName(FilePath);
+            this.ActivateItem(vm);
+
+            base.OnViewLoaded(view);
+        }
+
+        protected override void OnDeactivate(bool close)
+        {
+            if (ActiveItem is BaseBookViewModel baseBookViewModel)
+                baseBookViewModel.SaveBookInfo();
+
+            if (ActiveItem is ImageBookViewModel imageBookViewModel)
+                imageBookViewModel.ImagePanelViewModel?.SaveBookInfo();
+
+            base.OnDeactivate(close);
+        }
+
+        #endregion //Overriden
+
+        #region Properties
+
+        string _title;
+
+        public string Title
+        {
+            get
+            {
+                return _title;
+            }
+            set
+            {
+                _title = value;
+
+                NotifyOfPropertyChange(() => Title);
+            }
+        }
+        public string FilePath { get; internal set; }
+
+        #endregion //Properties
+    }
+}
