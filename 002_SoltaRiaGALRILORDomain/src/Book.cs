@@ -153,7 +153,7 @@ namespace SoltaRia.GALRILOR.Domain
 
         private void Genres_CollectionChanged( object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e )
         {
-            RaisePropertyChanged( "Genre" );
+            RaisePropertyChanged( "Genres" );
             RaisePropertyChanged( "GenresLine" );
         }
 
@@ -544,7 +544,7 @@ namespace SoltaRia.GALRILOR.Domain
 
             if ( value < minDate || value > maxDate )
             {
-                return new ValidationResult( string.Format( CultureInfo.CurrentCulture, "ValueMustBeBetween",
+                return new ValidationResult( string.Format( CultureInfo.CurrentCulture, Strings.ValueMustBeBetween,
                                                             value, minDate, maxDate ) );
             }
             return ValidationResult.Success;
@@ -1126,7 +1126,7 @@ namespace SoltaRia.GALRILOR.Domain
             RaisePropertyChanged( "BookId" );
             RaisePropertyChanged( "AuthorsLine" );
             RaisePropertyChanged( "AuthorsSort" );
-            RaisePropertyChanged( "Extension" );
+            RaisePropertyChanged( "SortedBookFiles" );
             RaisePropertyChanged( "DimensionString" );
             RaisePropertyChanged( "WeightString" );
             RaisePropertyChanged( "GenresLine" );

@@ -32,6 +32,7 @@ namespace SoltaRia.GALRILOR.Domain
 		public Drive()
 		{
 			this.DriveId = Guid.NewGuid();
+			this.PropertyChanged += Drive_PropertyChanged;
 		}
 
         private void Drive_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -315,6 +315,18 @@ namespace SoltaRia.GALRILOR.Domain
 
 
         /// <summary>
+        /// Оставляет в строке только цифры и знак X контрольной цифры ISBN10
+        /// </summary>
+        public static string GetDigitFromString(string text)
+        {
+            // The Latin x/X and the Cyrillic Х are kept, so an ISBN10 ending in X is still found.
+            if (string.IsNullOrEmpty(text))
+                return string.Empty;
+
+            return new string(text.Where(c => (c >= '0' && c <= '9') || c == 'x' || c == 'X' || c == 'Х').ToArray());
+        }
+
+        /// <summary>
         /// Возвращает найденный ISBN13 в тексте
         /// </summary>
         public static string GetISBN13fromText(string text, bool isOnlyDigit)

@@ -59,7 +59,7 @@ namespace SoltaRia.GALRILOR.Domain
 		}
 
 		[Display(Name = "Name")]
-		[Required(ErrorMessageResourceName = "AuthorMandatory", ErrorMessageResourceType = typeof(Strings))]
+		[Required(ErrorMessageResourceName = "TagMandatory", ErrorMessageResourceType = typeof(Strings))]
 		[StringLength(255, ErrorMessageResourceName = "FieldMaxLenght", ErrorMessageResourceType = typeof(Strings))]
 		public string Name
 		{

@@ -1,7 +1,6 @@
 namespace SoltaRia.GALRILOR.Domain.Migrations
 {
     using System.Data.Entity.Migrations;
-    using SoltaRia.GALRILOR.Model;
 
     internal sealed class Configuration : DbMigrationsConfiguration<BookLibraryEntities>
     {

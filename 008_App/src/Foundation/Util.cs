@@ -1,0 +1,109 @@
+using System;
+
+namespace com.amazon.foundation.util {
+    /// <summary>
+    /// Forward iteration over a collection.
+    /// </summary>
+    internal interface Iterator {
+        bool hasNext();
+
+        object next();
+    }
+
+    /// <summary>
+    /// Iteration both ways over a list, with changes at the current position.
+    /// </summary>
+    internal interface ListIterator : Iterator {
+        bool hasPrevious();
+
+        int nextIndex();
+
+        object previous();
+
+        int previousIndex();
+
+        void add(object obj);
+
+        void remove();
+
+        void set(object obj);
+    }
+
+    internal interface Collection {
+        bool add(object obj);
+
+        bool addAll(Collection collection);
+
+        void clear();
+
+        bool contains(object obj);
+
+        bool containsAll(Collection collection);
+
+        bool isEmpty();
+
+        Iterator iterator();
+
+        bool remove(object obj);
+
+        int size();
+
+        object[] toArray();
+    }
+}
+
+namespace com.amazon.foundation.util.Internal {
+    internal class UnsupportedOperationException : NotSupportedException {
+    }
+
+    internal class NoSuchElementException : InvalidOperationException {
+    }
+}
+
+namespace YZ1kMYkF3ae7cqh5tqX {
+    using com.amazon.foundation.util;
+
+    /// <summary>
+    /// Passes iteration on to the wrapped iterator and hides any other member it has.
+    /// </summary>
+    internal class IteratorWrapper : Iterator {
+        protected readonly Iterator Gb0LakP7Ft;
+
+        public IteratorWrapper(Iterator iterator) {
+            Gb0LakP7Ft = iterator;
+        }
+
+        public virtual bool hasNext() {
+            return Gb0LakP7Ft.hasNext();
+        }
+
+        public virtual object next() {
+            return Gb0LakP7Ft.next();
+        }
+    }
+}
+
+namespace com.amazon.foundation {
+    internal interface IEventProvider {
+    }
+
+    internal interface IIntEventProvider {
+    }
+}
+
+namespace com.amazon.kcp.Internal.webservices {
+    internal class WebServiceObjectList {
+    }
+}
+
+namespace a8eYCjIdMSD88s9lMjD {
+    /// <summary>
+    /// The program's string table is not in these sources and is not rebuilt: a lookup answers
+    /// with the number of the string asked for.
+    /// </summary>
+    internal static class ResourceStrings {
+        public static string V6HFoZ1JHCF(int id) {
+            return "#" + id;
+        }
+    }
+}
