@@ -33,7 +33,7 @@ namespace MeltaDex.Reader.ViewModels
 		public void GotoChapter(object obj)
 		{
 			this.AudioFileViewModel.SelectedChapter = this;
-			EventAggregatorExtensions.PublishOnUIThread(IoC.Get<IEventAggregator>(), this);
+			EventAggregatorExtensions.PublishOnUIThreadAsync(IoC.Get<IEventAggregator>(), this);
 		}
 	}
 }

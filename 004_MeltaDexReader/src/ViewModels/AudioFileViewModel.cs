@@ -8,6 +8,7 @@ namespace MeltaDex.Reader.ViewModels
 	using ReaderService.Helpers;
 	using ReaderService.IModels;
 	using ReaderService.Models;
+	using SoltaRia.GALRILOR.Domain.Common;
 
 	public class AudioFileViewModel : PropertyChangedBase
 	{

@@ -135,7 +135,7 @@ namespace MeltaDex.Reader.ViewModels
 				// The previous varispeed provider is disposed before being replaced.
 				speedControl?.Dispose();
 
-				speedControl = new VarispeedSampleProvider(inputStream2, 100, new SoundTouchProfile(false, false));
+				speedControl = new VarispeedSampleProvider(inputStream2.ToSampleProvider(), 100, new SoundTouchProfile(false, false));
 				speedControl.PlaybackRate = SettingsController.Speed;
 
 				PlaybackDevice.Init(speedControl);
@@ -169,6 +169,7 @@ namespace MeltaDex.Reader.ViewModels
 
 		void PlaybackDevicePlaybackStopped(object sender, StoppedEventArgs e)
 		{
+			NotifyPropertyChanged("IsPlaying");
 			if (AudioPlaybackStopped != null)
 			{
 				AudioPlaybackStopped(this, e);
@@ -210,6 +211,7 @@ namespace MeltaDex.Reader.ViewModels
 			{
 				this.PlaybackDevice.Pause();
 			}
+			NotifyPropertyChanged("IsPlaying");
 		}
 
 		/// <summary>
@@ -226,6 +228,7 @@ namespace MeltaDex.Reader.ViewModels
 				// Stopping also rewinds to the start.
 				this.FileStream.Position = 0;
 			}
+			NotifyPropertyChanged("IsPlaying");
 		}
 
 

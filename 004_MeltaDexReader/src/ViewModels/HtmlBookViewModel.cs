@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using MeltaDex.Reader.Common;
@@ -41,12 +42,12 @@ namespace MeltaDex.Reader.ViewModels
         protected override void OnViewLoaded(object view)
         {
             base.OnViewLoaded(view);
-            Html5Helper.IsSetCurrentPage = true;
+            SettingsController.IsSetCurrentPage = true;
             GotoPosition();
         }
-        protected override void OnDeactivate(bool close)
+        protected override Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
         {
-            base.OnDeactivate(close);
+            return base.OnDeactivateAsync(close, cancellationToken);
         }
 
         public override void Back()
@@ -60,8 +61,10 @@ namespace MeltaDex.Reader.ViewModels
 
         public override void SaveBookInfo()
         {
-            // CurrentPage must hold integer text; int.Parse throws on null or non-numeric text.
-            HTMLBook.SetTextPosition(CurrentSegmentIndex, int.Parse(CurrentPage));
+            // Only the page script sets CurrentPage (HTML5 mode); without it page 0 is stored.
+            int page;
+            int.TryParse(CurrentPage, out page);
+            HTMLBook.SetTextPosition(CurrentSegmentIndex, page);
             base.SaveBookInfo();
         }
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using MeltaDex.Reader.Common;
 using MeltaDex.ReaderService.Common;
@@ -20,17 +22,18 @@ namespace MeltaDex.Reader.ViewModels
 			ImagePanelViewModel = new ImagePanelViewModel(book);
 		}
 
-		protected override void OnInitialize()
+		protected override Task OnInitializedAsync(CancellationToken cancellationToken)
 		{
-			base.OnInitialize();
+			return base.OnInitializedAsync(cancellationToken);
 		}
 
-		protected override void OnDeactivate(bool close)
+		protected override Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
 		{
-			DeactivateItem(ActiveItem, true);
+			this.DeactivateItem(ActiveItem, true);
 			// The active item is deactivated and closed first. Then the panel's page view models
 			// are dropped.
 			if (ImagePanelViewModel != null) ImagePanelViewModel.Pages = null;
+			return Task.CompletedTask;
 		}
 
 		protected override void OnViewLoaded(object view)
@@ -44,7 +47,7 @@ namespace MeltaDex.Reader.ViewModels
 			// The panel is activated once a view is attached rather than in the constructor. Its
 			// OnInitialize, which restores the saved page position, therefore runs after a view
 			// exists.
-			ActivateItem(ImagePanelViewModel);
+			this.ActivateItem(ImagePanelViewModel);
 		}
 
 		public string ViewContext

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using Caliburn.Micro;
@@ -51,20 +52,20 @@ namespace MeltaDex.Reader.ViewModels
 			}
 		}
 
-		protected override void OnInitialize()
+		protected override async Task OnInitializedAsync(CancellationToken cancellationToken)
 		{
-			base.OnInitialize();
+			await base.OnInitializedAsync(cancellationToken);
 			// The saved position is applied through the setter, so it also navigates the view.
 			CurrentPageIndex = ImageBook.GetImagePosition();
 		}
 
-		protected override void OnDeactivate(bool close)
+		protected override Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
 		{
 			// The provider is disposed and then nulled, so page view models see no provider and
 			// their loads return early.
 			DisposeImageProvider();
 			ImageProvider = null;
-			base.OnDeactivate(close);
+			return base.OnDeactivateAsync(close, cancellationToken);
 		}
 
 		public override void SaveBookInfo()
@@ -298,7 +299,7 @@ namespace MeltaDex.Reader.ViewModels
 			GotoPage(0);
 		}
 
-		public override bool CanFirstPage => CurrentPageIndex > 1;
+		public override bool CanFirstPage => CurrentPageIndex > 0;
 
 		public override void LastPage()
 		{

@@ -4,6 +4,7 @@ using MeltaDex.ReaderService.Helpers;
 using MeltaDex.Reader.Helpers;
 using MeltaDex.Reader.IViews;
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -91,7 +92,50 @@ namespace MeltaDex.Reader.Views
             if (viewModel != null)
             {
                 navPaneButton_Click(this, e);
+                viewModel.PropertyChanged += ViewModelPropertyChanged;
+                NavigateToCurrentUri();
             }
+        }
+
+        private void ViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(HtmlBookViewModel.CurrentUri))
+                NavigateToCurrentUri();
+        }
+
+        /// <summary>
+        /// WebBrowser.Source is no dependency property, so the browser follows the view model's
+        /// CurrentUri here. A file path keeps a '#' in its name, so the anchor is split off first.
+        /// </summary>
+        private void NavigateToCurrentUri()
+        {
+            if (string.IsNullOrEmpty(viewModel.CurrentUri)) return;
+            var parts = viewModel.CurrentUri.Split(new[] { '#' }, 2);
+            var address = new Uri(parts[0]);
+            WebControl.Navigate(parts.Length == 2 ? new Uri(address.AbsoluteUri + "#" + parts[1]) : address);
+        }
+
+        /// <summary>
+        /// Scrolling mode: the wheel turns the chapter at either end of the page.
+        /// </summary>
+        private void WebControl_LoadCompleted(object sender, System.Windows.Navigation.NavigationEventArgs e)
+        {
+            iEvent = WebControl.Document as HTMLDocumentEvents2_Event;
+            if (iEvent != null) iEvent.onmousewheel += EventOnmousewheel;
+        }
+
+        /// <summary>
+        /// HTML5 mode: an anchor kept from a link into another chapter is shown by the page script,
+        /// and after PreviousChapter the chapter opens at its last page.
+        /// </summary>
+        private void WebControl_LoadCompletedHtml5(object sender, System.Windows.Navigation.NavigationEventArgs e)
+        {
+            if (isNeedHashNavigated)
+            {
+                isNeedHashNavigated = false;
+                InvokeScript(string.Format("GotoHash('{0}');", EscapeScriptString(hash)));
+            }
+            viewModel.LastPage();
         }
 
         private void WebControl_PreviewKeyUp(object sender, KeyEventArgs e)
@@ -176,19 +220,19 @@ namespace MeltaDex.Reader.Views
         {
             if (e.Key == Key.Down)
             {
-                viewModel.PreviousPage();
+                viewModel.NextPage();
             }
             else if (e.Key == Key.Up)
             {
-                viewModel.NextPage();
+                viewModel.PreviousPage();
             }
             else if (e.Key == Key.Prior)
             {
-                viewModel.NextChapter();
+                viewModel.PreviousChapter();
             }
             else if (e.Key == Key.Next)
             {
-                viewModel.PreviousChapter();
+                viewModel.NextChapter();
             }
             else if (e.Key == Key.Left && Keyboard.Modifiers == ModifierKeys.Control)
             {

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using MeltaDex.Reader.Controls;
-using MeltaDex.Reader.Controls.ListView;
 using MeltaDex.Reader.IViews;
 using MeltaDex.Reader.ViewModels;
 using MeltaDex.ReaderService.Common;

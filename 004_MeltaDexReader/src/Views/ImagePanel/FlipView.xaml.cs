@@ -136,12 +136,11 @@ namespace MeltaDex.Reader.Views.ImagePanel
         }
 
         /// <summary>
-        /// Converts RightPageIndex to the value returned here by subtracting one (5 gives 4).
-        /// viewType is not used.
+        /// RightPageIndex is 0-based, as GotoPage writes it. viewType is not used.
         /// </summary>
         public int GetCurrentPageIndex(ViewType viewType)
         {
-            return Pages.RightPageIndex - 1;
+            return Pages.RightPageIndex;
         }
         #endregion
 

@@ -24,6 +24,8 @@ namespace MeltaDex.Reader.Views.ImagePanel
 		/// </summary>
 		private ImagePanelViewModel viewmodel;
 
+		private int pendingPage;
+
 		public ListView()
 		{
 			this.InitializeComponent();
@@ -228,8 +230,8 @@ namespace MeltaDex.Reader.Views.ImagePanel
 		}
 
 		/// <summary>
-		/// pageNumber is a zero-based index into Items. Until containers are generated, only a
-		/// StatusChanged handler is attached.
+		/// pageNumber is a zero-based index into Items. Until containers are generated, the page
+		/// waits in pendingPage for a StatusChanged handler.
 		/// </summary>
 		public void GotoPage(int pageNumber)
 		{
@@ -239,13 +241,14 @@ namespace MeltaDex.Reader.Views.ImagePanel
 				{
 					this.Pages.SelectedItem = this.Pages.Items.GetItemAt(pageNumber);
 					this.Pages.ScrollIntoView(this.Pages.SelectedItem);
-					var item = this.Pages.ItemContainerGenerator.ContainerFromIndex(pageNumber) as ListViewItem;
+					var item = this.Pages.ItemContainerGenerator.ContainerFromIndex(pageNumber) as ListBoxItem;
 					item?.Focus();
 					this.Pages.Visibility = Visibility.Visible;
 				}));
 			}
 			else
 			{
+				this.pendingPage = pageNumber;
 				this.Pages.ItemContainerGenerator.StatusChanged += this.ItemContainerGeneratorStatusChanged;
 			}
 		}
@@ -255,21 +258,20 @@ namespace MeltaDex.Reader.Views.ImagePanel
 			if (this.Pages.ItemContainerGenerator.Status == GeneratorStatus.ContainersGenerated)
 			{
 				// Detached on the first ContainersGenerated, so the handler runs once for each
-				// waiting GotoPage.
+				// waiting GotoPage; each goes to the last page asked for.
 				this.Pages.ItemContainerGenerator.StatusChanged -= this.ItemContainerGeneratorStatusChanged;
-				this.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(() =>
-				{
-					this.Pages.Visibility = Visibility.Visible;
-				}));
+				this.GotoPage(this.pendingPage);
 			}
 		}
 
 		public void GotoPreviousPage()
 		{
+			this.viewmodel.GotoPage(this.viewmodel.CurrentPageIndex - 1);
 		}
 
 		public void GotoNextPage()
 		{
+			this.viewmodel.GotoPage(this.viewmodel.CurrentPageIndex + 1);
 		}
 
 		public void ActualSize()

@@ -108,8 +108,6 @@ namespace MeltaDex.Reader.Views.ImagePanel
 					? SystemParameters.HorizontalScrollBarHeight
 					: 0;
 
-				// 10 px margin.
-				extraHeigth += 10;
 				double zoomFactor = (this.ActualHeight - extraHeigth) /
 									this.viewmodel.PageRowBounds[this.viewmodel.CurrentPageIndex].Size.Height;
 				var bounds = this.viewmodel.PageRowBounds[this.viewmodel.CurrentPageIndex];
@@ -118,6 +116,8 @@ namespace MeltaDex.Reader.Views.ImagePanel
 					if ((bounds.Size.Width * zoomFactor + bounds.HorizontalOffset) >= this.ActualWidth)
 						extraHeigth += SystemParameters.HorizontalScrollBarHeight;
 				}
+				// 10 px margin.
+				extraHeigth += 10;
 				zoomFactor = (this.ActualHeight - extraHeigth) / this.viewmodel.PageRowBounds[this.viewmodel.CurrentPageIndex].Size.Height;
 				ZoomInternal(zoomFactor);
 			}
@@ -163,11 +163,12 @@ namespace MeltaDex.Reader.Views.ImagePanel
 
 		public void GotoPreviousPage()
 		{
-
+			this.Pages.PreviousPage();
 		}
 
 		public void GotoNextPage()
 		{
+			this.Pages.NextPage();
 		}
 
 		public void ActualSize()
