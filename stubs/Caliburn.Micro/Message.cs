@@ -9,7 +9,10 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Interactivity;
+using System.Windows.Markup;
 using TriggerBase = System.Windows.Interactivity.TriggerBase;
+
+[assembly: XmlnsDefinition("http://www.caliburnproject.org", "Caliburn.Micro")]
 
 namespace Caliburn.Micro
 {

@@ -103,9 +103,8 @@ namespace MeltaDex.OPDS.Core
                             }
                             else
                             {
-                                // Unparseable dates fall back to the current local time, stamped
-                                // with Z without conversion.
-                                node.InnerXml = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+                                // Unparseable dates fall back to the current UTC time.
+                                node.InnerXml = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
                             }
                         }
                         stream.Position = 0;
@@ -117,7 +116,7 @@ namespace MeltaDex.OPDS.Core
             }
             catch (Exception e)
             {
-                IoC.Get<IEventAggregator>().Publish(new ErrorMessage(Messages.FeedLoadingError, e.Message), a => { });
+                IoC.Get<IEventAggregator>().PublishOnUIThread(new ErrorMessage(Messages.FeedLoadingError, e.Message));
             }
             return null;
         }

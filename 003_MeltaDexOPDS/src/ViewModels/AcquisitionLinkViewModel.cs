@@ -27,6 +27,7 @@ namespace MeltaDex.OPDS.ViewModels
             FileName = Uri?.AbsoluteUri;
             Download = new DelegateCommand(DownloadMethod, CanDownload);
             OpenBookLocation = new DelegateCommand(OpenBookLocationMethod, CanOpenBookLocation);
+            OpenAcquisitionLink = new DelegateCommand(NavigateMethod, CanNavigate);
         }
 
         private bool CanOpenBookLocation(object obj)
@@ -174,11 +175,12 @@ namespace MeltaDex.OPDS.ViewModels
                     client.DownloadProgressChanged +=
                         (s, e) => { Progress = e.ProgressPercentage; };
 
-                    // This handler also runs when the transfer fails or is cancelled, in which
-                    // case FileInfo on a missing file throws inside the event rather than in the
-                    // try block below.
+                    // This handler also runs when the transfer fails or is cancelled; then the
+                    // await below throws and the catch block reports the error.
                     client.DownloadFileCompleted += (s, e) =>
                     {
+                        if (e.Error != null || e.Cancelled)
+                            return;
                         IsBusy = false;
                          IsDownloaded = true;
                         BookLocation = filename;
@@ -194,7 +196,7 @@ namespace MeltaDex.OPDS.ViewModels
             }
             catch (Exception ex)
             {
-                IoC.Get<IEventAggregator>().Publish(new ErrorMessage(Messages.ViewReader, ex.Message), action => { });
+                IoC.Get<IEventAggregator>().PublishOnUIThread(new ErrorMessage(Messages.ViewReader, ex.Message));
                 IsDownloaded = false;
             }
 

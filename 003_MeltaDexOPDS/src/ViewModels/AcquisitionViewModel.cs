@@ -24,6 +24,9 @@ using Caliburn.Micro;
         {
             ItemViewModel = itemViewModel;
             this.clientViewModel = clientViewModel;
+            SaveBook = new DelegateCommand(o => SaveBookMethod());
+            SaveAllBooks = new DelegateCommand(o => SaveAllBooksMethod());
+            OpenRelatedLink = new DelegateCommand(o => OpenRelatedLinkMetod(o as ILinkViewModel));
 
             // Only fields that have values get a row, so an entry with no metadata shows an empty
             // list.
@@ -87,7 +90,7 @@ using Caliburn.Micro;
                             (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps))
                             return;
 
-                        Process.Start(uri.ToString());
+                        Process.Start(new ProcessStartInfo(uri.ToString()) { UseShellExecute = true });
                     }
                     catch (Exception)
                     { 

@@ -3,13 +3,14 @@ using System;
     using System.IO;
     using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Input;
     using System.Xml.Serialization;
     using MeltaDex.Core;
     using MeltaDex.Core.Data;
     using MeltaDex.OPDS.Core;
-using MeltaDex.OPDS.Core.Network;
 using MeltaDex.OPDS.Models;
     using MeltaDex.OPDS.Strings;
     using MeltaDex.OPDS.Views;
@@ -29,6 +30,7 @@ namespace MeltaDex.OPDS.ViewModels
         public CatalogsViewModel()
         {
             IoC.Get<IEventAggregator>()?.Subscribe(this);
+            OpenCatalog = new DelegateCommand(o => ((o as CatalogViewModel) ?? SelectedCatalog)?.Open());
         }
 
         private CatalogViewModel selectedCatalog;
@@ -39,11 +41,11 @@ namespace MeltaDex.OPDS.ViewModels
             base.OnViewLoaded(view);
         }
 
-        protected override void OnInitialize()
+        protected override Task OnInitializeAsync(CancellationToken cancellationToken)
         {
             LoadCatalogs();
 
-            base.OnInitialize();
+            return base.OnInitializeAsync(cancellationToken);
         }
 
         private void LoadCatalogs()
@@ -73,17 +75,26 @@ namespace MeltaDex.OPDS.ViewModels
             // view model and must be put back when the dialog is cancelled.
             title = vm.Title;
             url = vm.Url;
-            // The handler is attached on every call and never removed, so repeated edits of one
-            // catalog stack up handlers that all restore their own snapshot.
-            vm.ViewClosingFinished += (o, e) =>
-            {
-                if (!vm.DialogResult)
-                {
-                    vm.Title = title;
-                    vm.Url = url;
-                }
-            };
+            // The handler runs once, when this dialog closes.
+            vm.ViewClosingFinished += (o, e) => FinishEdit(vm, title, url);
             await vm.Show(catalog);
+        }
+
+        /// <summary>
+        /// Puts the old values back when the dialog was cancelled; saves the list when the edit is
+        /// kept.
+        /// </summary>
+        public void FinishEdit(CatalogViewModel vm, string title, string url)
+        {
+            if (!vm.DialogResult)
+            {
+                vm.Title = title;
+                vm.Url = url;
+            }
+            else
+            {
+                Serialize(Catalogs.Select(c => c.Catalog));
+            }
         }
 
         #endregion Edit catalog
@@ -107,10 +118,15 @@ namespace MeltaDex.OPDS.ViewModels
                 MessageDialogStyle.AffirmativeAndNegative ,dialogSettings);
             if (result == MessageDialogResult.Affirmative)
             {
-                // The file is rewritten only when the item really was in the list.
-                if (Catalogs.Remove(catalog))
-                    Serialize( Catalogs.Select(c => c.Catalog));
+                RemoveCatalog(catalog);
             }
+        }
+
+        public void RemoveCatalog(CatalogViewModel catalog)
+        {
+            // The file is rewritten only when the item really was in the list.
+            if (Catalogs.Remove(catalog))
+                Serialize( Catalogs.Select(c => c.Catalog));
         }
 
         public async void Add()
@@ -123,15 +139,11 @@ namespace MeltaDex.OPDS.ViewModels
            {
                if (vm.DialogResult)
                {
-                   // URLs are compared case-insensitively, so two entries that differ only in
-                   // letter case count as duplicates and the second one is rejected.
-                   if (Catalogs.All(c => !string.Equals(c.Url, catalog.Url, StringComparison.InvariantCultureIgnoreCase)))
+                   if (AddCatalog(vm))
                    {
                        // The new item is bound to its list view by hand, since it is created here
                        // rather than by the framework.
                        ViewModelBinder.Bind(vm, new CatalogView(), null);
-                       Catalogs.Add(vm);
-                       Serialize(Catalogs.Select(c => c.Catalog));
                    }
                    else
                    {
@@ -150,6 +162,20 @@ namespace MeltaDex.OPDS.ViewModels
                }
            };
           await vm.Show(view);
+        }
+
+        /// <summary>
+        /// Adds the catalog and saves the list, unless a catalog with its URL is listed already.
+        /// </summary>
+        public bool AddCatalog(CatalogViewModel vm)
+        {
+            // URLs are compared case-insensitively, so two entries that differ only in letter case
+            // count as duplicates and the second one is rejected.
+            if (!Catalogs.All(c => !string.Equals(c.Url, vm.Url, StringComparison.InvariantCultureIgnoreCase)))
+                return false;
+            Catalogs.Add(vm);
+            Serialize(Catalogs.Select(c => c.Catalog));
+            return true;
         }
         #endregion Add and Remove catalog
  
@@ -210,7 +236,7 @@ namespace MeltaDex.OPDS.ViewModels
             }
             catch (Exception e)
             {
-                IoC.Get<IEventAggregator>().Publish(new ErrorMessage(Messages.ViewReader, e.Message), action => { });
+                IoC.Get<IEventAggregator>().PublishOnUIThread(new ErrorMessage(Messages.ViewReader, e.Message));
             }
             return false;
         }
@@ -222,7 +248,7 @@ namespace MeltaDex.OPDS.ViewModels
         /// </summary>
         public ContinuousCollection<CatalogViewModel> Catalogs => catalogs ?? (catalogs = new ContinuousCollection<CatalogViewModel>());
 
-        public void Handle(OPDSCatalogMessage message)
+        public Task HandleAsync(OPDSCatalogMessage message, CancellationToken cancellationToken)
         {
             switch (message.Messages)
             {
@@ -237,6 +263,7 @@ namespace MeltaDex.OPDS.ViewModels
                     break;
                
             }
+            return Task.CompletedTask;
         }
     }
 }

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace MeltaDex.OPDS.Views
+{
+    public partial class NavigationFeedView : UserControl
+    {
+        public NavigationFeedView()
+        {
+            InitializeComponent();
+        }
+    }
+}
