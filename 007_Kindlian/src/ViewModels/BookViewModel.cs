@@ -146,8 +146,8 @@ namespace Kindlian.ViewModels
         {
             get
             {
-                // The match is case-sensitive, so "epub" and "EPUB" need separate cases; any
-                // spelling not listed, and a null Type, falls to the default brush.
+                // Type is the upper-case extension, so the lower-case "epub" and "fb2" never match;
+                // any type not listed, and a null Type, falls to the default brush.
                 switch (Type)
                 {
                     case "epub":
@@ -158,13 +158,13 @@ namespace Kindlian.ViewModels
                         return Application.Current.TryFindResource("ResourceColorEPUB") as SolidColorBrush;
                     case "EPUB":
                         return Application.Current.TryFindResource("ResourceColorEPUB") as SolidColorBrush;
-                    case "pdf":
+                    case "PDF":
                         return Application.Current.TryFindResource("ResourceColorPDF") as SolidColorBrush;
                     case "FB2":
                         return Application.Current.TryFindResource("ResourceColorEPUB") as SolidColorBrush;
-                    case "txt":
+                    case "TXT":
                         return Application.Current.TryFindResource("ResourceColorTXT") as SolidColorBrush;
-                    case "mobi":
+                    case "MOBI":
                         return Application.Current.TryFindResource("ResourceColorMOBI") as SolidColorBrush;
                      case "DJVU":
                         return Application.Current.TryFindResource("ResourceColorDJVU") as SolidColorBrush;

@@ -11,4 +11,10 @@ using SchwabenCode.QuickIO;
 using Kindlian.Lifecycle;
 namespace Kindlian.ViewModels
 {
+    /// <summary>
+    /// The books screen, registered with the container.
+    /// </summary>
+    public class BooksViewModel : Screen
+    {
+    }
 }

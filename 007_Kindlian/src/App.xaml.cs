@@ -1,0 +1,19 @@
+using System.Windows;
+
+namespace Kindlian
+{
+    /// <summary>
+    /// Kindlian's start: the bootstrapper hooks this application's start and exit, so it is made
+    /// once the application exists.
+    /// </summary>
+    public partial class App : Application
+    {
+        private readonly AppBootstrapper bootstrapper;
+
+        public App()
+        {
+            InitializeComponent();
+            bootstrapper = new AppBootstrapper();
+        }
+    }
+}

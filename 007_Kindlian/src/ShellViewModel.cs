@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Caliburn.Micro;
+using Kindlian.Data;
+using Kindlian.Lifecycle;
+using Kindlian.Services;
+using MeltaDex.OPDS.Core;
+using MeltaDex.OPDS.ViewModels;
+
+namespace Kindlian
+{
+    /// <summary>
+    /// The main window: loads the library, shows the OPDS client, opens a reader window for a book
+    /// to read and adds downloaded and given books to the library.
+    /// </summary>
+    public class ShellViewModel : Conductor<IScreen>, IShell, IHandle<FileMessage>
+    {
+        private readonly IWindowManager windowManager;
+        private readonly IKindlianRepository repository;
+        private readonly IScanService scanService;
+        private readonly OPDSClientViewModel opdsClient;
+
+        public ShellViewModel(IEventAggregator events, IWindowManager windowManager, IKindlianRepository repository,
+            IScanService scanService, OPDSClientViewModel opdsClient)
+        {
+            this.windowManager = windowManager;
+            this.repository = repository;
+            this.scanService = scanService;
+            this.opdsClient = opdsClient;
+            DisplayName = "Kindlian";
+            events.Subscribe(this);
+        }
+
+        /// <summary>
+        /// Loads the library and adds the books found in its folder that it does not list yet.
+        /// </summary>
+        protected override async Task OnInitializeAsync(CancellationToken cancellationToken)
+        {
+            repository.Load();
+            scanService.Scan();
+            repository.Save();
+            await ActivateItemAsync(opdsClient, cancellationToken);
+            await base.OnInitializeAsync(cancellationToken);
+        }
+
+        public Task HandleAsync(FileMessage message, CancellationToken cancellationToken)
+        {
+            switch (message.Messages)
+            {
+                case OPDSMessages.ViewBook:
+                    OpenReader(message.FilePath);
+                    break;
+                case OPDSMessages.DownloadedBook:
+                    AddToLibrary(message.FilePath, true);
+                    repository.Save();
+                    OpenReader(message.FilePath);
+                    break;
+                case OPDSMessages.AddBooks:
+                    foreach (var path in message.FilePaths ?? new List<string> { message.FilePath })
+                        AddToLibrary(path, false);
+                    repository.Save();
+                    break;
+            }
+            return Task.CompletedTask;
+        }
+
+        private void AddToLibrary(string path, bool isDownloaded)
+        {
+            if (repository.GetBookByPath(path) != null) return;
+            var book = scanService.ScanFile(path);
+            book.IsDownloaded = isDownloaded;
+            repository.AddBook(book);
+        }
+
+        private void OpenReader(string path)
+        {
+            var reader = IoC.Get<BookReaderViewModel>();
+            reader.FilePath = path;
+            windowManager.ShowWindow(reader);
+        }
+
+        /// <summary>
+        /// Saves the library and closes it with the window.
+        /// </summary>
+        protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
+        {
+            await base.OnDeactivateAsync(close, cancellationToken);
+            if (!close) return;
+            var unitOfWork = IoC.Get<IUnitOfWork>();
+            if (unitOfWork.HasChanges)
+                unitOfWork.Save();
+            unitOfWork.Shutdown();
+        }
+    }
+}

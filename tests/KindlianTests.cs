@@ -1,0 +1,127 @@
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using Kindlian.Controllers;
+using Kindlian.Data;
+using Kindlian.Domain;
+using Kindlian.Helpers;
+using Kindlian.Services;
+using Kindlian.USB;
+using SchwabenCode.QuickIO;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    [Collection("IoC")]
+    [Trait("Category", "Sqlite")]
+    public class KindlianTests : System.IDisposable
+    {
+        private readonly string dir = Directory.CreateTempSubdirectory("kindlian").FullName;
+        private readonly EntityController unitOfWork = new EntityController();
+        private readonly KindlianRepository repository;
+
+        public KindlianTests()
+        {
+            IOHelper.KindlianDirectory = dir;
+            repository = new KindlianRepository(unitOfWork);
+            repository.Load();
+        }
+
+        public void Dispose()
+        {
+            unitOfWork.Shutdown();
+            SQLiteConnection.ClearAllPools();
+            Directory.Delete(dir, true);
+        }
+
+        private string WriteFile(string relativePath, int length = 10)
+        {
+            var path = Path.Combine(dir, relativePath);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, new byte[length]);
+            return path;
+        }
+
+        private static KindlianRepository Reload(out EntityController unitOfWork)
+        {
+            unitOfWork = new EntityController();
+            var reloaded = new KindlianRepository(unitOfWork);
+            reloaded.Load();
+            return reloaded;
+        }
+
+        [Fact]
+        public void RepositoryKeepsABookInCollectionsAndOnADeviceAcrossAReload()
+        {
+            var file = WriteFile("Books/dune.mobi");
+            var book = new Book { Title = "Dune", FilePath = file, Size = 10 };
+            repository.AddBook(book);
+            repository.AddBookToCollection(repository.CreateAndAddCollectionByName("Fiction", null), book);
+            var eReader = repository.GetEReaderByPrefix("B024123456");
+            var device = new Device { Name = "Reader", Serial = "B024123456", EReader = eReader, EReaderId = eReader.Id, Letter = Path.Combine(dir, "drive") };
+            repository.AddDevice(device);
+            var first = repository.CreateAndAddCollectionByName("First", device);
+            var second = repository.CheckUniqueCollectionName(device, "Second");
+            var copy = Path.Combine(device.BooksPath, "dune.mobi");
+
+            repository.AddBookToDevice(device, first, book, copy);
+            repository.AddBookToDevice(device, second, book, copy, isMove: true);
+            repository.Save();
+
+            var reloaded = Reload(out var reloadedUnit);
+            book = reloaded.GetBookByPath(file);
+            device = reloaded.GetDeviceBySerial("B024123456");
+            Assert.Equal("Kindle Paperwhite", device.EReader.Name);
+            Assert.Equal(new[] { "Fiction", "Second" }, book.Collections.Select(c => c.Name).OrderBy(n => n));
+            Assert.Same(book, reloaded.FindBookOnDeviceByPath(device, new QuickIOFileInfo(copy)));
+            Assert.Equal(System.Tuple.Create(true, copy), reloaded.CheckDeviceBookFileExists(device, book));
+
+            reloaded.RemoveBookFromDevice(book, device);
+            Assert.False(File.Exists(copy));
+            reloaded.RemoveBook(book);
+            reloaded.Save();
+            reloadedUnit.Shutdown();
+
+            reloaded = Reload(out reloadedUnit);
+            Assert.Empty(reloaded.Books);
+            Assert.Empty(reloaded.GetDeviceBySerial("B024123456").DeviceBooks);
+            Assert.Equal(3, reloaded.Collections.Count);
+            reloadedUnit.Shutdown();
+        }
+
+        [Fact]
+        public void ScanServiceCopiesTheBookFilesOfAFolderIntoTheLibrary()
+        {
+            WriteFile("Source/dune.epub", 5);
+            WriteFile("Source/more/emma.PDF", 7);
+            WriteFile("Source/cover.jpg");
+            WriteFile("Source/readme");
+
+            new ScanService(repository).Copy(Path.Combine(dir, "Source"));
+
+            var books = repository.Books.OrderBy(b => b.Title).ToList();
+            Assert.Equal(new[] { "dune", "emma" }, books.Select(b => b.Title));
+            Assert.Equal(new[] { "EPUB", "PDF" }, books.Select(b => b.Type));
+            Assert.Equal(new ulong[] { 5, 7 }, books.Select(b => b.Size));
+            Assert.All(books, b => Assert.Equal(IOHelper.KindlianBookDirectory, Path.GetDirectoryName(b.FilePath)));
+            Assert.All(books, b => Assert.True(File.Exists(b.FilePath)));
+        }
+
+        [Fact]
+        public void DeviceServiceMapsAKnownReaderDiskToItsDevice()
+        {
+            var service = new DeviceService(repository);
+            var disk = new UsbDisk { Name = "E:", Serial = "B00E1234567", Model = "Kindle Internal Storage", Size = 2000, FreeSpace = 500 };
+
+            var device = service.CreateOrFindDevice(disk);
+
+            Assert.Equal("Kindle 4", device.EReader.Name);
+            Assert.Equal(("E:", 500UL), (device.Letter, device.FreeSpace));
+            Assert.Same(device, service.CreateOrFindDevice(disk));
+            Assert.Null(service.CreateOrFindDevice(new UsbDisk { Name = "F:", Serial = "0123ABC" }));
+            repository.Save();
+            Assert.Single(Reload(out var reloadedUnit).Devices);
+            reloadedUnit.Shutdown();
+        }
+    }
+}
