@@ -117,9 +117,10 @@ namespace Enterprise.Tests
             Until(() => reader.BookChapterCollection[0].IsSelected);
 
             reader.NextChapter();
-            Until(() => reader.CurrentUri.EndsWith("ch2.xhtml") && reader.CurrentChapterTitle == "Two");
+            // Each step waits for its chapter to be marked: the marks arrive on other threads.
+            Until(() => reader.CurrentUri.EndsWith("ch2.xhtml") && reader.CurrentChapterTitle == "Two" && reader.BookChapterCollection[1].IsSelected);
             reader.PreviousChapter();
-            Until(() => reader.CurrentUri.EndsWith("ch1.xhtml#bottom"));
+            Until(() => reader.CurrentUri.EndsWith("ch1.xhtml#bottom") && reader.BookChapterCollection[0].IsSelected && !reader.BookChapterCollection[1].IsSelected);
             Assert.False(reader.CanPreviousChapter);
 
             var three = reader.BookChapterCollection[1].Children.Single();
