@@ -232,9 +232,10 @@ namespace Enterprise.Tests
             Assert.Equal(3, book.NumberOfPages);
             for (int i = 0; i < 3; i++)
             {
+                using (var stream = book.OpenPage(i))
                 using (var page = new MemoryStream())
                 {
-                    book.OpenPage(i).CopyTo(page);
+                    stream.CopyTo(page);
                     Assert.Equal(pages[i], page.ToArray());
                 }
             }

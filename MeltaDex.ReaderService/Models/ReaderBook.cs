@@ -31,7 +31,7 @@ namespace MeltaDex.ReaderService.Models
 
         public string DisplayTitle => string.IsNullOrWhiteSpace(Title) ? Path.GetFileNameWithoutExtension(FilePath) : Title;
 
-        public List<BookAuthor> Authors { get; } = new List<BookAuthor>();
+        protected List<BookAuthor> Authors { get; } = new List<BookAuthor>();
 
         public IEnumerable<IBaseAuthor> BaseAuthors => Authors;
 
@@ -50,14 +50,14 @@ namespace MeltaDex.ReaderService.Models
         public List<BookChapter> TableOfContents { get; } = new List<BookChapter>();
 
         /// <summary>
-        /// A fresh, empty folder under SettingsController.TempFolder, named after the book's path.
+        /// The book's folder under SettingsController.TempFolder, named after its path, so that a
+        /// book opened again is unpacked over its files.
         /// </summary>
         protected string CreateTempFolder()
         {
             var hash = SHA256.HashData(Encoding.UTF8.GetBytes(FilePath.ToLowerInvariant()));
             var folder = Path.Combine(SettingsController.TempFolder,
                 Path.GetFileNameWithoutExtension(FilePath) + "-" + Convert.ToHexString(hash, 0, 6));
-            if (Directory.Exists(folder)) Directory.Delete(folder, true);
             Directory.CreateDirectory(folder);
             return folder;
         }
