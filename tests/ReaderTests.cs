@@ -28,6 +28,9 @@ namespace Enterprise.Tests
             SettingsController.TempFolder = Path.Combine(dir, "temp");
             SettingsController.IsHtml5 = false;
             SettingsController.IsSetCurrentPage = false;
+            SettingsController.IsUseIternalCss = true;
+            SettingsController.IsUseLineHeight = false;
+            SettingsController.LineHeight = "medium";
         }
 
         public void Dispose()
@@ -117,10 +120,10 @@ namespace Enterprise.Tests
             Until(() => reader.BookChapterCollection[0].IsSelected);
 
             reader.NextChapter();
-            // Each step waits for its chapter to be marked: the marks arrive on other threads.
-            Until(() => reader.CurrentUri.EndsWith("ch2.xhtml") && reader.CurrentChapterTitle == "Two" && reader.BookChapterCollection[1].IsSelected);
+            // Chapters load on other threads, and the marks arrive on others: each step waits for both.
+            Until(() => !reader.IsDownloading && reader.CurrentUri.EndsWith("ch2.xhtml") && reader.CurrentChapterTitle == "Two" && reader.BookChapterCollection[1].IsSelected);
             reader.PreviousChapter();
-            Until(() => reader.CurrentUri.EndsWith("ch1.xhtml#bottom") && reader.BookChapterCollection[0].IsSelected && !reader.BookChapterCollection[1].IsSelected);
+            Until(() => !reader.IsDownloading && reader.CurrentUri.EndsWith("ch1.xhtml#bottom") && reader.BookChapterCollection[0].IsSelected && !reader.BookChapterCollection[1].IsSelected);
             Assert.False(reader.CanPreviousChapter);
 
             var three = reader.BookChapterCollection[1].Children.Single();
@@ -164,9 +167,8 @@ namespace Enterprise.Tests
             Assert.False(SettingsController.IsSetCurrentPage);
 
             reader.NextChapter();
-            Until(() => reader.CurrentUri.EndsWith("ch3.xhtml"));
+            Until(() => !reader.IsDownloading && reader.CurrentUri.EndsWith("ch3.xhtml"));
             Until(() => File.ReadAllText(reader.CurrentUri).Contains("var page = 1,"));
-            SettingsController.IsUseIternalCss = true;
 
             // The page script turns pages; after PreviousChapter the chapter opens at its last page, once.
             reader.NextPage();
@@ -178,15 +180,37 @@ namespace Enterprise.Tests
             Assert.Equal(new[] { "nextpage", "lastpage" }, view.Scripts.Select(s => s.Split('.').Last().TrimEnd('(', ')', ';')));
         }
 
+        [Fact]
+        public void OptionsRewriteTheChapterAndKeepItsPage()
+        {
+            SettingsController.IsHtml5 = true;
+            var reader = Open(Epub(false));
+            var view = new BrowserView();
+            ((IViewAware)reader).AttachView(view);
+            reader.CurrentPage = "2";
+
+            var options = new Html5OptionsViewModel(reader);
+            options.IsUseLineHeight = true;
+            options.IsLargeLineHeight = true;
+            var shown = File.ReadAllText(reader.CurrentUri);
+            Assert.Contains("line-height: 1.8 !important", shown);
+            Assert.Contains("var page = 2,", shown);
+            Assert.Equal(2, view.Refreshes);
+            Assert.False(SettingsController.IsSetCurrentPage);
+
+            options.IsSmallLineHeight = false;
+            Assert.True(options.IsLargeLineHeight);
+        }
+
         private sealed class BrowserView : MeltaDex.Reader.IViews.IHtmlBookView
         {
             public System.Collections.Generic.List<string> Scripts { get; } = new System.Collections.Generic.List<string>();
 
+            public int Refreshes { get; private set; }
+
             public void InvokeScript(string script) => Scripts.Add(script);
 
-            public void Refresh()
-            {
-            }
+            public void Refresh() => Refreshes++;
 
             public void Focus()
             {
