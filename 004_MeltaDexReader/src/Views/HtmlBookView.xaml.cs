@@ -135,7 +135,7 @@ namespace MeltaDex.Reader.Views
                 isNeedHashNavigated = false;
                 InvokeScript(string.Format("GotoHash('{0}');", EscapeScriptString(hash)));
             }
-            viewModel.LastPage();
+            viewModel?.LastPage();
         }
 
         private void WebControl_PreviewKeyUp(object sender, KeyEventArgs e)
