@@ -1,17 +1,32 @@
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
+using Caliburn.Micro;
+using Kindlian;
 using Kindlian.Controllers;
 using Kindlian.Data;
 using Kindlian.Domain;
 using Kindlian.Helpers;
 using Kindlian.Services;
 using Kindlian.USB;
+using MeltaDex.OPDS.Core;
+using MeltaDex.OPDS.ViewModels;
 using SchwabenCode.QuickIO;
 using Xunit;
 
 namespace Enterprise.Tests
 {
+    internal sealed class WindowRecorder : IWindowManager
+    {
+        public readonly List<object> Shown = new List<object>();
+
+        public void ShowWindow(object rootModel, object context = null) => Shown.Add(rootModel);
+
+        public void ShowPopup(object rootModel, object context = null) => Shown.Add(rootModel);
+    }
+
     [Collection("IoC")]
     [Trait("Category", "Sqlite")]
     public class KindlianTests : System.IDisposable
@@ -122,6 +137,25 @@ namespace Enterprise.Tests
             repository.Save();
             Assert.Single(Reload(out var reloadedUnit).Devices);
             reloadedUnit.Shutdown();
+        }
+
+        [Fact]
+        public async Task ShellAddsTheBooksItIsGivenAndOpensTheReaderForABook()
+        {
+            var container = new SimpleContainer();
+            container.PerRequest<BookReaderViewModel>();
+            IoC.GetInstance = container.GetInstance;
+            var events = new EventAggregator();
+            var windows = new WindowRecorder();
+            new ShellViewModel(events, windows, repository, new ScanService(repository), null);
+            var files = new List<string> { WriteFile("In/emma.epub", 3), WriteFile("In/dune.txt", 4) };
+
+            await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.AddBooks, files));
+            await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.ViewBook, files[0]));
+
+            Assert.Equal(new[] { "dune", "emma" }, Reload(out var reloadedUnit).Books.Select(b => b.Title).OrderBy(t => t));
+            reloadedUnit.Shutdown();
+            Assert.Equal(files[0], Assert.IsType<BookReaderViewModel>(Assert.Single(windows.Shown)).FilePath);
         }
     }
 }
