@@ -147,7 +147,7 @@ namespace Enterprise.Tests
             IoC.GetInstance = container.GetInstance;
             var events = new EventAggregator();
             var windows = new WindowRecorder();
-            new ShellViewModel(events, windows, repository, new ScanService(repository), null);
+            new ShellViewModel(events, windows, repository, new ScanService(repository), new DeviceService(repository), null);
             var files = new List<string> { WriteFile("In/emma.epub", 3), WriteFile("In/dune.txt", 4) };
 
             await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.AddBooks, files));

@@ -11,34 +11,42 @@ using MeltaDex.OPDS.ViewModels;
 namespace Kindlian
 {
     /// <summary>
-    /// The main window: loads the library, shows the OPDS client, opens a reader window for a book
-    /// to read and adds downloaded and given books to the library.
+    /// The main window: loads the library and the attached readers, shows the OPDS client, opens a
+    /// reader window for a book to read and adds downloaded and given books to the library.
     /// </summary>
     public class ShellViewModel : Conductor<IScreen>, IShell, IHandle<FileMessage>
     {
         private readonly IWindowManager windowManager;
         private readonly IKindlianRepository repository;
         private readonly IScanService scanService;
+        private readonly IDeviceService deviceService;
         private readonly OPDSClientViewModel opdsClient;
 
         public ShellViewModel(IEventAggregator events, IWindowManager windowManager, IKindlianRepository repository,
-            IScanService scanService, OPDSClientViewModel opdsClient)
+            IScanService scanService, IDeviceService deviceService, OPDSClientViewModel opdsClient)
         {
             this.windowManager = windowManager;
             this.repository = repository;
             this.scanService = scanService;
+            this.deviceService = deviceService;
             this.opdsClient = opdsClient;
             DisplayName = "Kindlian";
             events.Subscribe(this);
         }
 
         /// <summary>
-        /// Loads the library and adds the books found in its folder that it does not list yet.
+        /// Loads the library, adds the books found in its folder that it does not list yet, and
+        /// records which of its readers are attached (and any new reader that is).
         /// </summary>
         protected override async Task OnInitializeAsync(CancellationToken cancellationToken)
         {
             repository.Load();
             scanService.Scan();
+            foreach (var device in repository.Devices)
+                device.IsUnplugged = true;
+            deviceService.ScanDevice();
+            foreach (var disk in deviceService.UsbDisks)
+                deviceService.CreateOrFindDevice(disk);
             repository.Save();
             await ActivateItemAsync(opdsClient, cancellationToken);
             await base.OnInitializeAsync(cancellationToken);
