@@ -25,7 +25,7 @@ namespace SoltaRia.GALRILOR.Presentation
         ApplicationController controller;
         static CompositionContainer container;
         public static Logger Logger;
-		public static bool IsInDesignMode => true;
+		public static bool IsInDesignMode => System.ComponentModel.DesignerProperties.GetIsInDesignMode(new DependencyObject());
 
 		public static CompositionContainer Container { get; set; }
 
@@ -141,7 +141,7 @@ namespace SoltaRia.GALRILOR.Presentation
 
         void MEF()
         {
-            container = new CompositionContainer();
+            Container = container = new CompositionContainer(new AggregateCatalog(new AssemblyCatalog(typeof(App).Assembly), new AssemblyCatalog(typeof(ApplicationController).Assembly)));
             container.ComposeParts((this.controller = new ApplicationController()));
         }
 
@@ -153,6 +153,14 @@ namespace SoltaRia.GALRILOR.Presentation
 
         static void InitializeSettings()
         {
+            // Settings saved by an earlier version are taken over once.
+            var settings = SoltaRia.GALRILOR.Presentation.Properties.Settings.Default;
+            if (!settings.IsUpgradedSettings)
+            {
+                settings.Upgrade();
+                settings.IsUpgradedSettings = true;
+                settings.Save();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -187,7 +195,7 @@ namespace SoltaRia.GALRILOR.Presentation
             Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
             Thread.CurrentThread.CurrentUICulture = new CultureInfo(name);
             // Stores the two-letter code, e.g. "ru" for ru-RU.
-            SoltaRia.GALRILOR.Presentation.Properties.Settings.Instance.CurrentLencuge = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
+            SoltaRia.GALRILOR.Presentation.Properties.Settings.Default.CurrentLencuge = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
         }
 
         void SetThemes()
@@ -198,7 +206,7 @@ namespace SoltaRia.GALRILOR.Presentation
         {
             // A null exception or message becomes an empty string.
             string message = e == null || e.Message == null ? "" : e.Message;
-            Logger.Info(e, "{0},{1},{2}", Language.Notification.CurrentNotReady, Language.Notification.Error, message);
+            Logger.Error(e, "{0},{1},{2}", Language.Notification.CurrentNotReady, Language.Notification.Error, message);
             LogUntil.WriteLog(message);
         }
 
@@ -234,7 +242,7 @@ namespace SoltaRia.GALRILOR.Presentation
 
         static void AppDomainUnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            HandleException(e.ExceptionObject as Exception, e.IsTerminating);
+            HandleException(e.ExceptionObject as Exception ?? new Exception(Convert.ToString(e.ExceptionObject)), e.IsTerminating);
         }
 
         static void HandleException(Exception e, bool isTerminating)

@@ -11,6 +11,7 @@ namespace SoltaRia.GALRILOR.Presentation
     {
         public void InitializeCultures()
         {
+            App.SetLanguage(Properties.Settings.Default.SelectedLanguage);
         }
     }
 }

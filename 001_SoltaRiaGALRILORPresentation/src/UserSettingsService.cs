@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Configuration;
 using System.Linq;
 using System.Windows;
+using SoltaRia.GALRILOR.Presentation.Properties;
 
 namespace SoltaRia.GALRILOR.Presentation
 {
@@ -41,10 +42,8 @@ private void Default_SettingChanging(object sender, SettingChangingEventArgs e)
 /// <returns>Bool value</returns>
 public bool UseIternalReader
 {
-    get { return true; }
-    // Setters across this class discard the value, so a two-way binding shows the fixed getter
-    // value again as soon as it is refreshed.
-    set {  }
+    get { return Settings.Default.UseIternalReader; }
+    set { Settings.Default.UseIternalReader = value; }
 }
 
 /// <summary>
@@ -52,10 +51,8 @@ public bool UseIternalReader
 /// </summary>
 public bool IsDeleteSourceBooks
 {
-    // Always true, so an import that honours this flag deletes the source books with no way for
-    // the user to switch it off.
-    get { return true; }
-    set {  }
+    get { return Settings.Default.IsDeleteSourceBooks; }
+    set { Settings.Default.IsDeleteSourceBooks = value; }
 }
 
 /// <summary>
@@ -63,10 +60,8 @@ public bool IsDeleteSourceBooks
 /// </summary>
 public  int ScanSelectedGroupIndex
 {
-    // Index 0 always selects the first scan group; a caller that stores a different index through
-    // the setter reads 0 back.
-    get { return 0; }
-    set {  }
+    get { return Settings.Default.ScanSelectedGroupIndex; }
+    set { Settings.Default.ScanSelectedGroupIndex = value; }
 }
 
 /// <summary>
@@ -74,8 +69,8 @@ public  int ScanSelectedGroupIndex
 /// </summary>
 public bool IsGroupScanBooks
 {
-    get { return true; }
-    set {  }
+    get { return Settings.Default.IsGroupScanBooks; }
+    set { Settings.Default.IsGroupScanBooks = value; }
 }
 
 /// <summary>
@@ -83,8 +78,8 @@ public bool IsGroupScanBooks
 /// </summary>
 public int AudioSortIndex
 {
-    get { return 0; }
-    set {  }
+    get { return Settings.Default.AudioSortIndex; }
+    set { Settings.Default.AudioSortIndex = value; }
 }
 
 /// <summary>
@@ -92,8 +87,8 @@ public int AudioSortIndex
 /// </summary>
 public bool AudioSortIsAscending
 {
-    get { return true; }
-    set {  }
+    get { return Settings.Default.AudioSortIsAscending; }
+    set { Settings.Default.AudioSortIsAscending = value; }
 }
 
 /// <summary>
@@ -101,8 +96,8 @@ public bool AudioSortIsAscending
 /// </summary>
 public bool IsAutoChangeAudioFile
 {
-    get { return true; }
-    set {  }
+    get { return Settings.Default.IsAutoChangeAudioFile; }
+    set { Settings.Default.IsAutoChangeAudioFile = value; }
 }
 
 /// <summary>
@@ -110,8 +105,8 @@ public bool IsAutoChangeAudioFile
 /// </summary>
 public bool IsBackupBook
 {
-    get { return true; }
-    set {  }
+    get { return Settings.Default.IsBackupBook; }
+    set { Settings.Default.IsBackupBook = value; }
 }
 
 
@@ -210,8 +205,8 @@ public  int OPDSInterfaceIndex
 /// </summary>
 public bool IsOPDSSaveCover
 {
-    get { return true; }
-    set {  }
+    get { return Settings.Default.IsOPDSSaveCover; }
+    set { Settings.Default.IsOPDSSaveCover = value; }
 }
 
 /// <summary>
@@ -319,9 +314,9 @@ public  string ScanFolder
 /// </summary>
 public  string HTMLExportFolder
 {
-    get {  return null; }
+    get { return Settings.Default.ExportFolder; }
 
-    set {  }
+    set { Settings.Default.ExportFolder = value; }
 }
 
 /// <summary>
@@ -329,9 +324,9 @@ public  string HTMLExportFolder
 /// </summary>
 public  bool HTMLIsViewResult
 {
-    get {  return true; }
+    get { return Settings.Default.ExportHTMLViewResult; }
 
-    set {  }
+    set { Settings.Default.ExportHTMLViewResult = value; }
 }
 
 /// <summary>
@@ -339,9 +334,9 @@ public  bool HTMLIsViewResult
 /// </summary>
 public  bool HTMLIsOverwrite
 {
-    get {  return true; }
+    get { return Settings.Default.ExportHTMLOverwrite; }
 
-    set {  }
+    set { Settings.Default.ExportHTMLOverwrite = value; }
 }
 
 /// <summary>
@@ -349,9 +344,9 @@ public  bool HTMLIsOverwrite
 /// </summary>
 public  bool HTMLIsDetailed
 {
-    get {  return true; }
+    get { return Settings.Default.ExportHTMLIsDetailed; }
 
-    set {  }
+    set { Settings.Default.ExportHTMLIsDetailed = value; }
 }
 
 /// <summary>
@@ -359,11 +354,9 @@ public  bool HTMLIsDetailed
 /// </summary>
 public  int HTMLBooksCount
 {
-    // Zero books per page; paging code that divides the book count by this value would throw
-    // DivideByZeroException.
-    get {  return 0; }
+    get { return Settings.Default.ExportHTMLBooksCount; }
 
-    set {  }
+    set { Settings.Default.ExportHTMLBooksCount = value; }
 }
 
 /// <summary>
@@ -371,9 +364,9 @@ public  int HTMLBooksCount
 /// </summary>
 public  string HTMLIndex
 {
-    get {  return null; }
+    get { return Settings.Default.ExportHTMLIndex; }
 
-    set {  }
+    set { Settings.Default.ExportHTMLIndex = value; }
 }
 
 /// <summary>
@@ -381,11 +374,9 @@ public  string HTMLIndex
 /// </summary>
 public  bool HTMLIsSingle
 {
-    // HTMLIsSingle, HTMLIsPagedbyPage and HTMLIsPagedbyTitle all return true at once, so export
-    // code that picks a mode by checking them in turn always takes the first one it tests.
-    get {  return true; }
+    get { return Settings.Default.ExportHTMLIsSingle; }
 
-    set {  }
+    set { Settings.Default.ExportHTMLIsSingle = value; }
 }
 
 /// <summary>
@@ -393,9 +384,9 @@ public  bool HTMLIsSingle
 /// </summary>
 public  bool HTMLIsPagedbyPage
 {
-    get {  return true; }
+    get { return Settings.Default.ExportHTMLIsPagedbyPage; }
 
-    set {  }
+    set { Settings.Default.ExportHTMLIsPagedbyPage = value; }
 }
 
 /// <summary>
@@ -403,9 +394,9 @@ public  bool HTMLIsPagedbyPage
 /// </summary>
 public  bool HTMLIsPagedbyTitle
 {
-    get {  return true; }
+    get { return Settings.Default.ExportHTMLIsPagedbyTitle; }
 
-    set {  }
+    set { Settings.Default.ExportHTMLIsPagedbyTitle = value; }
 }
 
 /// <summary>
@@ -493,9 +484,9 @@ public  bool ExtractMetaData
 /// </summary>
 public  bool IsExtractTOC
 {
-    get {  return true; }
+    get { return Settings.Default.IsExtractTOC; }
 
-    set {  }
+    set { Settings.Default.IsExtractTOC = value; }
 }
 
 /// <summary>
@@ -503,9 +494,9 @@ public  bool IsExtractTOC
 /// </summary>
 public  bool ExtractCover
 {
-    get {  return true; }
+    get { return Settings.Default.IsExtractCover; }
 
-    set {  }
+    set { Settings.Default.IsExtractCover = value; }
 }
 
 /// <summary>
@@ -874,8 +865,8 @@ public bool IsLinkTransfer
 /// </summary>
 public bool IsRatingTransfer
 {
-    get { return true; }
-    set { }
+    get { return Settings.Default.IsRatingTransfer; }
+    set { Settings.Default.IsRatingTransfer = value; }
 }
 
 
@@ -884,8 +875,8 @@ public bool IsRatingTransfer
 /// </summary>
 public bool IsTagsTransfer
 {
-    get { return true; }
-    set { }
+    get { return Settings.Default.IsTagsTransfer; }
+    set { Settings.Default.IsTagsTransfer = value; }
 }
 
 /// <summary>
@@ -930,8 +921,8 @@ public bool IsDeweyTransfer
 /// </summary>
 public bool IsAuthorViseVersa
 {
-    get {  return true; }
-    set {  }
+    get { return Settings.Default.IsAuthorViseVersa; }
+    set { Settings.Default.IsAuthorViseVersa = value; }
 }
 
 
@@ -950,9 +941,9 @@ public  string CoverFolder
 /// </summary>
 public  bool IsSelectEbookFolder
 {
-    get {  return true; }
+    get { return Settings.Default.IsSelectEbookFolder; }
 
-    set {  }
+    set { Settings.Default.IsSelectEbookFolder = value; }
 }
 
 /// <summary>
@@ -960,9 +951,9 @@ public  bool IsSelectEbookFolder
 /// </summary>
 public string EbookFolder
 {
-    get {  return null; }
+    get { return Settings.Default.EbookFolder; }
 
-    set {  }
+    set { Settings.Default.EbookFolder = value; }
 }
 
 
@@ -1005,6 +996,7 @@ public bool IsDeleteBookAfterUpdate
 /// </summary>
 public  void Save()
 {
+    Settings.Default.Save();
 }
 
 
@@ -1013,6 +1005,7 @@ public  void Save()
 /// </summary>
 public  void Reload()
 {
+    Settings.Default.Reload();
 }
 
 /// <summary>
@@ -1020,6 +1013,7 @@ public  void Reload()
 /// </summary>
 public  void Reset()
 {
+    Settings.Default.Reset();
 }
 
 /// <summary>
@@ -1042,14 +1036,14 @@ public StringCollection Plugins { get { return default(StringCollection); }  set
 /// <summary>
 /// Выбраные расширения файлов
 /// </summary>
-public StringCollection Extension { get { return default(StringCollection); }  set {  } }
+public StringCollection Extension { get { return Settings.Default.Extension; } set { Settings.Default.Extension = value; } }
 
 
 /// <summary>
 /// Returns null like the other StringCollection properties; callers that test whether an extension
 /// is checked must handle a missing collection.
 /// </summary>
-public StringCollection ExtensionChecked { get { return default(StringCollection); }  set {  } }
+public StringCollection ExtensionChecked { get { return Settings.Default.ExtensionChecked; } set { Settings.Default.ExtensionChecked = value; } }
 
 /// <summary>
 /// Сортировка по умолчанию
@@ -1076,7 +1070,7 @@ public string ImportTextFilePath { get { return null; } set {  } }
 /// </summary>
 /// <value>элемент списка</value>
 /// <returns>возвращает выбранный вариант отображения элементов</returns>
-public ViewMode SelectedViewMode { get { return default(ViewMode); }  set {  } }
+public ViewMode SelectedViewMode { get { return Settings.Default.SelectedViewMode; } set { Settings.Default.SelectedViewMode = value; } }
 
 /// <summary>
 /// Начать загрузку
@@ -1086,7 +1080,7 @@ public bool IsStartLoading { get { return true; } set {  } }
 /// <summary>
 /// Путь к последней открытой библиотеке
 /// </summary>
-public string LastOpenedDB { get { return null; } set {  } }
+public string LastOpenedDB { get { return Settings.Default.LastOpenedDB; } set { Settings.Default.LastOpenedDB = value; } }
 
 /// <summary>
 /// Имя плагина для проверки актуальности версии
@@ -1101,27 +1095,27 @@ public int BookMouseClick { get { return 0; } set {  }}
 /// <summary>
 /// Поле книги 1
 /// </summary>
-public string Custom1 { get { return null; } set {  } }
+public string Custom1 { get { return Settings.Default.NameCustom1; } set { Settings.Default.NameCustom1 = value; } }
 
 /// <summary>
 /// Поле книги 2
 /// </summary>
-public string Custom2 { get { return null; } set {  } }
+public string Custom2 { get { return Settings.Default.NameCustom2; } set { Settings.Default.NameCustom2 = value; } }
 
 /// <summary>
 /// Поле книги 3
 /// </summary>
-public string Custom3 { get { return null; } set {  } }
+public string Custom3 { get { return Settings.Default.NameCustom3; } set { Settings.Default.NameCustom3 = value; } }
 
 /// <summary>
 /// Поле книги 4
 /// </summary>
-public string Custom4 { get { return null; } set {  } }
+public string Custom4 { get { return Settings.Default.NameCustom4; } set { Settings.Default.NameCustom4 = value; } }
 
 /// <summary>
 /// Поле книги 5
 /// </summary>
-public string Custom5 { get { return null; } set {  } }
+public string Custom5 { get { return Settings.Default.NameCustom5; } set { Settings.Default.NameCustom5 = value; } }
 
 /// <summary>
 /// Чёткость обложки PDF
@@ -1184,42 +1178,42 @@ public bool IsTagsSortingAsc { get { return true; } set {  } }
 
 public bool IsGenresSortingAsc { get { return true; } set {  } }
 
-public string HtmlImageBookViewType { get { return null; } set {  }}
+public string HtmlImageBookViewType { get { return Settings.Default.HtmlImageBookViewType; } set { Settings.Default.HtmlImageBookViewType = value; } }
 
-public string HtmlImageBookView { get { return null; } set {  }}
+public string HtmlImageBookView { get { return Settings.Default.HtmlImageBookView; } set { Settings.Default.HtmlImageBookView = value; } }
 
 
 
-public string HtmlImageBookDisplay { get { return null; } set {  } }
+public string HtmlImageBookDisplay { get { return Settings.Default.HtmlImageBookDisplay; } set { Settings.Default.HtmlImageBookDisplay = value; } }
 
 /// <summary>
 /// Always true, so the web server is started automatically whenever the caller follows this flag.
 /// </summary>
-public bool IsAutostartWebServer { get { return true; } set {  }}
+public bool IsAutostartWebServer { get { return Settings.Default.IsAutostartWebServer; } set { Settings.Default.IsAutostartWebServer = value; } }
 
-public bool IsUseAuthentication { get { return true; } set {  }}
+public bool IsUseAuthentication { get { return Settings.Default.IsUseAuthentication; } set { Settings.Default.IsUseAuthentication = value; } }
 
-public string WebServerUser { get { return null; } set {  }}
+public string WebServerUser { get { return Settings.Default.WebServerUser; } set { Settings.Default.WebServerUser = value; } }
 
 
 /// <summary>
 /// Null like WebServerUser while IsUseAuthentication is true, so the web server's login check gets
 /// null credentials to compare against.
 /// </summary>
-public string WebServerPassword { get { return null; } set {  }}
+public string WebServerPassword { get { return Settings.Default.WebServerPassword; } set { Settings.Default.WebServerPassword = value; } }
 
-public bool IsAutoUpdate { get { return true; } set {  }}
+public bool IsAutoUpdate { get { return Settings.Default.IsAutoUpdate; } set { Settings.Default.IsAutoUpdate = value; } }
 
 /// <summary>
 /// Index 0 points at the first plugin only if the plugin list is not empty; Plugins itself returns
 /// null here.
 /// </summary>
-public int SelectedPlugin { get { return 0; } set {  }}
+public int SelectedPlugin { get { return Settings.Default.SelectedPlugin; } set { Settings.Default.SelectedPlugin = value; } }
 
 /// <summary>
 /// Only channel 0 is ever reported, whatever the user picks.
 /// </summary>
-public short UpdateChanel { get { return 0; } set {  }}
+public short UpdateChanel { get { return Settings.Default.UpdateChanel; } set { Settings.Default.UpdateChanel = value; } }
 
 /// <summary>
 /// Always returns null, so any parser that reads the delimiter through IParseSettings gets no

@@ -3,6 +3,37 @@ namespace SoltaRia.GALRILOR.Presentation.Properties {
     
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
         
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        public string LastOpenedDB {
+            get {
+                return ((string)(this["LastOpenedDB"]));
+            }
+            set {
+                this["LastOpenedDB"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("en")]
+        public string CurrentLencuge {
+            get {
+                return ((string)(this["CurrentLencuge"]));
+            }
+            set {
+                this["CurrentLencuge"] = value;
+            }
+        }
+        
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("400")]

@@ -10,14 +10,11 @@ using System.Reflection;
 using SoltaRia.GALRILOR.Applications.Services;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Applications;
-using SoltaRia.NAS;
 
 using System.Resources;
 using System.Waf.Applications;
 using SoltaRia.GALRILOR.Presentation;
-using SoltaRia.GALRILOR.Presentation.Controls.SplashScreen;
-using SoltaRia.GALRILOR.Presentation.SplashServices;
-using SoltaRia.GALRILOR.Presentation.Views.MainPresenter;
+using MainWindow = SoltaRia.GALRILOR.Presentation.Views.ShellWindow;
 
 using MessageBox = System.Windows.MessageBox;
 using MessageBoxOptions = System.Windows.MessageBoxOptions;
@@ -437,7 +434,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
             {
                 try
                 {
-                    return ((System.Reflection.AssemblyProductAttribute)Attribute.GetCustomAttribute(System.Reflection.Assembly.GetAssembly(typeof(Applications.ViewModels.MainWindowModel)), typeof(System.Reflection.AssemblyProductAttribute), false)).Product;
+                    return ((System.Reflection.AssemblyProductAttribute)Attribute.GetCustomAttribute(System.Reflection.Assembly.GetAssembly(typeof(Applications.ViewModels.ShellViewModel)), typeof(System.Reflection.AssemblyProductAttribute), false)).Product;
                 }
                 catch
                 {
@@ -449,7 +446,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             get
             {
-                System.Reflection.Assembly assembly = System.Reflection.Assembly.GetAssembly(typeof(Applications.ViewModels.MainWindowModel));
+                System.Reflection.Assembly assembly = System.Reflection.Assembly.GetAssembly(typeof(Applications.ViewModels.ShellViewModel));
                 try
                 {
                     return assembly.GetName().Version.ToString();
@@ -471,7 +468,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
                     // Get a reference to the assembly the type is defined in, 
                     // and use it to retrieve AssemblyName object from it
                     System.Reflection.AssemblyName assemblyName =
-                        (System.Reflection.Assembly.GetAssembly(typeof(Applications.ViewModels.MainWindowModel))).GetName();
+                        (System.Reflection.Assembly.GetAssembly(typeof(Applications.ViewModels.ShellViewModel))).GetName();
                     // Get the version from the AssemblyName object
                     version = assemblyName.Version.ToString();
                     int len = version.IndexOf(".");

@@ -1,16 +1,18 @@
 namespace SoltaRia.GALRILOR.Presentation.Views
 {
     using System.ComponentModel;
+    using System.IO;
+    using System.Linq;
     using System.ComponentModel.Composition;
     using System.Configuration;
     using System.Windows.Controls;
     using SoltaRia.GALRILOR.Applications;
-    using SoltaRia.GALRILOR.Applications.Models;
     using SoltaRia.GALRILOR.Applications.Properties;
     using SoltaRia.GALRILOR.Applications.ViewModels;
     using SoltaRia.GALRILOR.Applications.Views;
     using Xceed.Wpf.AvalonDock;
     using Xceed.Wpf.AvalonDock.Layout;
+    using Xceed.Wpf.AvalonDock.Layout.Serialization;
 
     [Export(typeof(IDockManagerView))]
     public partial class DockManagerView : UserControl, IDockManagerView
@@ -42,9 +44,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         public LayoutAnchorable FindLayoutAnchorable(string contentId)
         {
-            // This returns default, which is null for this reference type, so callers must handle
-            // a null anchorable for any contentId.
-            return default(LayoutAnchorable);
+            // Null when no shown anchorable has this contentId.
+            return this.dockManager.Layout.Descendents().FirstOrDefault(a => !a.IsHidden && a.ContentId == contentId);
         }
 
         /// <summary>
@@ -52,9 +53,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         public LayoutAnchorable FindLayoutAnchorableHidden(string contentId)
         {
-            // This returns default, which is null for this reference type, so callers must handle
-            // a null result for hidden anchorables as well.
-            return default(LayoutAnchorable);
+            return this.dockManager.Layout.Hidden.FirstOrDefault(a => a.ContentId == contentId);
         }
 
         /// <summary>
@@ -70,6 +69,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         public void SaveLayout()
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(LayoutFile));
+            new XmlLayoutSerializer(this.dockManager).Serialize(LayoutFile);
         }
 
         /// <summary>
@@ -77,7 +78,16 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         public void LoadLayout()
         {
+            if (File.Exists(LayoutFile))
+            {
+                new XmlLayoutSerializer(this.dockManager).Deserialize(LayoutFile);
+            }
         }
+
+        /// <summary>
+        /// The layout is kept beside the user's other program data.
+        /// </summary>
+        private static string LayoutFile => Path.Combine(SoltaRia.GALRILOR.Domain.Constants.AEMDATA_PATH, "Layout.xml");
 
         /// <summary>
         ///     The method ModelPropertyChanged.

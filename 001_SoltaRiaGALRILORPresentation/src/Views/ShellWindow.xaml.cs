@@ -13,7 +13,6 @@ using Xceed.Wpf.AvalonDock.Layout;
 using Xceed.Wpf.AvalonDock.Layout.Serialization;
 using MeltaDex.ReaderService;
 using System.IO;
-using SoltaRia.GALRILOR.Applications.Models;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
 {

@@ -1,0 +1,55 @@
+using System;
+using System.ComponentModel.Composition;
+using System.Waf.Applications;
+using SoltaRia.GALRILOR.Applications.ViewModels;
+using SoltaRia.GALRILOR.Applications.Views;
+
+namespace SoltaRia.GALRILOR.Applications.Controllers
+{
+    /// <summary>
+    /// Starts the program: cultures, the library the settings name, then the main window with its
+    /// docking layout; saves the layout and closes the library at the end.
+    /// </summary>
+    [Export]
+    public class ApplicationController
+    {
+        [Import]
+        private IPresentationController presentationController;
+
+        [Import]
+        private EntityController entityController;
+
+        [Import]
+        private Lazy<ShellViewModel> shellViewModel;
+
+        [Import]
+        private Lazy<IDockManagerView> dockManagerView;
+
+        /// <summary>
+        /// The application object is the presentation's; nothing here needs it.
+        /// </summary>
+        public void Initialize(object application)
+        {
+            presentationController.InitializeCultures();
+            entityController.Initialize();
+        }
+
+        public void Run()
+        {
+            ShellViewModel shell = shellViewModel.Value;
+            shell.OpenCommand = new DelegateCommand(entityController.OpenLibrary);
+            shell.DockView = dockManagerView.Value;
+            dockManagerView.Value.LoadLayout();
+            shell.Show();
+        }
+
+        public void Shutdown()
+        {
+            if (dockManagerView.IsValueCreated)
+            {
+                dockManagerView.Value.SaveLayout();
+            }
+            entityController.Shutdown();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace SoltaRia.GALRILOR.Applications.Controllers
+{
+    /// <summary>
+    /// What the presentation layer sets up before the views are shown.
+    /// </summary>
+    public interface IPresentationController
+    {
+        void InitializeCultures();
+    }
+}

@@ -1,0 +1,12 @@
+namespace SoltaRia.GALRILOR.Applications.Services
+{
+    /// <summary>
+    /// The user's settings of the program.
+    /// </summary>
+    public interface IUserSettingsService
+    {
+        string LastOpenedDB { get; set; }
+
+        void Save();
+    }
+}
