@@ -1,14 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Waf.Applications;
+using SoltaRia.GALRILOR.Applications.Services;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 
 namespace SoltaRia.GALRILOR.Applications.Controllers
 {
     /// <summary>
-    /// Starts the program: cultures, the library the settings name, then the main window with its
-    /// docking layout; saves the layout and closes the library at the end.
+    /// Starts the program: cultures, the library the settings name, the module controllers, then
+    /// the main window with its docking layout; saves the layout and closes the library at the end.
     /// </summary>
     [Export]
     public class ApplicationController
@@ -25,6 +27,12 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
         [Import]
         private Lazy<IDockManagerView> dockManagerView;
 
+        [Import]
+        private ShellService shellService;
+
+        [ImportMany]
+        private IEnumerable<Lazy<IModuleController>> moduleControllers;
+
         /// <summary>
         /// The application object is the presentation's; nothing here needs it.
         /// </summary>
@@ -32,19 +40,31 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
         {
             presentationController.InitializeCultures();
             entityController.Initialize();
+            foreach (var moduleController in moduleControllers)
+            {
+                moduleController.Value.Initialize();
+            }
         }
 
         public void Run()
         {
             ShellViewModel shell = shellViewModel.Value;
-            shell.OpenCommand = new DelegateCommand(entityController.OpenLibrary);
+            shellService.Commands["OpenLibrary"] = new DelegateCommand(entityController.OpenLibrary);
             shell.DockView = dockManagerView.Value;
+            foreach (var moduleController in moduleControllers)
+            {
+                moduleController.Value.Run();
+            }
             dockManagerView.Value.LoadLayout();
             shell.Show();
         }
 
         public void Shutdown()
         {
+            foreach (var moduleController in moduleControllers)
+            {
+                moduleController.Value.Shutdown();
+            }
             if (dockManagerView.IsValueCreated)
             {
                 dockManagerView.Value.SaveLayout();

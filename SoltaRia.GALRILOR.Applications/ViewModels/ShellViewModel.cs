@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.IO;
 using System.Waf.Applications;
@@ -14,12 +15,12 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     public class ShellViewModel : ViewModel<IShellView>
     {
         private object dockView;
-        private ICommand openCommand;
 
         [ImportingConstructor]
-        public ShellViewModel(IShellView view, IEntityService entityService) : base(view)
+        public ShellViewModel(IShellView view, IEntityService entityService, ShellService shellService) : base(view)
         {
             EntityService = entityService;
+            Commands = shellService.Commands;
             entityService.PropertyChanged += (sender, e) => RaisePropertyChanged(nameof(Title));
         }
 
@@ -34,14 +35,15 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
             set { SetProperty(ref dockView, value); }
         }
 
-        public ICommand OpenCommand
-        {
-            get { return openCommand; }
-            set { SetProperty(ref openCommand, value); }
-        }
+        /// <summary>
+        /// The menu commands by name, as the module controllers set them.
+        /// </summary>
+        public IDictionary<string, ICommand> Commands { get; }
 
         public void Show()
         {
+            // The menu bindings read the commands the controllers have set by now.
+            RaisePropertyChanged(nameof(Commands));
             ViewCore.Show();
         }
 
