@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel.Composition;
-using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using SoltaRia.GALRILOR.Applications.Controllers;
@@ -12,125 +8,80 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    /// <summary>
-    /// The settings and the question service the presentation layer gives the controllers.
-    /// </summary>
-    internal class TestSettings : IUserSettingsService
-    {
-        public string LastOpenedDB { get; set; }
-
-        public void Save()
-        {
-        }
-    }
-
-    internal class TestQuestions : IQuestionService
-    {
-        public List<string> Errors { get; } = new List<string>();
-
-        public string FileToOpen { get; set; }
-
-        public void ShowError(string message)
-        {
-            Errors.Add(message);
-        }
-
-        public string OpenSDFFile(string title)
-        {
-            return FileToOpen;
-        }
-    }
-
     [Trait("Category", "Sqlite")]
-    public class GalrilorStartTests : IDisposable
+    public class GalrilorStartTests
     {
-        private readonly string folder = Directory.CreateTempSubdirectory("galrilor").FullName;
-        private readonly TestSettings settings = new TestSettings();
-        private readonly TestQuestions questions = new TestQuestions();
-        private IEntityService entityService;
-
-        public void Dispose()
-        {
-            entityService?.Entities?.Dispose();
-        }
-
-        private EntityController Start()
-        {
-            entityService?.Entities?.Dispose();
-            var container = new CompositionContainer(new AssemblyCatalog(typeof(EntityController).Assembly));
-            container.ComposeExportedValue<IUserSettingsService>(settings);
-            container.ComposeExportedValue<IQuestionService>(questions);
-            var controller = container.GetExportedValue<EntityController>();
-            entityService = container.GetExportedValue<IEntityService>();
-            controller.Initialize();
-            return controller;
-        }
-
         [Fact]
         public void StartCreatesAndOpensANewLibrary()
         {
-            settings.LastOpenedDB = Path.Combine(folder, "new.sdf");
-
-            Start();
-
-            Assert.True(File.Exists(settings.LastOpenedDB));
-            Assert.Equal(settings.LastOpenedDB, entityService.LibraryPath);
-            Assert.True(entityService.Entities.IsCompatible);
-            Assert.Empty(entityService.Entities.Books);
-            Assert.Empty(questions.Errors);
+            using (var host = new GalrilorTestHost("new.sdf"))
+            {
+                Assert.True(File.Exists(host.Settings.LastOpenedDB));
+                Assert.Equal(host.Settings.LastOpenedDB, host.Get<IEntityService>().LibraryPath);
+                Assert.True(host.Entities.IsCompatible);
+                Assert.Empty(host.Entities.Books);
+                Assert.Empty(host.Questions.Errors);
+            }
         }
 
         [Fact]
         public void BookWithAuthorIsSavedAndReadBack()
         {
-            settings.LastOpenedDB = Path.Combine(folder, "books.sdf");
-            Start();
-            var book = new Book { Title = "Emma", ISBN10 = "0141439580", BookFull = new BookFull { Description = "A novel" } };
-            book.Authors.Add(new Author { LastName = "Austen", FirstName = "Jane" });
-            book.UpdateAuthors();
-            entityService.Entities.Books.Add(book);
-            entityService.Entities.SaveChanges();
-
-            using (var entities = new BookLibraryEntities(LibraryFile.GetConnectionString(settings.LastOpenedDB)))
+            using (var host = new GalrilorTestHost())
             {
-                var saved = entities.Books.Include("Authors").Include("BookFull").Single();
-                Assert.Equal("Emma", saved.Title);
-                Assert.Equal("9780141439587", saved.ISBN13);
-                Assert.Equal("Austen, Jane", saved.Authors.Single().Name);
-                Assert.Equal("Jane Austen", saved.AuthorsLine);
-                Assert.Equal("A novel", saved.BookFull.Description);
+                var book = new Book { Title = "Emma", ISBN10 = "0141439580", BookFull = new BookFull { Description = "A novel" } };
+                book.Authors.Add(new Author { LastName = "Austen", FirstName = "Jane" });
+                book.UpdateAuthors();
+                host.Entities.Books.Add(book);
+                host.Entities.SaveChanges();
+
+                using (var entities = new BookLibraryEntities(LibraryFile.GetConnectionString(host.Settings.LastOpenedDB)))
+                {
+                    var saved = entities.Books.Include("Authors").Include("BookFull").Single();
+                    Assert.Equal("Emma", saved.Title);
+                    Assert.Equal("9780141439587", saved.ISBN13);
+                    Assert.Equal("Austen, Jane", saved.Authors.Single().Name);
+                    Assert.Equal("Jane Austen", saved.AuthorsLine);
+                    Assert.Equal("A novel", saved.BookFull.Description);
+                }
             }
         }
 
         [Fact]
         public void TheOpenedLibraryIsTheOneOpenedAtTheNextStart()
         {
-            settings.LastOpenedDB = Path.Combine(folder, "first.sdf");
-            var controller = Start();
-            questions.FileToOpen = Path.Combine(folder, "second.sdf");
+            TestSettings settings;
+            string second;
+            using (var host = new GalrilorTestHost("first.sdf"))
+            {
+                settings = host.Settings;
+                second = host.Questions.FileToOpen = Path.Combine(host.Folder, "second.sdf");
+                host.Get<EntityController>().OpenLibrary();
+                Assert.Equal(second, settings.LastOpenedDB);
+            }
 
-            controller.OpenLibrary();
-            Assert.Equal(questions.FileToOpen, settings.LastOpenedDB);
-            controller.Shutdown();
-
-            Start();
-            Assert.Equal(questions.FileToOpen, entityService.LibraryPath);
+            using (var host = new GalrilorTestHost(settings: settings))
+            {
+                Assert.Equal(second, host.Get<IEntityService>().LibraryPath);
+            }
         }
 
         [Fact]
         public void AFileThatIsNoLibraryIsRefusedAndTheLibraryStaysOpen()
         {
-            settings.LastOpenedDB = Path.Combine(folder, "kept.sdf");
-            var controller = Start();
-            questions.FileToOpen = Path.Combine(folder, "notes.sdf");
-            File.WriteAllText(questions.FileToOpen, "These are notes, not a library.");
+            using (var host = new GalrilorTestHost("kept.sdf"))
+            {
+                string kept = host.Settings.LastOpenedDB;
+                host.Questions.FileToOpen = Path.Combine(host.Folder, "notes.sdf");
+                File.WriteAllText(host.Questions.FileToOpen, "These are notes, not a library.");
 
-            controller.OpenLibrary();
+                host.Get<EntityController>().OpenLibrary();
 
-            Assert.Contains(questions.FileToOpen, Assert.Single(questions.Errors));
-            Assert.Equal(Path.Combine(folder, "kept.sdf"), entityService.LibraryPath);
-            Assert.Equal(Path.Combine(folder, "kept.sdf"), settings.LastOpenedDB);
-            Assert.Empty(entityService.Entities.Books.ToList());
+                Assert.Contains(host.Questions.FileToOpen, Assert.Single(host.Questions.Errors));
+                Assert.Equal(kept, host.Get<IEntityService>().LibraryPath);
+                Assert.Equal(kept, host.Settings.LastOpenedDB);
+                Assert.Empty(host.Entities.Books.ToList());
+            }
         }
     }
 }

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using SoltaRia.GALRILOR.Applications.Controllers;
+using SoltaRia.GALRILOR.Applications.Services;
+using SoltaRia.GALRILOR.Domain;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The settings and the question service the presentation layer gives the controllers.
+    /// </summary>
+    internal class TestSettings : IUserSettingsService
+    {
+        public string LastOpenedDB { get; set; }
+
+        public void Save()
+        {
+        }
+    }
+
+    internal class TestQuestions : IQuestionService
+    {
+        public List<string> Errors { get; } = new List<string>();
+
+        public string FileToOpen { get; set; }
+
+        public void ShowError(string message)
+        {
+            Errors.Add(message);
+        }
+
+        public string OpenSDFFile(string title)
+        {
+            return FileToOpen;
+        }
+    }
+
+    /// <summary>
+    /// GALRILOR's application layer composed as the program composes it, with the test doubles
+    /// above in place of the presentation's services, started on a library file in a new folder.
+    /// </summary>
+    internal sealed class GalrilorTestHost : IDisposable
+    {
+        public GalrilorTestHost(string libraryFileName = "library.sdf", TestSettings settings = null)
+        {
+            Settings = settings ?? new TestSettings { LastOpenedDB = Path.Combine(Directory.CreateTempSubdirectory("galrilor").FullName, libraryFileName) };
+            Container = new CompositionContainer(new AssemblyCatalog(typeof(EntityController).Assembly));
+            Container.ComposeExportedValue<IUserSettingsService>(Settings);
+            Container.ComposeExportedValue<IQuestionService>(Questions);
+            Get<EntityController>().Initialize();
+        }
+
+        public TestSettings Settings { get; }
+
+        public TestQuestions Questions { get; } = new TestQuestions();
+
+        public CompositionContainer Container { get; }
+
+        public string Folder => Path.GetDirectoryName(Settings.LastOpenedDB);
+
+        public BookLibraryEntities Entities => Get<IEntityService>().Entities;
+
+        public T Get<T>()
+        {
+            return Container.GetExportedValue<T>();
+        }
+
+        public void Dispose()
+        {
+            Get<EntityController>().Shutdown();
+            Container.Dispose();
+        }
+    }
+}
