@@ -8,12 +8,10 @@ namespace Kindlian
     /// </summary>
     public partial class App : Application
     {
-        private readonly AppBootstrapper bootstrapper;
-
         public App()
         {
             InitializeComponent();
-            bootstrapper = new AppBootstrapper();
+            new AppBootstrapper();
         }
     }
 }

@@ -23,11 +23,16 @@ namespace Kindlian.Controllers
         static EntityController()
         {
             // Entity Framework finds the SQLite provider through these, without a configuration
-            // file; the library file is made from the schema, not by Entity Framework.
+            // file and whichever configuration it loads; the library file is made from the
+            // schema, not by Entity Framework.
             DbProviderFactories.RegisterFactory("System.Data.SQLite", SQLiteFactory.Instance);
-            DbConfiguration.Loaded += (sender, e) => e.AddDependencyResolver(new SingletonDependencyResolver<DbProviderServices>(
-                (DbProviderServices)SQLiteProviderFactory.Instance.GetService(typeof(DbProviderServices)), "System.Data.SQLite"), false);
-            Database.SetInitializer<KindlianContext>(null);
+            DbConfiguration.Loaded += (sender, e) =>
+            {
+                e.AddDependencyResolver(new SingletonDependencyResolver<DbProviderServices>(
+                    (DbProviderServices)SQLiteProviderFactory.Instance.GetService(typeof(DbProviderServices)), "System.Data.SQLite"), false);
+                e.AddDependencyResolver(new SingletonDependencyResolver<IDatabaseInitializer<KindlianContext>>(
+                    new NullDatabaseInitializer<KindlianContext>()), false);
+            };
         }
 
         public KindlianContext KindlianContext { get; set; }
@@ -39,7 +44,7 @@ namespace Kindlian.Controllers
             var path = IOHelper.DatabasePath;
             if (!File.Exists(path))
                 CreateDatabase(path);
-            KindlianContext = new KindlianContext(new SQLiteConnection($"Data Source={path};Foreign Keys=True;BinaryGUID=True"), true);
+            KindlianContext = new KindlianContext(new SQLiteConnection($"Data Source={path};Foreign Keys=True;BinaryGUID=False"), true);
         }
 
         private static void CreateDatabase(string path)

@@ -46,10 +46,6 @@ namespace Kindlian.ViewModels
     {
     }
 
-    public class BookEditViewModel : Screen
-    {
-    }
-
     public class ImageSearchViewModel : Screen
     {
     }

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace Kindlian.Views
+namespace Kindlian
 {
     /// <summary>
     /// View of BookEditViewModel.
