@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
+using SoltaRia.GALRILOR.Applications;
 using SoltaRia.GALRILOR.Applications.Controllers;
 using SoltaRia.GALRILOR.Applications.Services;
 using SoltaRia.GALRILOR.Domain;
@@ -19,6 +20,8 @@ namespace Enterprise.Tests
         public void Save()
         {
         }
+
+        public ViewMode SelectedViewMode { get; set; } = ViewMode.Wrap;
     }
 
     internal class TestQuestions : IQuestionService

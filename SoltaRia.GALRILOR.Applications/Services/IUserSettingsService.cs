@@ -8,5 +8,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
         string LastOpenedDB { get; set; }
 
         void Save();
+
+        ViewMode SelectedViewMode { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Data.Entity;
 using System.Linq;
@@ -9,8 +10,9 @@ using SoltaRia.GALRILOR.Domain;
 namespace SoltaRia.GALRILOR.Applications.Services
 {
     /// <summary>
-    /// The books of the book list: the open library's books that pass the filter, and the ones
-    /// selected among them. Opening another library reloads them.
+    /// The books of the book list: the open library's books that pass the filter, by title, and
+    /// the ones selected among them (the books whose IsSelected is set). Opening another library
+    /// reloads them.
     /// </summary>
     [Export]
     public class SelectionService : Model
@@ -58,22 +60,46 @@ namespace SoltaRia.GALRILOR.Applications.Services
         }
 
         /// <summary>
-        /// Reads the books of the library again, and clears the selection.
+        /// Reads the books of the library again, and clears the selection. PropertyChanged tells
+        /// Books when they are read.
         /// </summary>
         public void Reload()
         {
+            foreach (Book book in SelectedBooks.ToList())
+            {
+                book.IsSelected = false;
+            }
             SelectedBook = null;
             SelectedBooks.Clear();
             Books.Clear();
-            if (entityService.Entities == null)
+            if (entityService.Entities != null)
+            {
+                var books = entityService.Entities.Books.Include(b => b.Authors).Include(b => b.Genres).Include(b => b.Tags)
+                    .Include(b => b.BookFiles).Include(b => b.Publisher).Include(b => b.Series).AsEnumerable();
+                foreach (Book book in (filter == null ? books : books.Where(filter)).OrderBy(b => b.Title, StringComparer.CurrentCulture))
+                {
+                    book.PropertyChanged -= BookPropertyChanged;
+                    book.PropertyChanged += BookPropertyChanged;
+                    Books.Add(book);
+                }
+            }
+            RaisePropertyChanged(nameof(Books));
+        }
+
+        private void BookPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            var book = (Book)sender;
+            if (e.PropertyName != nameof(Book.IsSelected) || book.IsSelected == SelectedBooks.Contains(book))
             {
                 return;
             }
-            var books = entityService.Entities.Books.Include(b => b.Authors).Include(b => b.Genres).Include(b => b.Tags)
-                .Include(b => b.BookFiles).Include(b => b.Publisher).Include(b => b.Series).AsEnumerable();
-            foreach (Book book in filter == null ? books : books.Where(filter))
+            if (book.IsSelected)
             {
-                Books.Add(book);
+                SelectedBooks.Add(book);
+            }
+            else
+            {
+                SelectedBooks.Remove(book);
             }
         }
     }

@@ -21,10 +21,18 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         {
             EntityService = entityService;
             Commands = shellService.Commands;
+            shellService.ShellView = view;
+            shellService.CloseCommand = new DelegateCommand(Close);
             entityService.PropertyChanged += (sender, e) => RaisePropertyChanged(nameof(Title));
         }
 
         public IEntityService EntityService { get; }
+
+        /// <summary>
+        /// The books of the list and the selected ones, which the status bar counts.
+        /// </summary>
+        [Import]
+        public SelectionService SelectionService { get; set; }
 
         public string Title => string.IsNullOrEmpty(EntityService.LibraryPath)
             ? "GALRILOR" : "GALRILOR - " + Path.GetFileNameWithoutExtension(EntityService.LibraryPath);

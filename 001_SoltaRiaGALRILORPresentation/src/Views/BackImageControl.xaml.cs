@@ -43,6 +43,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// <param name="backimage">The backimage.</param>
         public void Init(Book book, double width, double height, BitmapSource backimage)
         {
+            // A book without a back cover picture shows its description on the back image.
+            Width = width;
+            Height = height;
+            TextMaxWidth = width * 0.8;
+            backImage.Source = backimage;
+            txtDescription.Text = book.BackCoverLocationExist ? null : book.Description;
         }
         /// <summary>
         /// Gets the visual.
@@ -50,7 +56,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// <returns></returns>
         public Visual GetVisual()
         {
-            return null;
+            return BookCovers.Layout(this);
         }
     }
 }

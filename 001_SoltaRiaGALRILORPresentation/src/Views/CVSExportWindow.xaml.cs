@@ -57,10 +57,9 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Kept apart from the WPF DataContext, so setting it through IView does not change what
-        /// the XAML binds to.
+        /// The WPF DataContext, so the view model set through IView is what the XAML binds to.
         /// </summary>
-        object IView.DataContext { get; set; }
+        object IView.DataContext { get { return DataContext; } set { DataContext = value; } }
 
         private CVSExportViewModel ViewModel
         {

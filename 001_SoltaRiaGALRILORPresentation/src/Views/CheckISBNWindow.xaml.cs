@@ -64,9 +64,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Explicit implementation with its own backing store, so this value is separate from the
-        /// WPF DataContext used by bindings.
+        /// The WPF DataContext used by bindings.
         /// </summary>
-        object IView.DataContext { get; set; }
+        object IView.DataContext { get { return DataContext; } set { DataContext = value; } }
     }
 }

@@ -27,11 +27,11 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     /// Interaction logic for DataGrid.xaml
     /// </summary>
     [System.ComponentModel.Composition.Export(typeof(IDataGridPresenter))]
-    public partial class DataGrid : UserControl, IDataGridPresenter
+    public partial class DataGridPresenter : UserControl, IDataGridPresenter
     {
         private readonly Lazy<BookListViewModel> viewModel;
 
-        public DataGrid()
+        public DataGridPresenter()
         {
             InitializeComponent();
             // Resolved lazily because the DataContext is not yet set during construction. The
@@ -99,18 +99,19 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             
             switch (s)
             {
-                case "Book.bookTitle":
+                case "Title":
                     // Clearing first makes the title the only sort key instead of adding it to
                     // earlier ones.
                     listview.Items.SortDescriptions.Clear();
-                    listview.Items.SortDescriptions.Add(new SortDescription("Book.bookTitle", direction));
+                    listview.Items.SortDescriptions.Add(new SortDescription("Title", direction));
+                    e.Column.SortDirection = direction;
                     e.Handled = true;
                     break;
 
                 // Marking these handled stops the DataGrid's own sort, so clicking author or
                 // publisher headers does not reorder rows.
-                case "Book.authorsName": e.Handled = true; break;
-                case "Book.publisherName": e.Handled = true; break;
+                case "AuthorsLine": e.Handled = true; break;
+                case "Publisher.Name": e.Handled = true; break;
                 // Any other column uses the DataGrid's built-in sorting.
                 default: e.Handled = false; break;
             }
@@ -145,15 +146,15 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             {
                 // A width of 0 marks a hidden column. Showing it restores a fixed width of 80, not
                 // its earlier width.
-                if (((GridViewColumn)icColumnList.SelectedItem).Width == 0.0)
-                    ((GridViewColumn)icColumnList.SelectedItem).Width = 80;
+                if (((DataGridColumn)icColumnList.SelectedItem).Width == 0.0)
+                    ((DataGridColumn)icColumnList.SelectedItem).Width = 80;
             }
         }
         private void btnHide_Click(object sender, RoutedEventArgs e)
         {
             if (icColumnList.SelectedItem != null)
             {
-                ((GridViewColumn)icColumnList.SelectedItem).Width = 0.0;
+                ((DataGridColumn)icColumnList.SelectedItem).Width = 0.0;
             }
         }
 
@@ -187,8 +188,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                 if (listview.SelectedItems.Count >= 1)
                 {
                     listview.UnselectAll();
-                    // Ctrl+Up clears the selection and selects index 1, the second row.
-                    listview.SelectedIndex = 1;
+                    // Ctrl+Up clears the selection and selects the first row.
+                    listview.SelectedIndex = 0;
                 }
             }
             if (e.Key == Key.Left)

@@ -77,7 +77,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             Close();
         }
 
-        object IView.DataContext { get; set; }
+object IView.DataContext { get { return DataContext; } set { DataContext = value; } }
 
        
     }

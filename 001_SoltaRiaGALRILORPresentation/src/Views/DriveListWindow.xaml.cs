@@ -27,8 +27,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         private DriveListViewModel ViewModel
         {
-            // Null until IView.DataContext holds a DriveListViewModel, because this reads the
-            // explicit IView property, not the WPF DataContext.
+            // Null until the DataContext holds a DriveListViewModel.
             get { return ((IView)this).DataContext as DriveListViewModel; }
         }
         /// <summary>
@@ -59,9 +58,9 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// This backing value is the one the ViewModel property reads.
+        /// The WPF DataContext, which the ViewModel property reads.
         /// </summary>
-        object IView.DataContext { get; set; }
+        object IView.DataContext { get { return DataContext; } set { DataContext = value; } }
 
         /// <summary>
         /// Intentionally empty, so keys pressed in the list get no special handling.

@@ -29,6 +29,13 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// <param name="height">The height.</param>
         public void Init(Book book, double width, double height)
         {
+            // A book without a cover picture gets a plain cover with its title and authors.
+            Width = width;
+            Height = height;
+            coverImage.Source = BookCovers.Load(book.FrontCoverLocation, book.Thumb);
+            txtTitle.Text = book.Title;
+            txtAuthors.Text = book.AuthorsLine;
+            titlePanel.Visibility = coverImage.Source == null ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
         }
 
         /// <summary>
@@ -37,7 +44,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// <returns></returns>
         public Visual GetVisual()
         {
-            return null;
+            return BookCovers.Layout(this);
         }
     }
 }

@@ -6,7 +6,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
     using SoltaRia.GALRILOR.Applications;
     using SoltaRia.GALRILOR.Applications.ViewModels;
-    using SoltaRia.GALRILOR.Domain.Core;
 
     using NLog;
 

@@ -12,7 +12,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using SoltaRia.GALRILOR.Applications.Properties;
     using SoltaRia.GALRILOR.Applications.Views;
     using SoltaRia.GALRILOR.Resources;
-    using SoltaRia.GALRILOR.Applications.ReaderService;
 
     /// <summary>
     /// Interaction logic for ListViewPresenter.xaml

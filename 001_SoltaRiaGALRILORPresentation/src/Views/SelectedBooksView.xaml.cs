@@ -3,12 +3,10 @@ using System.Windows.Controls;
 
 using SoltaRia.GALRILOR.Applications.Views;
 using System.Windows;
-using SoltaRia.GALRILOR.Controls;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Domain;
 using SoltaRia.GALRILOR.Presentation.Properties;
 using Microsoft.Win32;
-using SoltaRia.GALRILOR.Properties;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
 {

@@ -1,9 +1,7 @@
 using SoltaRia.GALRILOR.Applications;
-using SoltaRia.GALRILOR.Applications.Models;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Domain;
-using SoltaRia.GALRILOR.Domain.DTO;
 using SoltaRia.GALRILOR.Presentation.Services;
 using System;
 using System.Collections.Generic;
@@ -55,6 +53,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         private bool IsInit;
         private GeometryModel3D baseModel;
         private int i_cb;
+        private int max;
+        private int index;
 
         #endregion
 
@@ -63,6 +63,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         public WallPresenter()
         {
             InitializeComponent();
+            viewModel = new Lazy<BookListViewModel>(() => System.Waf.Applications.ViewHelper.GetViewModel<BookListViewModel>(this));
         }
         #endregion
 
@@ -74,17 +75,16 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         public void UpdateSort()
         {
             // This only reads models already in modelPanel, so call it after UpdateRows has filled
-            // the panel. With no models it returns without changing the settings.
+            // the panel. With no models it returns without changing the maximum.
             IEnumerable<ModelUIElement3D> Props3D = modelPanel.Children.OfType<ModelUIElement3D>();
             if (!Props3D.Any())
                 return;
             double maxcolumn = Props3D.Max(mod => mod.Model.Bounds.X);
             double mincolumn = Props3D.Min(mod => mod.Model.Bounds.X);
-            // The maximum is built by joining digit strings, not by adding numbers. With a largest
-            // X of 9 and a smallest X of -3, the text is "9" followed by "3", which is 93, and 93
-            // - 12 gives 81.
-            ViewModels.SettingsViewModel.GetInstance().Max = int.Parse(string.Format("{0}{1}", Math.Ceiling(maxcolumn).ToString(), Math.Ceiling(Math.Abs(mincolumn)).ToString())) - 12;
-            ViewModels.SettingsViewModel.GetInstance().Index = int.Parse(string.Format("{0}{1}", Math.Ceiling(Math.Abs(mincolumn)).ToString(), Math.Ceiling(Math.Abs(maxcolumn) - 12).ToString()));
+            // The maximum adds the columns right and left of the centre: with a largest X of 9 and a
+            // smallest X of -3 it is 9 + 3 - 12 = 0.
+            this.max = (int)(Math.Ceiling(maxcolumn) + Math.Ceiling(Math.Abs(mincolumn))) - 12;
+            this.index = (int)(Math.Ceiling(Math.Abs(mincolumn)) + Math.Ceiling(Math.Abs(maxcolumn) - 12));
         }
 
         private void WallPresenterLoaded(object sender, RoutedEventArgs e)
@@ -94,9 +94,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             this.Loaded -= WallPresenterLoaded;
             this.viewModel.Value.PropertyChanged += ValuePropertyChanged;
             this.viewModel.Value.Books.CollectionChanged += WallPresenterCollectionChanged;
-            ViewModels.CategoriesViewModel.GetInstance().MainView = this.viewModel.Value;
-            // Each load of the wall starts a new session id.
-            ApplicationServices.SessionID = Guid.NewGuid().ToString();
             this.Focusable = true;
             this.Focus();
         }
@@ -111,7 +108,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         public void InitWallPresenter()
         {
-            SettingsViewModel.GetInstance().WallPresenter3D = this;
             this.pb.Value = 0;
             // Maximum is the book count at init time, so books added afterwards are not counted.
             this.pb.Maximum = this.viewModel.Value.Books.Count;
@@ -149,25 +145,23 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         public void UpdateRows()
         {
-            // When this test passes, the wall is not rebuilt. The only change is that each cover's
-            // Visible flag is copied from the matching book in the view model.
-            if (lstBooks_Id != null && lstBooks_Id.Equals(this.viewModel.Value.Books.Select(s => s.Book.Book_Id).ToList()))
+            // When the books are the same, the wall is not rebuilt. The only change is that each
+            // cover's IsSelected flag is copied from the matching book in the view model.
+            if (lstBooks_Id != null && lstBooks_Id.SequenceEqual(this.viewModel.Value.Books.Select(s => s.BookId)))
             {
                 foreach (ModelUIElement3D item in modelPanel.Children)
                 {
-                    // This cast chain assumes that each material's brush is a VisualBrush whose
-                    // visual is a Border wrapping a WrapPanel. A model built any other way throws
-                    // InvalidCastException here.
-                    Border br = (Border)((VisualBrush)((DiffuseMaterial)((GeometryModel3D)item.Model).Material).Brush).Visual;
-                    if (((WrapPanel)br.Child).Tag != null)
+                    // Only a cover whose brush shows a Border wrapping a WrapPanel carries its book.
+                    Border br = ((VisualBrush)((DiffuseMaterial)((GeometryModel3D)item.Model).Material).Brush).Visual as Border;
+                    if (br != null && ((WrapPanel)br.Child).Tag != null)
                     {
-                        ((Book)((WrapPanel)br.Child).Tag).Visible = this.viewModel.Value.Books.Where(v => ((Book)((WrapPanel)br.Child).Tag).Book_Id.Equals(v.Book.Book_Id)).FirstOrDefault().Book.Visible;
+                        ((Book)((WrapPanel)br.Child).Tag).IsSelected = this.viewModel.Value.Books.Where(v => ((Book)((WrapPanel)br.Child).Tag).BookId.Equals(v.BookId)).FirstOrDefault().IsSelected;
                     }
                 }
                 return;
             }
 
-            lstBooks_Id = this.viewModel.Value.Books.Select(s => s.Book.Book_Id).ToList();
+            lstBooks_Id = this.viewModel.Value.Books.Select(s => s.BookId).ToList();
             modelPanel.Children.Clear();
             container.Children.Clear();
             if (this.viewModel.Value.Books != null)
@@ -182,25 +176,24 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                     modelPanel.Children.Add(CreateModel(row, col));
                     // The percentage is shifted down by 10, so the loop stays below the fixed 90
                     // set afterwards. For example, j = 50 of 100 shows 40.
-                    application.Window.ProgressBarValue = (int)((100 * j) / this.viewModel.Value.Books.Count - 10);
+                    pb.Value = (int)((100 * j) / this.viewModel.Value.Books.Count - 10);
                 }
             }
-            application.Window.ProgressBarValue = 90;
+            pb.Value = 90;
             // Setting Maximum can coerce Value and raise ValueChanged. The flag makes
             // slideImages_ValueChanged return early during that change.
             this.LOCK_SETMAX = true;
-            // Max here is the value already stored in the settings. UpdateSort below recomputes it
+            // max here is the value the last UpdateSort computed. UpdateSort below recomputes it
             // only after the slider has been set.
-            this.slideImages.Maximum = ViewModels.SettingsViewModel.GetInstance().Max;
+            this.slideImages.Maximum = this.max;
             this.LOCK_SETMAX = false;
-            ViewModels.SettingsViewModel.GetInstance().UpdateFilters = false;
             UpdateSort();
             // The right-hand columns are added before the left-hand ones, and both run after
             // UpdateSort, so the sort values come from the rebuilt panel alone.
             CreateRightColumn();
             CreateLeftColumn();
-            application.Window.ProgressBarValue = 0;
-            application.Window.ProcessIndicatorIsIndeterminate = false;
+            pb.Value = 0;
+            pb.IsIndeterminate = false;
             // A full collection follows a rebuild, because cleared models hold brushes and
             // bitmaps.
             GC.Collect();
@@ -214,13 +207,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             // A clone is taken so that setting Material and BackMaterial never alters the shared
             // base model.
             GeometryModel3D m3 = this.BaseModel.Clone();
-            System.Windows.Size size = new System.Windows.Size(ApplicationServices.Settings.BookWindowDimentionX, ApplicationServices.Settings.BookWindowDimentionY);
-            // Control type 1 is used for the front face and type 0 for the back. When a configured
-            // dimension is not positive, the fallback size is 210x310 for the front and 215x315
-            // for the back.
-            FrameworkElement el = application.Window.GetControl(1, this.viewModel.Value.Books[row + (col * MAX_ITEMSCOUNT)].Book, size.Width > 0 ? (int)size.Width : 210, size.Height > 0 ? (int)size.Height : 310);
-            m3.Material = new DiffuseMaterial(GetVisualBrushItem(((Image)el).Source as BitmapImage, col, row, this.viewModel.Value.Books[row + (col * MAX_ITEMSCOUNT)].Book));
-            FrameworkElement el2 = application.Window.GetControl(0, this.viewModel.Value.Books[row + (col * MAX_ITEMSCOUNT)].Book, size.Width > 0 ? (int)size.Width : 215, size.Height > 0 ? (int)size.Height : 315);
+            System.Windows.Size size = new System.Windows.Size();
+            // Control type 1 is used for the front face and type 0 for the back. No cover size is
+            // configured, so the size is 210x310 for the front and 215x315 for the back.
+            FrameworkElement el = BookCovers.GetControl(1, this.viewModel.Value.Books[row + (col * MAX_ITEMSCOUNT)], size.Width > 0 ? (int)size.Width : 210, size.Height > 0 ? (int)size.Height : 310);
+            m3.Material = new DiffuseMaterial(GetVisualBrushItem(((Image)el).Source as BitmapImage, col, row, this.viewModel.Value.Books[row + (col * MAX_ITEMSCOUNT)]));
+            FrameworkElement el2 = BookCovers.GetControl(0, this.viewModel.Value.Books[row + (col * MAX_ITEMSCOUNT)], size.Width > 0 ? (int)size.Width : 215, size.Height > 0 ? (int)size.Height : 315);
             m3.BackMaterial = new DiffuseMaterial(GetVisualBrushItemBack(((Image)el2).Source as BitmapImage, 0, 0));
             m.Model = m3;
             return m;
@@ -246,8 +238,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                     g.Positions.Add(new Point3D(-1, 2, 0.0));
                     g.TriangleIndices = new Int32Collection(new[] { 0, 1, 2, 2, 3, 0 });
                     g.TextureCoordinates = new PointCollection(new[] { new Point(0, 0), new Point(1, 0), new Point(1, 1), new Point(0, 1) });
-                    SoltaRia.GALRILOR.Applications.ViewModels.SettingsViewModel s = ViewModels.SettingsViewModel.GetInstance();
-                    DiffuseMaterial mat = new DiffuseMaterial(new ImageBrush(s.GetDefaultImageInformation()));
+                    DiffuseMaterial mat = new DiffuseMaterial(new ImageBrush(BookCovers.NoPicture));
                     this.baseModel = new GeometryModel3D(g, mat);
                 }
 
@@ -259,25 +250,25 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             // Rows 0 to 2 get control type 0 and also reset i_cb to 0. Lower rows get type 1.
             int i = row < 3 ? i_cb = 0 : 1;
-            Image el = application.Window.GetControl(i, null, 200, 300) as Image;
+            Image el = BookCovers.GetControl(i, null, 200, 300) as Image;
             int i2 = el.WindowEventType();
-            System.Windows.Size size = new System.Windows.Size(ApplicationServices.Settings.BookWindowDimentionX, ApplicationServices.Settings.BookWindowDimentionY);
+            System.Windows.Size size = new System.Windows.Size();
             el.Width = size.Width > 0 ? size.Width : 210;
             el.Height = size.Height > 0 ? size.Height : 310;
             if (i2 > 0)
                 el.PreviewMouseRightButtonDown += new MouseButtonEventHandler(delegate (object sender2, MouseButtonEventArgs e2)
                 {
                     Book book = ((FrameworkElement)sender2).Tag as Book;
-                    Guid bookid = book != null ? book.Book_Id : Guid.Empty;
+                    Guid bookid = book != null ? book.BookId : Guid.Empty;
                     // Clicks are ignored on placeholder images, whose source contains
                     // "image_nopicture", and on the book that is already selected.
                     if (el.Source != null && el.Source.ToString().ToLower().IndexOf("image_nopicture") < 0 && this.CurrentSelectedBook_Id != bookid)
                     {
                         if (i2 == 1)
                         {
-                            this.viewModel.Value.SelectedBook = this.viewModel.Value.Books.Where(b => b.Book.Book_Id.Equals(bookid)).FirstOrDefault();
+                            this.viewModel.Value.SelectedBook = this.viewModel.Value.Books.Where(b => b.BookId.Equals(bookid)).FirstOrDefault();
                             this.CurrentSelectedBook_Id = bookid;
-                            application.Books.DoEvent("doopenbook", this.CurrentSelectedBook_Id.ToString());
+                            this.viewModel.Value.OpenCommand.Execute(this.viewModel.Value.SelectedBook);
                         }
                     }
                 });
@@ -296,7 +287,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         private Border CreateBorder(int col, int row)
         {
             Border image = new Border();
-            System.Windows.Size size = new System.Windows.Size(ApplicationServices.Settings.BookWindowDimentionX, ApplicationServices.Settings.BookWindowDimentionY);
+            System.Windows.Size size = new System.Windows.Size();
             image.Width = size.Width > 0 ? size.Width : 210;
             image.Height = size.Height > 0 ? size.Height : 310;
             return image;
@@ -305,7 +296,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         private Border CreateBorderReflection(FrameworkElement bord, int col, int row)
         {
             Border border = new Border();
-            System.Windows.Size size = new System.Windows.Size(ApplicationServices.Settings.BookWindowDimentionX, ApplicationServices.Settings.BookWindowDimentionY);
+            System.Windows.Size size = new System.Windows.Size();
             border.Width = size.Width > 0 ? size.Width : 210;
             border.Height = size.Height > 0 ? size.Height : 340;
             border.Background = new SolidColorBrush(Color.FromArgb(35, 255, 255, 255));
@@ -325,14 +316,14 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             if (i2 > 0)
                 image2.PreviewMouseRightButtonDown += new MouseButtonEventHandler(delegate (object sender2, MouseButtonEventArgs e2)
                 {
-                    Guid bookid = aembook != null ? aembook.Book_Id : Guid.Empty;
+                    Guid bookid = aembook != null ? aembook.BookId : Guid.Empty;
                     if (image2.Source != null && image2.Source.ToString().ToLower().IndexOf("image_nopicture") < 0 && this.CurrentSelectedBook_Id != bookid)
                     {
                         if (i2 == 1)
                         {
-                            this.viewModel.Value.SelectedBook = this.viewModel.Value.Books.Where(b => b.Book.Book_Id.Equals(bookid)).FirstOrDefault();
+                            this.viewModel.Value.SelectedBook = this.viewModel.Value.Books.Where(b => b.BookId.Equals(bookid)).FirstOrDefault();
                             this.CurrentSelectedBook_Id = bookid;
-                            application.Books.DoEvent("doopenbook", this.CurrentSelectedBook_Id.ToString());
+                            this.viewModel.Value.OpenCommand.Execute(this.viewModel.Value.SelectedBook);
                         }
                     }
                 });
@@ -403,9 +394,15 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             this.CaptureMouse();
         }
 
+        protected override void OnMouseUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseUp(e);
+            this.ReleaseMouseCapture();
+        }
+
         private void slideZoom_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            foreach (ModelUIElement3D model in this.container.Children.OfType<ModelUIElement3D>())
+            foreach (ModelUIElement3D model in this.modelPanel.Children.OfType<ModelUIElement3D>())
             {
                 Transform3DGroup group = new Transform3DGroup();
                 Rect3D r = model.Model.Bounds;
@@ -464,7 +461,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             if (!(pos.X < (this.ActualWidth / 2) + (container.ActualWidth / 2) && pos.X > (this.ActualWidth / 2) - (container.ActualWidth / 2)))
             {
                 int offset = pos.X > (this.ActualWidth / 2) + (container.ActualWidth / 2) ? 1 : -1;
-                application.Books.DoEvent("donavigate", (offset == 1) ? ApplicationServices.LanguageServices.Telerik_NotificationLabel_ArrowBooks(offset, ApplicationServices.Settings.BooksCaption) : ApplicationServices.LanguageServices.Telerik_NotificationLabel_ArrowBooks(offset, ApplicationServices.Settings.BooksCaption));
+                // The wall moves one column, three units, that way.
+                this.contTrans.OffsetX -= offset * 3;
             }
             double offset2 = pos.X > (this.ActualWidth / 2) + (container.ActualWidth / 2) ? 0.2f : -0.2f;
 
@@ -651,10 +649,10 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             if (selectitem is FrameworkElement && ((FrameworkElement)selectitem).Tag is Book)
             {
                 // SelectedBook becomes null when no book in the list has the tagged id.
-                this.viewModel.Value.SelectedBook = this.viewModel.Value.Books.Where(b => b.Book.Book_Id.Equals(((Book)((FrameworkElement)selectitem).Tag).Book_Id)).FirstOrDefault();
-                this.CurrentSelectedBook_Id = ((Book)((FrameworkElement)selectitem).Tag).Book_Id;
-                Audit.WriteMessage("Opening book: [{0}], 'wallpresenter'", this.CurrentSelectedBook_Id);
-                application.Books.DoEvent3("doopenbook", this.CurrentSelectedBook_Id.ToString());
+                this.viewModel.Value.SelectedBook = this.viewModel.Value.Books.Where(b => b.BookId.Equals(((Book)((FrameworkElement)selectitem).Tag).BookId)).FirstOrDefault();
+                this.CurrentSelectedBook_Id = ((Book)((FrameworkElement)selectitem).Tag).BookId;
+                NLog.LogManager.GetCurrentClassLogger().Info("Opening book: [{0}], 'wallpresenter'", this.CurrentSelectedBook_Id);
+                this.viewModel.Value.OpenCommand.Execute(this.viewModel.Value.SelectedBook);
             }
         }
     }

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.ComponentModel.Composition;
-using Localization;
 using SoltaRia.GALRILOR.Applications.Views.BookPresenter;
 
 

@@ -3,6 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Waf.Applications;
 
+using System.Windows.Media.Media3D;
+using SoltaRia.GALRILOR.Applications.ViewModels.BookPresenter;
 using SoltaRia.GALRILOR.Applications.Views.BookPresenter;
 
 namespace SoltaRia.GALRILOR.Presentation.Views.BookPresenter
@@ -29,11 +31,18 @@ namespace SoltaRia.GALRILOR.Presentation.Views.BookPresenter
         {
         }
 
+        /// <summary>
+        /// Shows the model of the 3D view over the whole screen until Esc is pressed.
+        /// </summary>
         public void ShowDialog(object owner)
         {
+            Owner = owner as Window;
+            fullModel.Content = ViewHelper.GetViewModel<Book3DViewModel>(this)?.Model as Model3D;
+            ShowDialog();
         }
         void IFullScreen3DView.Close()
         {
+            Close();
         }
     }
 }

@@ -27,15 +27,14 @@ namespace SoltaRia.GALRILOR.Presentation.Views.BookPresenter
         /// </summary>
         object IView.DataContext
         {
-            // The explicit IView.DataContext always reads null and ignores assignments, so a model
-            // set through the interface never reaches the bindings.
             get
             {
-                return null;
+                return DataContext;
             }
 
             set
             {
+                DataContext = value;
             }
         }
     }

@@ -2,13 +2,10 @@ using System.ComponentModel.Composition;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.DataVisualization.Charting;
-using System.Windows.Interactivity;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.Controls;
 using System;
 using System.Windows.Media.Imaging;
-using SoltaRia.GALRILOR.Applications.ViewModels.Bookshelf;
 using System.Windows.Controls.Primitives;
 using MouseButtons = System.Windows.Forms.MouseButtons;
 using System.Windows.Media;
@@ -132,17 +129,18 @@ namespace SoltaRia.GALRILOR.Presentation.Views.BooksView
 
 		public void FocusFirstControl()
 		{
-			// ApplyTemplate makes the list's template parts exist; it moves no keyboard focus.
-			listview.ApplyTemplate();
+			listview.Focus();
 		}
 
 		public void SelectBook(object selecteditem)
 		{
+			listview.SelectedItem = selecteditem;
+			listview.ScrollIntoView(selecteditem);
 		}
 
 		public void SelectAll()
 		{
-			listview.ApplyTemplate();
+			listview.SelectAll();
 		}
 
 		#endregion
@@ -163,12 +161,10 @@ namespace SoltaRia.GALRILOR.Presentation.Views.BooksView
 		}
 
 		/// <summary>
-		/// Items.Clear throws InvalidOperationException when ItemsSource is in use; it only works
-		/// while the list holds its items directly.
+		/// Shows the bound books again.
 		/// </summary>
 		public void RefreshItems()
 		{
-			listview.Items.Clear();
 			listview.Items.Refresh();
 			listview.ApplyTemplate();
 		}
@@ -227,8 +223,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views.BooksView
 				throw new ApplicationException
 					(
 					"ItemContainerGenerator in ExtendedListView.cs should not be null at this point");
-			// The handler is added on every Loaded event, so a list that is loaded again gets it
-			// once more.
+			// Removed first, so that a list that is loaded again gets the handler only once.
+			listview.ItemContainerGenerator.StatusChanged -= ItemContainerGeneratorStatusChanged;
 			listview.ItemContainerGenerator.StatusChanged += ItemContainerGeneratorStatusChanged;
 		}
 

@@ -6,7 +6,7 @@ using System.Windows.Media;
 using System.Windows.Media.Media3D;
 using SoltaRia.GALRILOR.Applications.Views.BookPresenter;
 using Point3D = System.Windows.Media.Media3D.Point3D;
-using SoltaRia.GALRILOR.Applications.Framework.ViewFramework;
+using SoltaRia.GALRILOR.Applications.ViewModels.BookPresenter;
 using SoltaRia.GALRILOR.Domain;
 using SoltaRia.GALRILOR.Presentation.Properties;
 
@@ -78,10 +78,36 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Controls
         }
 
         /// <summary>
-        /// Does nothing by default; subclasses override it to size the model.
+        /// Builds the model, a box of the book's size (a CD case's for an album) with the covers
+        /// on its front, back and spine and the pages on its other sides.
         /// </summary>
         public virtual void ResizeBook(Book book, bool isAlbum)
         {
+            var size = Book3DViewModel.ModelSize(book, isAlbum);
+            double w = size.Width / 2, h = size.Height / 2, d = size.Depth / 2;
+            Model = new Model3DGroup();
+            Model.Children.Add(Face(new Point3D(-w, -h, d), new Point3D(w, -h, d), new Point3D(w, h, d), new Point3D(-w, h, d), FrontCover));
+            Model.Children.Add(Face(new Point3D(w, -h, -d), new Point3D(-w, -h, -d), new Point3D(-w, h, -d), new Point3D(w, h, -d), BackCover));
+            Model.Children.Add(Face(new Point3D(-w, -h, -d), new Point3D(-w, -h, d), new Point3D(-w, h, d), new Point3D(-w, h, -d), SpineCover));
+            Model.Children.Add(Face(new Point3D(w, -h, d), new Point3D(w, -h, -d), new Point3D(w, h, -d), new Point3D(w, h, d), Brushes.WhiteSmoke));
+            Model.Children.Add(Face(new Point3D(-w, h, d), new Point3D(w, h, d), new Point3D(w, h, -d), new Point3D(-w, h, -d), Brushes.WhiteSmoke));
+            Model.Children.Add(Face(new Point3D(-w, -h, -d), new Point3D(w, -h, -d), new Point3D(w, -h, d), new Point3D(-w, -h, d), Brushes.WhiteSmoke));
+        }
+
+        /// <summary>
+        /// A side of the box, its corners given counter-clockwise from the bottom left as seen
+        /// from outside.
+        /// </summary>
+        private static GeometryModel3D Face(Point3D a, Point3D b, Point3D c, Point3D d, Brush brush)
+        {
+            var mesh = new MeshGeometry3D
+            {
+                Positions = new Point3DCollection { a, b, c, d },
+                TriangleIndices = new Int32Collection { 0, 1, 2, 0, 2, 3 },
+                TextureCoordinates = new PointCollection { new System.Windows.Point(0, 1), new System.Windows.Point(1, 1), new System.Windows.Point(1, 0), new System.Windows.Point(0, 0) }
+            };
+            var material = new DiffuseMaterial(brush);
+            return new GeometryModel3D(mesh, material) { BackMaterial = material };
         }
 
         #endregion

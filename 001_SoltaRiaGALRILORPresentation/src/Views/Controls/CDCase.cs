@@ -60,11 +60,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Controls
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return (ImageSource)GetValue(ThumbProperty);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                SetValue(ThumbProperty, value);
             }
         }
     }

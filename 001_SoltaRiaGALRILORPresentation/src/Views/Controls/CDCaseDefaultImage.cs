@@ -34,7 +34,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Controls
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return this.txtTitle;
             }
         }
     }

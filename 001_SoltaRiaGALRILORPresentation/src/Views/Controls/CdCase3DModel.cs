@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using System.Windows.Media;
 using SoltaRia.GALRILOR.Applications.Views.BookPresenter;
 using SoltaRia.GALRILOR.Domain;
-using SoltaRia.GALRILOR.Resources.Image;
 
 namespace SoltaRia.GALRILOR.Presentation.Views.Controls
 {
@@ -27,11 +26,11 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Controls
         }
 
         /// <summary>
-        /// Does nothing here, the same as the base.
+        /// A CD case has the size of an album, whatever the book's size.
         /// </summary>
         public override void ResizeBook(Book book,bool isAlbum)
         {
-           
+            base.ResizeBook(book, true);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using SoltaRia.GALRILOR.Applications.Views.BookPresenter;
 using SoltaRia.GALRILOR.Domain;
-using SoltaRia.GALRILOR.Resources.Image;
 
 namespace SoltaRia.GALRILOR.Presentation.Views.Controls
 {

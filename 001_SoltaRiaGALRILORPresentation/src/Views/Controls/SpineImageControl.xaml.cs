@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using SoltaRia.GALRILOR.Applications.Services;
-using SoltaRia.GALRILOR.Applications.ViewModel.BookVm;
 
 namespace SoltaRia.GALRILOR.Presentation.Views.Controls
 {
