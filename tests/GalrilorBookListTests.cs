@@ -236,6 +236,11 @@ namespace Enterprise.Tests
                 Assert.Equal(3, bookList.SelectedBooks.Count);
                 Assert.Contains("SelectAll", grid.Calls);
 
+                bookList.SelectOnly(bookList.Books[1]);
+
+                Assert.Same(bookList.Books[1], Assert.Single(bookList.SelectedBooks));
+                Assert.Same(bookList.Books[1], bookList.SelectedBook);
+
                 bookList.RefreshCommand.Execute(null);
 
                 Assert.Empty(bookList.SelectedBooks);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
+using System.Linq;
 using System.Waf.Applications;
 using System.Windows.Input;
 using SoltaRia.GALRILOR.Applications.Services;
@@ -174,6 +175,19 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
                 book.IsSelected = true;
             }
             activePresenter.SelectAll();
+        }
+
+        /// <summary>
+        /// Makes the book the only one selected.
+        /// </summary>
+        public void SelectOnly(Book book)
+        {
+            foreach (Book selected in SelectedBooks.ToList())
+            {
+                selected.IsSelected = false;
+            }
+            book.IsSelected = true;
+            SelectedBook = book;
         }
 
         private void ShowPresenter(ViewMode mode)

@@ -215,6 +215,14 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             FrameworkElement el2 = BookCovers.GetControl(0, this.viewModel.Value.Books[row + (col * MAX_ITEMSCOUNT)], size.Width > 0 ? (int)size.Width : 215, size.Height > 0 ? (int)size.Height : 315);
             m3.BackMaterial = new DiffuseMaterial(GetVisualBrushItemBack(((Image)el2).Source as BitmapImage, 0, 0));
             m.Model = m3;
+            // A click on a cover selects its book, a double click opens it.
+            Book book = this.viewModel.Value.Books[row + (col * MAX_ITEMSCOUNT)];
+            m.MouseLeftButtonDown += (sender, e) =>
+            {
+                this.viewModel.Value.SelectOnly(book);
+                if (e.ClickCount == 2)
+                    this.viewModel.Value.OpenCommand.Execute(book);
+            };
             return m;
         }
 
