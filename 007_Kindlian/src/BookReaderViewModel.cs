@@ -3,6 +3,8 @@ using MeltaDex.Reader.ViewModels;
 using Caliburn.Micro;
 
 using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Kindlian
 {
@@ -34,7 +36,7 @@ namespace Kindlian
             base.OnViewLoaded(view);
         }
 
-        protected override void OnDeactivate(bool close)
+        protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
         {
             if (ActiveItem is BaseBookViewModel baseBookViewModel)
                 baseBookViewModel.SaveBookInfo();
@@ -42,7 +44,7 @@ namespace Kindlian
             if (ActiveItem is ImageBookViewModel imageBookViewModel)
                 imageBookViewModel.ImagePanelViewModel?.SaveBookInfo();
 
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
         }
 
         #endregion //Overriden
