@@ -26,7 +26,7 @@ namespace MeltaDex.ReaderService.EpubLibrary
         protected override void Load()
         {
             ZipFile.ExtractToDirectory(FilePath, TempFolder, true);
-            var opfPath = (string)Named(LoadXml("META-INF/container.xml"), "rootfile").First().Attribute("full-path");
+            var opfPath = PackagePath(LoadXml("META-INF/container.xml"));
             var opf = LoadXml(opfPath);
             var items = Named(opf, "item").ToDictionary(i => (string)i.Attribute("id"));
             string Href(XElement item) => Resolve(opfPath, (string)item.Attribute("href"));
@@ -110,7 +110,15 @@ namespace MeltaDex.ReaderService.EpubLibrary
             }
         }
 
-        static IEnumerable<XElement> Named(XContainer container, string localName)
+        /// <summary>
+        /// The package document's path in the book, as META-INF/container.xml names it.
+        /// </summary>
+        public static string PackagePath(XContainer container)
+        {
+            return (string)Named(container, "rootfile").First().Attribute("full-path");
+        }
+
+        public static IEnumerable<XElement> Named(XContainer container, string localName)
         {
             return container.Descendants().Where(e => e.Name.LocalName == localName);
         }

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using SoltaRia.GALRILOR.Domain;
 using System.ComponentModel.Composition;
-using WPFSpark;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
 {
@@ -42,7 +41,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         void IEpubPropertiesView.Close()
         {
-           
+            Close();
         }       
     }
 }

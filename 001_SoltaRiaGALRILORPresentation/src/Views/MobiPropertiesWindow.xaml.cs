@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using SoltaRia.GALRILOR.Domain;
 using System.ComponentModel.Composition;
-using WPFSpark;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
 {
@@ -39,7 +38,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
        
         void IMobiPropertiesView.Close()
         {
-            
+            Close();
         }       
     }
 }

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using SoltaRia.GALRILOR.Domain;
 using System.ComponentModel.Composition;
-using WPFSpark;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
 {
@@ -36,7 +35,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
         void ISequenceTypeView.Close()
         {
-           
+            Close();
         }
 
      

@@ -32,7 +32,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
 
         public void ShowDialog(object owner)
         {
-           
+            Owner = (Window)owner;
+            ShowDialog();
         }
 
         #region IAuthorTypeView Members

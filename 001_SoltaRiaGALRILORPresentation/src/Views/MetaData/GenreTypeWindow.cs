@@ -16,17 +16,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
     /// the interface, not this class.
     /// </summary>
     [PartCreationPolicy(CreationPolicy.NonShared), Export(typeof(IGenreTypeView))]
-    public class GenreTypeWindow : Window, IGenreTypeView, IView, IComponentConnector
+    public partial class GenreTypeWindow : Window, IGenreTypeView, IView, IComponentConnector
     {
-        /// <summary>
-        /// The generated loader sets this flag so that InitializeComponent loads the markup only
-        /// once per instance.
-        /// </summary>
-        private bool _contentLoaded;
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GenreTypeWindow()
         {
+            InitializeComponent();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -37,21 +32,14 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowDialog(object owner)
         {
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), EditorBrowsable(EditorBrowsableState.Never), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
+            Owner = (Window)owner;
+            ShowDialog();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IGenreTypeView.Close()
         {
+            Close();
         }
 
        
@@ -64,11 +52,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return DataContext;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                DataContext = value;
             }
         }
     }

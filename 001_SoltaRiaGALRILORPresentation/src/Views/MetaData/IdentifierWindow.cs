@@ -15,17 +15,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
     /// Callers get it as IIdentifierView through MEF, so the concrete type stays replaceable.
     /// </summary>
     [PartCreationPolicy(CreationPolicy.NonShared), Export(typeof(IIdentifierView))]
-    public class IdentifierWindow : Window, IIdentifierView, IView, IComponentConnector
+    public partial class IdentifierWindow : Window, IIdentifierView, IView, IComponentConnector
     {
-        /// <summary>
-        /// Set by the generated loader so that a second InitializeComponent call does not parse the
-        /// markup again.
-        /// </summary>
-        private bool _contentLoaded;
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IdentifierWindow()
         {
+            InitializeComponent();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -36,21 +31,14 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowDialog(object owner)
         {
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), EditorBrowsable(EditorBrowsableState.Never), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
+            Owner = (Window)owner;
+            ShowDialog();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IIdentifierView.Close()
         {
+            Close();
         }
 
         
@@ -63,11 +51,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return DataContext;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                DataContext = value;
             }
         }
     }

@@ -15,17 +15,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
     /// again after it is closed. Consumers depend on IPersonView alone.
     /// </summary>
     [PartCreationPolicy(CreationPolicy.NonShared), Export(typeof(IPersonView))]
-    public class PersonWindow : Window, IPersonView, IView, IComponentConnector
+    public partial class PersonWindow : Window, IPersonView, IView, IComponentConnector
     {
-        /// <summary>
-        /// The generated loader keeps this flag so that the markup is loaded at most once for each
-        /// window instance.
-        /// </summary>
-        private bool _contentLoaded;
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PersonWindow()
         {
+            InitializeComponent();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -36,22 +31,15 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowDialog(object owner)
         {
+            Owner = (Window)owner;
+            ShowDialog();
         }
 
-
-        [MethodImpl(MethodImplOptions.NoInlining), GeneratedCode("PresentationBuildTasks", "4.0.0.0"), DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), EditorBrowsable(EditorBrowsableState.Never), GeneratedCode("PresentationBuildTasks", "4.0.0.0"), DebuggerNonUserCode]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IPersonView.Close()
         {
+            Close();
         }
 
 
@@ -64,11 +52,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return DataContext;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                DataContext = value;
             }
         }
     }

@@ -15,17 +15,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
     /// reopened. Exporting it as ISubjectView lets the composition container supply it.
     /// </summary>
     [PartCreationPolicy(CreationPolicy.NonShared), Export(typeof(ISubjectView))]
-    public class SubjectWindow : Window, ISubjectView, IView, IComponentConnector
+    public partial class SubjectWindow : Window, ISubjectView, IView, IComponentConnector
     {
-        /// <summary>
-        /// This flag guards InitializeComponent, so the markup for this window is loaded only once
-        /// per instance.
-        /// </summary>
-        private bool _contentLoaded;
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SubjectWindow()
         {
+            InitializeComponent();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -36,21 +31,14 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowDialog(object owner)
         {
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), GeneratedCode("PresentationBuildTasks", "4.0.0.0"), DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), EditorBrowsable(EditorBrowsableState.Never), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
+            Owner = (Window)owner;
+            ShowDialog();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void ISubjectView.Close()
         {
+            Close();
         }
 
         
@@ -63,11 +51,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return DataContext;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                DataContext = value;
             }
         }
     }

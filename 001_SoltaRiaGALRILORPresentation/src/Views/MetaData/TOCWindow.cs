@@ -15,17 +15,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
     /// closing. The export contract is IFileTOCView, which is not named after the class.
     /// </summary>
     [PartCreationPolicy(CreationPolicy.NonShared), Export(typeof(IFileTOCView))]
-    public class TOCWindow : Window, IFileTOCView, IView, IComponentConnector
+    public partial class TOCWindow : Window, IFileTOCView, IView, IComponentConnector
     {
-        /// <summary>
-        /// Guard flag used by the generated loader so that the markup is parsed only on the first
-        /// InitializeComponent call.
-        /// </summary>
-        private bool _contentLoaded;
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TOCWindow()
         {
+            InitializeComponent();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -36,21 +31,14 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowDialog(object owner)
         {
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), EditorBrowsable(EditorBrowsableState.Never), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
+            Owner = (Window)owner;
+            ShowDialog();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IFileTOCView.Close()
         {
+            Close();
         }
 
 
@@ -63,11 +51,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.MetaData
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return DataContext;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                DataContext = value;
             }
         }
     }
