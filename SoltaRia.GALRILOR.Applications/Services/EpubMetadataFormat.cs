@@ -49,10 +49,6 @@ namespace SoltaRia.GALRILOR.Applications.Services
                 XDocument package = LoadPackage(zip, out ZipArchiveEntry entry);
                 XElement element = Metadata(package);
                 bool epub3 = ((string)package.Root.Attribute("version") ?? string.Empty).StartsWith("3");
-                if (!epub3 && package.Root.GetPrefixOfNamespace(opf) == null)
-                {
-                    package.Root.SetAttributeValue(XNamespace.Xmlns + "opf", opf.NamespaceName);
-                }
 
                 // Only the first title is the book's; the others are subtitles and the like.
                 XElement title = element.Element(dc + "title");
@@ -67,7 +63,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
                 SetElements(element, dc + "identifier", metadata.Identifiers, (e, identifier) =>
                 {
                     e.Value = identifier.Value ?? string.Empty;
-                    e.SetAttributeValue(opf + "scheme", EmptyToNull(identifier.Name));
+                    SetOpfAttribute(e, "scheme", EmptyToNull(identifier.Name));
                 }, element.Add);
 
                 using (var stream = entry.Open())
@@ -114,6 +110,19 @@ namespace SoltaRia.GALRILOR.Applications.Services
                 && (string)m.Attribute("refines") == "#" + id && (string)m.Attribute("property") == "role");
         }
 
+        /// <summary>
+        /// An opf: attribute (EPUB 2's role and scheme). Where the prefix is not declared, it is
+        /// declared on the element, so that the package's elements keep their default namespace.
+        /// </summary>
+        private static void SetOpfAttribute(XElement element, string name, string value)
+        {
+            if (value != null && element.GetPrefixOfNamespace(opf) == null)
+            {
+                element.SetAttributeValue(XNamespace.Xmlns + "opf", opf.NamespaceName);
+            }
+            element.SetAttributeValue(opf + name, value);
+        }
+
         private static void SetPerson(XElement creator, MetadataEntry person, bool epub3)
         {
             creator.Value = person.Name ?? string.Empty;
@@ -121,7 +130,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
             string role = EmptyToNull(person.Value);
             if (!epub3)
             {
-                creator.SetAttributeValue(opf + "role", role);
+                SetOpfAttribute(creator, "role", role);
                 meta?.Remove();
                 return;
             }
