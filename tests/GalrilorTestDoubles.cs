@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
@@ -19,6 +20,26 @@ namespace Enterprise.Tests
         public void Save()
         {
         }
+
+        public string HTMLExportFolder { get; set; }
+
+        public bool HTMLIsViewResult { get; set; }
+
+        public bool HTMLIsDetailed { get; set; }
+
+        public int HTMLBooksCount { get; set; } = 5;
+
+        public string HTMLIndex { get; set; } = "index.html";
+
+        public bool HTMLIsPagedbyPage { get; set; }
+
+        public StringCollection RenamingFilesTemplates { get; set; } = new StringCollection();
+
+        public StringCollection Extension { get; set; } = new StringCollection();
+
+        public StringCollection ExtensionChecked { get; set; } = new StringCollection();
+
+        public bool IsGroupScanBooks { get; set; }
     }
 
     internal class TestQuestions : IQuestionService
@@ -35,6 +56,50 @@ namespace Enterprise.Tests
         public string OpenSDFFile(string title)
         {
             return FileToOpen;
+        }
+
+        public List<string> Messages { get; } = new List<string>();
+
+        public string FolderToSelect { get; set; }
+
+        public void ShowMessage(string message)
+        {
+            Messages.Add(message);
+        }
+
+        public bool ShowYesNoQuestion(string message)
+        {
+            return true;
+        }
+
+        public string SaveCSVFile(string title)
+        {
+            return FileToOpen;
+        }
+
+        public string OpenTXTCSVFile()
+        {
+            return FileToOpen;
+        }
+
+        public string SelectXMLFile()
+        {
+            return FileToOpen;
+        }
+
+        public string SelectFolder(string dir)
+        {
+            return FolderToSelect;
+        }
+
+        public string CopyMoveFile(bool isCopy, string file, object owner)
+        {
+            return FolderToSelect;
+        }
+
+        public bool CopyFile(string source, string destination, object owner)
+        {
+            return false;
         }
     }
 

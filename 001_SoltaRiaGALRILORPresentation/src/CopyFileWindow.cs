@@ -13,7 +13,8 @@ namespace SoltaRia.GALRILOR.Presentation
     {
         readonly FileInfo srcFile;
         public readonly FileInfo dstFile;
-        CopyFileCallbackAction callbackAction;
+        CopyFileCallback callbackAction;
+        volatile bool isCancelled;
         readonly ThreadStart Ths;
         readonly Thread Th;
         public bool IsComplete = false;
@@ -41,7 +42,7 @@ namespace SoltaRia.GALRILOR.Presentation
 
         void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            callbackAction = new CopyFileCallbackAction(CopyInProgress);
+            callbackAction = new CopyFileCallback(CopyInProgress);
             pbCopy.ValueChanged += delegate { ProgressBar_Changed(Convert.ToInt32(pbCopy.Value)); };
             Th.Start();
         }
@@ -61,29 +62,41 @@ namespace SoltaRia.GALRILOR.Presentation
                 // there is no division by zero.
                 pbCopy.Value = totalFileSize > 0 ? totalBytesTransferred * 100 / totalFileSize : 100;
             });
-            return CopyFileCallbackAction.Continue;
+            // Cancel stops the copy and deletes the part copied.
+            return isCancelled ? CopyFileCallbackAction.Cancel : CopyFileCallbackAction.Continue;
         }
 
         void Copying()
         {
-            // Overwrite is false, so an existing destination makes CopyTo throw and IsComplete
-            // stays false.
-            srcFile.CopyTo(dstFile, callbackAction, null, false);
-            IsComplete = true;
+            // Overwrite is false, so an existing destination makes CopyTo throw: the failure is
+            // shown and IsComplete stays false.
+            string error = null;
+            try
+            {
+                IsComplete = srcFile.CopyTo(dstFile, callbackAction, null, false);
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                error = e.Message;
+            }
             Dispatcher.Invoke((ThreadStart)delegate
             {
+                if (error != null) MessageBox.Show(this, error);
                 Close();
             });
         }
 
+        /// <summary>
+        /// The copy stops at its next progress report; the copying thread then closes the window.
+        /// </summary>
         void AbortTread()
         {
-            Th.Abort();
+            isCancelled = true;
         }
 
         void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            Close();
+            AbortTread();
         }
 
         void Grid_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)

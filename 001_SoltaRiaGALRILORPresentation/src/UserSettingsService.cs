@@ -659,10 +659,8 @@ public  string RenamingFilesTemplatesDefault
 /// </summary>
 public StringCollection RenamingFilesTemplates
 {
-    // Null, not an empty collection, so enumerating the renaming templates without a null check
-    // throws NullReferenceException.
-    get {  return null; }
-    set {  }
+    get { return Settings.Default.RenamingFilesTemplates; }
+    set { Settings.Default.RenamingFilesTemplates = value; }
 }
 
 /// <summary>

@@ -8,5 +8,24 @@ namespace SoltaRia.GALRILOR.Applications.Services
         void ShowError(string message);
 
         string OpenSDFFile(string title);
+
+        void ShowMessage(string message);
+
+        bool ShowYesNoQuestion(string message);
+
+        string SaveCSVFile(string title);
+
+        string OpenTXTCSVFile();
+
+        string SelectXMLFile();
+
+        string SelectFolder(string dir);
+
+        string CopyMoveFile(bool isCopy, string file, object owner);
+
+        /// <summary>
+        /// Copies the file, showing the progress; false when the copy was cancelled or failed.
+        /// </summary>
+        bool CopyFile(string source, string destination, object owner);
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Specialized;
+
 namespace SoltaRia.GALRILOR.Applications.Services
 {
     /// <summary>
@@ -8,5 +10,25 @@ namespace SoltaRia.GALRILOR.Applications.Services
         string LastOpenedDB { get; set; }
 
         void Save();
+
+        string HTMLExportFolder { get; set; }
+
+        bool HTMLIsViewResult { get; set; }
+
+        bool HTMLIsDetailed { get; set; }
+
+        int HTMLBooksCount { get; set; }
+
+        string HTMLIndex { get; set; }
+
+        bool HTMLIsPagedbyPage { get; set; }
+
+        StringCollection RenamingFilesTemplates { get; set; }
+
+        StringCollection Extension { get; set; }
+
+        StringCollection ExtensionChecked { get; set; }
+
+        bool IsGroupScanBooks { get; set; }
     }
 }

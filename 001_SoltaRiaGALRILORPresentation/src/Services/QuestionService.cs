@@ -489,6 +489,16 @@ namespace SoltaRia.GALRILOR.Presentation.Services
                 return version;
             }
         } // ProgramVersion
+
+        /// <summary>
+        /// Copies the file in CopyFileWindow, which shows the progress and can cancel the copy.
+        /// </summary>
+        public bool CopyFile(string source, string destination, object owner)
+        {
+            var window = new CopyFileWindow(source, destination) { Owner = owner as System.Windows.Window };
+            window.ShowDialog();
+            return window.IsComplete;
+        }
     }
     /// <summary>
     /// Adapts a WPF window to IWin32Window so Windows Forms dialogs can take it as owner.

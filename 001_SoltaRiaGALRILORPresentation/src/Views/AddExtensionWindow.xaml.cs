@@ -3,11 +3,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using System.Windows;
     using System.Windows.Controls;
     using System.Waf.Applications;
-    using System.Waf.Applications.Services;
-    using System.Waf.Presentation;
     using NLog;
 
-    using SoltaRia.GALRILOR.Applications.Data;
     using SoltaRia.GALRILOR.Applications.Services;
     using SoltaRia.GALRILOR.Applications.ViewModels;
     using SoltaRia.GALRILOR.Applications.Views;

@@ -5,7 +5,6 @@ using System.Waf.Foundation;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Resources;
-using EventAgg = System.Waf.Foundation.EventAggregator;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Shell;
@@ -57,10 +56,13 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Kept apart from the WPF DataContext, so setting it through IView does not change what
-        /// the XAML binds to.
+        /// The WPF DataContext, which the XAML binds to.
         /// </summary>
-        object IView.DataContext { get; set; }
+        object IView.DataContext
+        {
+            get { return DataContext; }
+            set { DataContext = value; }
+        }
 
         private CVSExportViewModel ViewModel
         {

@@ -11,7 +11,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using Applications.ViewModels;
     using Applications.Views;
     using Controls;
-    using Domain.Services;
     using Resources;
 
     /// <summary>

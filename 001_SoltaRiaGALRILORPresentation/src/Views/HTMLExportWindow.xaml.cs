@@ -4,10 +4,8 @@ using System.Waf.Foundation;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Resources;
-using EventAgg = System.Waf.Foundation.EventAggregator;
 using System.Windows.Controls;
 using System;
-using SoltaRia.GALRILOR.Domain.Data.Repositories;
 using SoltaRia.GALRILOR.Presentation;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
@@ -51,9 +49,13 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Explicit IView storage that is not tied to the WPF DataContext.
+        /// The WPF DataContext, which the XAML binds to.
         /// </summary>
-        object IView.DataContext { get; set; }
+        object IView.DataContext
+        {
+            get { return DataContext; }
+            set { DataContext = value; }
+        }
 
         /// <summary>
         /// Throws if read, because the Lazy field is never assigned in this class.

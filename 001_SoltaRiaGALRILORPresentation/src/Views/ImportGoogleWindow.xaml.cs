@@ -68,8 +68,15 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             ShowDialog();
         }
 
+        /// <summary>
+        /// The rows selected are the books the import adds.
+        /// </summary>
         private void lvCurrent_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (ViewModel != null)
+            {
+                ViewModel.SelectedBooks = new System.Collections.ArrayList(lvCurrent.SelectedItems);
+            }
         }
 
         public void SelectAll()

@@ -10,10 +10,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
     using SoltaRia.GALRILOR.Domain;
     using SoltaRia.GALRILOR.Applications.Properties;
-    using SoltaRia.GALRILOR.Applications.NotifiableObjects;
     using NLog;
-    using SoltaRia.GALRILOR.Applications.Helpers;
-    using SoltaRia.GALRILOR.Applications.ReaderService;
     using SoltaRia.Controls;
 
     /// <summary>
@@ -53,8 +50,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             {
                 // A failure is logged and shown in a message box owned by this window, so the
                 // dialog stays open.
-                LogManager.GetCurrentClassLogger().Error(Messages.GalrilorImportWindowLoaded, exception);
-                GALRILORMessageBox.ShowDialog(this, exception.Message);
+                LogManager.GetCurrentClassLogger().Error(exception, SoltaRia.GALRILOR.Applications.Properties.Resources.GalrilorImportWindowLoaded);
+                MessageBox.Show(this, exception.Message);
             }
         }
         #region Implementation of IView
@@ -82,8 +79,15 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             ShowDialog();
         }
 
+        /// <summary>
+        /// The rows selected are the books the import adds.
+        /// </summary>
         private void LvCurrentSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (DataContext is ImportViewModel importViewModel)
+            {
+                importViewModel.SelectedBooks = new System.Collections.ArrayList(lvCurrent.SelectedItems);
+            }
         }
 
         public void SelectAll()

@@ -3,10 +3,8 @@ using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Windows;
 using SoltaRia.GALRILOR.Applications.Presenters;
-using SoltaRia.GALRILOR.Applications.Threading;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
-using SoltaRia.GALRILOR.Presentation.Threading;
 using SoltaRia.GALRILOR.Resources;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
@@ -24,6 +22,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         public TextExportWindow()
         {
             InitializeComponent();
+            viewModel = new Lazy<TextExportViewModel>(() => (TextExportViewModel)DataContext);
         }
 
 
@@ -31,7 +30,10 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             lbExport.Focus();
             MainViewPresenter.ApplyRtl(this);
-            if (Settings.Default.ClickingToSelectWord) Focus();
+            // The saved templates, then "None", which is selected.
+            foreach (string template in viewModel.Value.Templates) cmbPattern.Items.Add(template);
+            cmbPattern.Items.Add("None");
+            cmbPattern.Text = "None";
         }
 
         public void FocusFirstControl()
@@ -41,28 +43,31 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         private void TextExportWindowClosing(object sender, CancelEventArgs e)
         {
+            // The pattern is read before SaveTemplate puts "None" back into the combo.
+            string template = cmbPattern.Text;
             // The typed pattern is stored only when the dialog was accepted and the text is not
             // the "None" entry.
             if (DialogResult ?? false)
             {
-                if (cmbPattern.Text != "None")
+                if (template != "None")
                     SaveTemplate();
             }
             // The chosen pattern is passed on whether the dialog was accepted or cancelled; "None"
             // becomes null, meaning no file-name template.
-            ViewHelper.GetViewModel<TextExportViewModel>(this.DataContext).LibSymbol.FilenameTemplate = cmbPattern.Text == "None" ? null : cmbPattern.Text;
+            viewModel.Value.FilenameTemplate = template == "None" ? null : template;
         }
         /// <summary>
-        /// Keeps "None" as the last combo item: it is taken off, the current text is added and
-        /// saved to settings, and then "None" is appended and selected again.
+        /// Keeps "None" as the last combo item (the Loaded handler puts it there): it is taken
+        /// off, the current text is added and saved to settings, and then "None" is appended and
+        /// selected again.
         /// </summary>
         private void SaveTemplate()
         {
+            string template = cmbPattern.Text;
             cmbPattern.Items.RemoveAt(cmbPattern.Items.Count - 1);
-            cmbPattern.Items.Add(cmbPattern.Text);
-            cmbPattern.SelectedItem = cmbPattern.Text;
-            Settings.Default.TranslationTemplate.Add(cmbPattern.SelectedItem as String);
-            EditableTextBlock.SaveTranslationTemplateToSettings();
+            cmbPattern.Items.Add(template);
+            cmbPattern.SelectedItem = template;
+            viewModel.Value.SaveTemplate(cmbPattern.SelectedItem as String);
             cmbPattern.Items.Add("None");
             cmbPattern.Text = "None";
         }
@@ -82,6 +87,11 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             Owner = (Window)owner;
             ShowDialog();
+        }
+
+        private void OkClick(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
         }
 
 

@@ -44,7 +44,9 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Windows
         }
 
         public void ShowDialog(object owner)
-        { 
+        {
+            Owner = owner as Window;
+            ShowDialog();
         }
 
         /// <summary>
@@ -59,16 +61,21 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Windows
         {
         }
 
-        private string GetDelimiter()
+        /// <summary>
+        /// The delimiter of the radio button checked.
+        /// </summary>
+        public string GetDelimiter()
         {
-           
+            foreach (RadioButton radioButton in delimiters.Children)
+            {
+                if (radioButton.IsChecked == true) return (string)radioButton.Tag;
+            }
             return null;
         }
         
-       private string GetTextQualifier()
+       public string GetTextQualifier()
         {
-           
-            return null;
+            return "\"";
         }
        
         /// <summary>
@@ -77,6 +84,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Windows
         /// </summary>
         private void StackPanelChecked(object sender, RoutedEventArgs e)
         {
+            (DataContext as ImportTextFileViewModel)?.Load();
         }
 
         #region IImportTextFileView Members

@@ -31,8 +31,9 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Windows
         }
 
         public void ShowDialog(object owner)
-        {           
-             
+        {
+            Owner = owner as Window;
+            ShowDialog();
         }
 
         #region ISelectBookFileView Members

@@ -1,0 +1,27 @@
+using System.Waf.Applications;
+using SoltaRia.GALRILOR.Applications.Views;
+
+namespace SoltaRia.GALRILOR.Applications.ViewModels
+{
+    internal interface IDialogViewModel
+    {
+        void ShowDialog(object owner);
+    }
+
+    /// <summary>
+    /// The view model of a modal window.
+    /// </summary>
+    public abstract class DialogViewModel<TView> : ViewModel<TView>, IDialogViewModel where TView : IShowDialogView
+    {
+        protected DialogViewModel(TView view) : base(view)
+        {
+        }
+
+        public virtual void ShowDialog(object owner)
+        {
+            // The values set since the view got this view model reach it before it is shown.
+            RaisePropertyChanged(string.Empty);
+            ViewCore.ShowDialog(owner);
+        }
+    }
+}
