@@ -117,12 +117,12 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
             }
         }
 
-        private void Add<T>(string name, ExportFactory<T> factory) where T : IDialogViewModel
+        private void Add<T>(string name, ExportFactory<T> factory) where T : IModalDialogViewModel
         {
             shellService.Commands[name] = new DelegateCommand(() => Show(factory));
         }
 
-        private void Show<T>(ExportFactory<T> factory, Action<T> prepare = null) where T : IDialogViewModel
+        private void Show<T>(ExportFactory<T> factory, Action<T> prepare = null) where T : IModalDialogViewModel
         {
             using (var export = factory.CreateExport())
             {

@@ -13,7 +13,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// <summary>
     /// An export of all the books of the list or of the selected ones.
     /// </summary>
-    public abstract class BookExportViewModel<TView> : DialogViewModel<TView> where TView : IShowDialogView
+    public abstract class BookExportViewModel<TView> : ModalDialogViewModel<TView> where TView : IShowDialogView
     {
         private bool isSelectedBooks;
 
@@ -54,6 +54,21 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         /// Writes the file(s); a file that can't be written is reported.
         /// </summary>
         protected abstract void Export();
+
+        /// <summary>
+        /// The folder the user chooses for the file, kept in the settings as the export folder;
+        /// null when none was chosen.
+        /// </summary>
+        protected string SelectFolder(IUserSettingsService settings)
+        {
+            string folder = QuestionService.SelectFolder(settings.HTMLExportFolder);
+            if (folder != null)
+            {
+                settings.HTMLExportFolder = folder;
+                settings.Save();
+            }
+            return folder;
+        }
 
         protected void TryExport()
         {

@@ -40,7 +40,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// selected) and gives them to the books where both were found.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class FileParserViewModel : DialogViewModel<IFileParserView>
+    public class FileParserViewModel : ModalDialogViewModel<IFileParserView>
     {
         private readonly IEntityService entityService;
         private readonly SelectionService selectionService;
@@ -80,7 +80,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// or, when it is missing, looked for.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class SelectBookFileViewModel : DialogViewModel<ISelectBookFileView>
+    public class SelectBookFileViewModel : ModalDialogViewModel<ISelectBookFileView>
     {
         private readonly IQuestionService questionService;
         private readonly ExportFactory<FileFinderViewModel> fileFinderFactory;
@@ -156,7 +156,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// path that still exists; the file chosen becomes the book's file.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class FileFinderViewModel : DialogViewModel<IFileFinderView>
+    public class FileFinderViewModel : ModalDialogViewModel<IFileFinderView>
     {
         private readonly IEntityService entityService;
 
@@ -211,7 +211,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// deleted.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class MergeBookFilesViewModel : DialogViewModel<IMergeBookFiles>
+    public class MergeBookFilesViewModel : ModalDialogViewModel<IMergeBookFiles>
     {
         private readonly IEntityService entityService;
         private readonly SelectionService selectionService;
@@ -265,7 +265,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// the group of the selected book is merged into it, or the selected book is deleted.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class DuplicateBooksViewModel : DialogViewModel<IDuplicateBooksView>
+    public class DuplicateBooksViewModel : ModalDialogViewModel<IDuplicateBooksView>
     {
         private readonly IEntityService entityService;
         private readonly SelectionService selectionService;

@@ -184,13 +184,11 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
 
         protected override void Export()
         {
-            string folder = QuestionService.SelectFolder(settings.HTMLExportFolder);
+            string folder = SelectFolder(settings);
             if (folder == null)
             {
                 return;
             }
-            settings.HTMLExportFolder = folder;
-            settings.Save();
             string name = FilenameTemplate ?? Path.GetFileNameWithoutExtension(entityService.LibraryPath);
             string path = Path.Combine(folder, Path.HasExtension(name) ? name : name + ".txt");
             File.WriteAllText(path, Text, Encoding.UTF8);
@@ -220,13 +218,11 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
 
         protected override void Export()
         {
-            string folder = QuestionService.SelectFolder(settings.HTMLExportFolder);
+            string folder = SelectFolder(settings);
             if (folder == null)
             {
                 return;
             }
-            settings.HTMLExportFolder = folder;
-            settings.Save();
             BookExporter.WriteXml(Path.Combine(folder, Path.GetFileNameWithoutExtension(entityService.LibraryPath) + ".xml"), Books);
             ViewCore.Close();
         }

@@ -228,7 +228,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// semicolons); the numbers that are no valid ISBN are reported.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class AddISBNViewModel : DialogViewModel<IAddISBNView>
+    public class AddISBNViewModel : ModalDialogViewModel<IAddISBNView>
     {
         private readonly IEntityService entityService;
         private readonly SelectionService selectionService;

@@ -48,7 +48,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// settings); the ones left checked are added to the library with their files.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class ScanListViewModel : DialogViewModel<IScanListView>
+    public class ScanListViewModel : ModalDialogViewModel<IScanListView>
     {
         private readonly IEntityService entityService;
         private readonly SelectionService selectionService;
@@ -176,7 +176,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// Adds an extension to the ones the scan knows, checked.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class AddExtensionViewModel : DialogViewModel<IAddExtensionView>
+    public class AddExtensionViewModel : ModalDialogViewModel<IAddExtensionView>
     {
         private readonly IUserSettingsService settings;
 

@@ -3,7 +3,7 @@ using SoltaRia.GALRILOR.Applications.Views;
 
 namespace SoltaRia.GALRILOR.Applications.ViewModels
 {
-    internal interface IDialogViewModel
+    internal interface IModalDialogViewModel
     {
         void ShowDialog(object owner);
     }
@@ -11,9 +11,9 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// <summary>
     /// The view model of a modal window.
     /// </summary>
-    public abstract class DialogViewModel<TView> : ViewModel<TView>, IDialogViewModel where TView : IShowDialogView
+    public abstract class ModalDialogViewModel<TView> : ViewModel<TView>, IModalDialogViewModel where TView : IShowDialogView
     {
-        protected DialogViewModel(TView view) : base(view)
+        protected ModalDialogViewModel(TView view) : base(view)
         {
         }
 
