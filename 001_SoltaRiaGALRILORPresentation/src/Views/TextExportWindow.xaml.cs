@@ -63,10 +63,9 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         private void SaveTemplate()
         {
-            string template = cmbPattern.Text;
             cmbPattern.Items.RemoveAt(cmbPattern.Items.Count - 1);
-            cmbPattern.Items.Add(template);
-            cmbPattern.SelectedItem = template;
+            cmbPattern.Items.Add(cmbPattern.Text);
+            cmbPattern.SelectedItem = cmbPattern.Text;
             viewModel.Value.SaveTemplate(cmbPattern.SelectedItem as String);
             cmbPattern.Items.Add("None");
             cmbPattern.Text = "None";
