@@ -1,3 +1,5 @@
+using System.Collections.Specialized;
+
 namespace SoltaRia.GALRILOR.Applications.Services
 {
     /// <summary>
@@ -10,5 +12,25 @@ namespace SoltaRia.GALRILOR.Applications.Services
         void Save();
 
         ViewMode SelectedViewMode { get; set; }
+
+        string HTMLExportFolder { get; set; }
+
+        bool HTMLIsViewResult { get; set; }
+
+        bool HTMLIsDetailed { get; set; }
+
+        int HTMLBooksCount { get; set; }
+
+        string HTMLIndex { get; set; }
+
+        bool HTMLIsPagedbyPage { get; set; }
+
+        StringCollection RenamingFilesTemplates { get; set; }
+
+        StringCollection Extension { get; set; }
+
+        StringCollection ExtensionChecked { get; set; }
+
+        bool IsGroupScanBooks { get; set; }
     }
 }
