@@ -19,6 +19,8 @@ namespace Enterprise.Tests
         public void Save()
         {
         }
+
+        public string BookWindowPosition { get; set; }
     }
 
     internal class TestQuestions : IQuestionService
@@ -33,6 +35,33 @@ namespace Enterprise.Tests
         }
 
         public string OpenSDFFile(string title)
+        {
+            return FileToOpen;
+        }
+
+        public bool Answer { get; set; } = true;
+
+        public bool ShowYesNoQuestion(string message)
+        {
+            return Answer;
+        }
+
+        public void ShowMessage(string message)
+        {
+            Errors.Add(message);
+        }
+
+        public string[] SelectFiles(string filepath, string title)
+        {
+            return new[] { FileToOpen };
+        }
+
+        public string SelectImageFile(string filename)
+        {
+            return FileToOpen;
+        }
+
+        public string CopyMoveFile(bool isCopy, string file, object owner)
         {
             return FileToOpen;
         }

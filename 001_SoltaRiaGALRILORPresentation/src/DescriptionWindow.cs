@@ -2,8 +2,10 @@ using System;
 using System.ComponentModel.Composition;
 using System.Waf.Applications;
 using System.Windows;
+using System.Windows.Documents;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
+using SoltaRia.GALRILOR.Presentation.Views.Controls.EditableRichTextBox;
 
 namespace SoltaRia.GALRILOR.Presentation
 {
@@ -25,8 +27,14 @@ namespace SoltaRia.GALRILOR.Presentation
             Loaded += DescriptionWindow_Loaded;
         }
 
+        /// <summary>
+        /// The description is shown as a document of its own.
+        /// </summary>
         private void DescriptionWindow_Loaded(object sender, RoutedEventArgs e)
         {
+            var document = new FlowDocument();
+            new PlainTextFormatter().SetText(document, (DataContext as DescriptionViewModel)?.Text ?? string.Empty);
+            flowDocumentpageviewer.Document = document;
         }
 
 		/// <summary>

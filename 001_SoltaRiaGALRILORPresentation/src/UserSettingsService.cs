@@ -1231,5 +1231,9 @@ public string GetTextQualifier()
 {
     return null;
 }
+/// <summary>
+/// Where the book editor was last closed.
+/// </summary>
+public string BookWindowPosition { get { return Settings.Default.BookWindowPosition; } set { Settings.Default.BookWindowPosition = value; } }
 }
 }

@@ -8,5 +8,15 @@ namespace SoltaRia.GALRILOR.Applications.Services
         void ShowError(string message);
 
         string OpenSDFFile(string title);
+
+        bool ShowYesNoQuestion(string message);
+
+        void ShowMessage(string message);
+
+        string[] SelectFiles(string filepath, string title);
+
+        string SelectImageFile(string filename);
+
+        string CopyMoveFile(bool isCopy, string file, object owner);
     }
 }

@@ -8,5 +8,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
         string LastOpenedDB { get; set; }
 
         void Save();
+
+        string BookWindowPosition { get; set; }
     }
 }

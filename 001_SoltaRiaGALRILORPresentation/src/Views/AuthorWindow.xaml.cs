@@ -1,7 +1,6 @@
 namespace SoltaRia.GALRILOR.Presentation.Views
 {
     using System.Windows;
-    using System.Windows.Media.Imaging;
     using System.Waf.Applications;
 
     using SoltaRia.GALRILOR.Applications.ViewModels;
@@ -29,20 +28,19 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Expects the DataContext to be an AuthorViewModel. The photo is looked up under the
-        /// "photo" key and must be a BitmapSource or null.
+        /// Expects the DataContext to be an AuthorViewModel. The photo is the author's Image,
+        /// which iAuthorImage is bound to; the author is set after the DataContext.
         /// </summary>
         private void AuthorWindow_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             AuthorViewModel viewModel = (AuthorViewModel)DataContext;
-            BitmapSource image = (BitmapSource)viewModel.Author.TryGetValue("photo");
+            byte[] image = viewModel.Author?.Image;
             // With no photo the placeholder image shows. Hidden rather than Collapsed keeps the
             // space it takes in the layout.
             if (image == null)
                 nullImage.Visibility = Visibility.Visible;
             else
                 nullImage.Visibility = Visibility.Hidden;
-            iAuthorImage.Source = image;
         }
 
         public void FocusFirstControl()

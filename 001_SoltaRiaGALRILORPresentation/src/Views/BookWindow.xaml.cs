@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using SoltaRia.GALRILOR.Domain;
 using System.Windows.Input;
 using System.ComponentModel;
-using SoltaRia.GALRILOR.Presentation.Models;
+using System.Windows.Media.Imaging;
 
 
 namespace SoltaRia.GALRILOR.Presentation.Views
@@ -94,12 +94,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Saves the window position on every close attempt; the base OnClosing is not called and
-        /// closing is never cancelled here.
+        /// Saves the window position on every close attempt; closing is never cancelled here.
         /// </summary>
         protected override void OnClosing(CancelEventArgs e)
         {
-            viewModel.SaveWindowPosition();
+            viewModel?.SaveWindowPosition();
+            base.OnClosing(e);
         }
 
         #region Drag&Drop
@@ -157,10 +157,14 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Passes the raw FileDrop payload, a string array, to the view model unchanged.
+        /// Passes the raw FileDrop payload, a string array, to the view model unchanged. Only a
+        /// .png is taken, as in DragOver; the window's .epub drop does not reach the cover.
         /// </summary>
         private void BackCover_Drop(object sender, DragEventArgs e)
         {
+            if (!IsPngDrop(e))
+                return;
+            e.Handled = true;
             viewModel.ChangeBookBackImage(e.Data.GetData(DataFormats.FileDrop));
         }
 
@@ -184,7 +188,35 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         private void FrontCover_Drop(object sender, DragEventArgs e)
         {
+            if (!IsPngDrop(e))
+                return;
+            e.Handled = true;
             viewModel.ChangeBookImage(e.Data.GetData(DataFormats.FileDrop));
+        }
+
+        private static bool IsPngDrop(DragEventArgs e)
+        {
+            return e.Data.GetDataPresent(DataFormats.FileDrop) && Path.GetExtension(((string[])e.Data.GetData(DataFormats.FileDrop))[0]) == ".png";
+        }
+
+        /// <summary>
+        /// An image on the clipboard is saved as a .png beside the book's files and becomes the
+        /// cover of the side whose Paste button was pressed.
+        /// </summary>
+        private void PasteCover_Click(object sender, RoutedEventArgs e)
+        {
+            if (!Clipboard.ContainsImage())
+                return;
+            bool back = sender == tcbtnCopyBackCoverfromClipboard;
+            string path = viewModel.CoverPath(back, ".png");
+            var encoder = new PngBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create(Clipboard.GetImage()));
+            using (var stream = File.Create(path))
+                encoder.Save(stream);
+            if (back)
+                viewModel.ChangeBookBackImage(path);
+            else
+                viewModel.ChangeBookImage(path);
         }
 
 

@@ -7,8 +7,6 @@ using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Resources;
 using System.Windows.Controls;
-using SoltaRia.GALRILOR.Domain.DTO;
-using SoltaRia.GALRILOR.Domain.Data.Repositories;
 using SoltaRia.GALRILOR.Applications;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
@@ -44,26 +42,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Rewrites the stored wall-image setting with its sixth field forced to "false", then
-        /// opens the dialog; if the setting cannot be read, no dialog is shown.
+        /// Opens the dialog over its owner while the view model downloads.
         /// </summary>
         public void ShowDialog(object owner)
         {
-            IWallImageService wallService = RepositoryFactory.WallImageService;
-            string settingValue = "";
-            if (!wallService.GetWallImage(-1, DownloadImageViewModel.SettingKey, out settingValue))
-                return;
-            // The setting is a '|'-separated list that must hold at least eight fields; fewer
-            // makes the indexing below throw.
-            String[] split = settingValue.Split(new Char[] { '|' });
-            split[5] = "false";
-
-            settingValue = string.Join("|", split);
-            // Field order is background colour, caption colour, three flags, the forced sixth
-            // flag, font colour and header colour; a non-boolean flag makes Boolean.Parse throw.
-            wallService.SetWallImage(new WallImageDTO { ID = -1, Book_count = 1, ShowCaption = Boolean.Parse(split[2]), StackedView = Boolean.Parse(split[3]), ShowBorder = Boolean.Parse(split[4]), AutoScroll = Boolean.Parse(split[5]), BgColor = split[0], CaptionColor = split[1], FontColor = split[6], HeaderColor = split[7] });
-
-               ShowDialog();
+            Owner = owner as System.Windows.Window;
+            ShowDialog();
         }
 
         private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -77,7 +61,11 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             Close();
         }
 
-        object IView.DataContext { get; set; }
+        object IView.DataContext
+        {
+            get { return DataContext; }
+            set { DataContext = value; }
+        }
 
        
     }

@@ -4,7 +4,6 @@ using System.Waf.Foundation;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Resources;
-using EventAgg = System.Waf.Foundation.EventAggregator;
 using System.Windows.Controls;
 using SoltaRia.GALRILOR.Applications;
 
@@ -36,6 +35,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         public void FocusFirstControl()
         {
+            lv.Focus();
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         public void Refresh()
         {
-            Utility.RefreshItemContainer(lv);
+            lv.Items.Refresh();
         }
 
         public void ShowDialog(object owner)
@@ -59,9 +59,13 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// This backing value is the one the ViewModel property reads.
+        /// The view model is the WPF DataContext that the bindings read.
         /// </summary>
-        object IView.DataContext { get; set; }
+        object IView.DataContext
+        {
+            get { return DataContext; }
+            set { DataContext = value; }
+        }
 
         /// <summary>
         /// Intentionally empty, so keys pressed in the list get no special handling.

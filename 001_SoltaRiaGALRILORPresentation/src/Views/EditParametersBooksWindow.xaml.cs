@@ -4,7 +4,6 @@ using System.Waf.Foundation;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Resources;
-using EventAgg = System.Waf.Foundation.EventAggregator;
 using System.Windows.Controls;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
@@ -47,8 +46,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Separate from the WPF DataContext that the XAML bindings use.
+        /// The WPF DataContext that the XAML bindings use.
         /// </summary>
-        object IView.DataContext { get; set; }
+        object IView.DataContext
+        {
+            get { return DataContext; }
+            set { DataContext = value; }
+        }
     }
 }

@@ -30,12 +30,9 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
 
-        /// <summary>
-        /// Focus goes to the About box rather than the name field.
-        /// </summary>
         public void FocusFirstControl()
         {
-            txtGenreAbout.Focus();
+            txtGenreName.Focus();
         }
 
         /// <summary>

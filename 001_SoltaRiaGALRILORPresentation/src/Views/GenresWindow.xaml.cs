@@ -29,19 +29,19 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Reads the genre from a static member of GenreListViewModel, not from this window's
-        /// DataContext.
+        /// Shows the genre the view model has selected.
         /// </summary>
         private void GenresWindow_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            Genre selectedGenre =  GenreListViewModel.GenreViewModel.Genre;
+            Genre selectedGenre = ViewModel?.SelectedItem;
 
             Search(selectedGenre);
         }
 
         private void Tv_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-
+            if (ViewModel != null)
+                ViewModel.SelectedItem = e.NewValue as Genre;
         }
 
 
@@ -50,13 +50,15 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Swallows Enter so the TreeView does not act on it; other keys pass through.
+        /// Enter picks the selected genre and is swallowed so the TreeView does not act on it;
+        /// other keys pass through.
         /// </summary>
         private void lv_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
+                lv_MouseDoubleClick(sender, e);
             }
             else
             {
@@ -70,22 +72,20 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         private void txtFilter_TextChanged(object sender, TextChangedEventArgs e)
         {
-            Genre genre = GenreListViewModel.FilterGenre(txtFilter.txtMain.Text);
+            Genre genre = ViewModel?.FilterGenre(txtFilter.txtMain.Text);
             Search(genre);
         }
         /// <summary>
-        /// The genre argument is unused; every top-level TreeViewItem is selected in turn, so the
-        /// last one stays selected. Plain data items are cast to TreeViewItem and would throw here.
+        /// Opens the genre's parents and selects it; the tree items are bound to the genres'
+        /// IsExpanded and IsSelected.
         /// </summary>
         public void Search(SoltaRia.GALRILOR.Domain.Genre genre)
         {
-            foreach (TreeViewItem selectedTab in tv.Items)
-            {
-                if (selectedTab != null)
-                {
-                    selectedTab.IsSelected = true;
-                }
-            }
+            if (genre == null)
+                return;
+            for (Genre parent = genre.ParentGenre; parent != null; parent = parent.ParentGenre)
+                parent.IsExpanded = true;
+            genre.IsSelected = true;
         }
 
         public void FocusFirstControl()
@@ -100,8 +100,13 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         #endregion
 
 
+        /// <summary>
+        /// Picks the selected genre and closes the list.
+        /// </summary>
         private void lv_MouseDoubleClick(object sender, RoutedEventArgs e)
         {
+            if (ViewModel?.SelectedItem != null)
+                ViewModel.SelectItemCommand.Execute(null);
         }
 
         public void Refresh()

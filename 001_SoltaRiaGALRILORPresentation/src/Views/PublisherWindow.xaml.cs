@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Waf.Applications;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Applications.Services;
-using SoltaRia.GALRILOR.Applications.Models;
 using MeltaDex.ReaderService;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 
@@ -27,16 +26,18 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             this.DataContextChanged += new DependencyPropertyChangedEventHandler(PublisherWindow_DataContextChanged);
         }
         /// <summary>
-        /// Runs when the view model is swapped out: the outgoing one is reloaded from
-        /// PublisherService unless OutUpdate is set, and then saved through UpdatePublisher.
+        /// Runs when the view model is swapped out: the outgoing one gives its publisher the saved
+        /// values back unless OutUpdate is set, and then refreshes it through UpdatePublisher.
         /// </summary>
         private void PublisherWindow_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (e.OldValue != null)
             {
                 PublisherViewModel viewmodel = e.OldValue as PublisherViewModel;
-                if (viewmodel != null && viewmodel.OutUpdate == false)
-                    viewmodel.Pubr = PublisherService.GetPublisher(viewmodel.Pubr);
+                if (viewmodel == null)
+                    return;
+                if (viewmodel.OutUpdate == false)
+                    viewmodel.Revert();
                 // Load is shown and refreshed before the blocking update so the busy indicator
                 // paints; it is closed once UpdatePublisher returns.
                 Load load = new Load();
@@ -53,14 +54,11 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             txtPublisherName.Focus();
         }
         /// <summary>
-        /// Takes the caller's owner, closes the calling window, then opens modally, so this dialog
-        /// replaces its caller rather than stacking on it.
+        /// Opens modally over the calling window.
         /// </summary>
         public void ShowDialog(object owner)
         {
-            var ownerview = owner as Window;
-            Owner = ownerview.Owner;
-            ownerview.Close();
+            Owner = owner as Window;
             this.ShowDialog();
         }
         #endregion

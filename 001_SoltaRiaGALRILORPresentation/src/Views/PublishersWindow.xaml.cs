@@ -6,7 +6,6 @@ using System.Windows.Input;
 using SoltaRia.GALRILOR.Presentation;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Applications.ViewModels;
-using SoltaRia.GALRILOR.Domain.Models;
 using SoltaRia.GALRILOR.Applications.Services;
 using MeltaDex.ReaderService;
 
@@ -42,13 +41,13 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             if (e.NewValue != null)
             {
-                txtFilter.SearchTextContent = ((PublisherListViewModel)(this.DataContext)).PublisherName;
+                txtFilter.SearchTextContent = (this.DataContext as PublisherListViewModel)?.PublisherName;
             }
-            if (e.OldValue != null && ((PublisherListViewModel)(e.OldValue)) != null)
+            if (e.OldValue is PublisherListViewModel oldViewModel && ViewModel != null)
             {
                 // IsBusy == false keeps the reload from starting while the view model is already
                 // working.
-                if (((PublisherListViewModel)(e.OldValue)).IsBusy == false)
+                if (oldViewModel.IsBusy == false)
                 {
                     Load load = new Load();
                     load.Show();
@@ -85,13 +84,11 @@ namespace SoltaRia.GALRILOR.Presentation.Views
            lv.Focus();
         }
         /// <summary>
-        /// Reparents to the caller's owner and closes the caller before showing modally.
+        /// Shows modally over the calling window.
         /// </summary>
         public void ShowDialog(object owner)
         {
-            var ownerview = owner as Window;
-            Owner = ownerview.Owner;
-            ownerview.Close();
+            Owner = owner as Window;
             this.ShowDialog();
         }
         #endregion

@@ -7,7 +7,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using Applications;
     using Applications.ViewModels;
     using Applications.Views;
-    using Domain.Services;
     using Applications.Services;
 
     /// <summary>

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Waf.Applications;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Applications.Services;
-using SoltaRia.GALRILOR.Applications.Models;
 using MeltaDex.ReaderService;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 
@@ -26,16 +25,18 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             this.DataContextChanged += new DependencyPropertyChangedEventHandler(SeriesWindow_DataContextChanged);
         }
         /// <summary>
-        /// When the view model is swapped out, it is reloaded via SeriesService unless OutUpdate is
-        /// set, and then UpdateSeries runs behind the busy indicator.
+        /// When the view model is swapped out, its series gets the saved values back unless
+        /// OutUpdate is set, and then UpdateSeries runs behind the busy indicator.
         /// </summary>
         private void SeriesWindow_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (e.OldValue != null)
             {
                 SeriesViewModel viewmodel = e.OldValue as SeriesViewModel;
-                if (viewmodel != null && viewmodel.OutUpdate == false)
-                    viewmodel.Pubr = SeriesService.GetSeries(viewmodel.Pubr);
+                if (viewmodel == null)
+                    return;
+                if (viewmodel.OutUpdate == false)
+                    viewmodel.Revert();
                 Load load = new Load();
                 load.Show();
                 load.Refresh();
@@ -50,13 +51,11 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             txtSeriesName.Focus();
         }
         /// <summary>
-        /// Replaces the calling window: takes its owner, closes it, then shows modally.
+        /// Opens modally over the calling window.
         /// </summary>
         public void ShowDialog(object owner)
         {
-            var ownerview = owner as Window;
-            Owner = ownerview.Owner;
-            ownerview.Close();
+            Owner = owner as Window;
             this.ShowDialog();
         }
         #endregion

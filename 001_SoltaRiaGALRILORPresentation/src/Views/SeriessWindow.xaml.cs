@@ -6,7 +6,6 @@ using System.Windows.Input;
 using SoltaRia.GALRILOR.Presentation;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Applications.ViewModels;
-using SoltaRia.GALRILOR.Domain.Models;
 using SoltaRia.GALRILOR.Applications.Services;
 using MeltaDex.ReaderService;
 
@@ -41,11 +40,11 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             if (e.NewValue != null)
             {
-                txtFilter.SearchTextContent = ((SeriesListViewModel)(this.DataContext)).SeriesName;
+                txtFilter.SearchTextContent = (this.DataContext as SeriesListViewModel)?.SeriesName;
             }
-            if (e.OldValue != null && ((SeriesListViewModel)(e.OldValue)) != null)
+            if (e.OldValue is SeriesListViewModel oldViewModel && ViewModel != null)
             {
-                if (((SeriesListViewModel)(e.OldValue)).IsBusy == false)
+                if (oldViewModel.IsBusy == false)
                 {
                     Load load = new Load();
                     load.Show();
@@ -84,14 +83,11 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
         }
         /// <summary>
-        /// The caller is closed and its owner adopted before this window opens modally in its
-        /// place.
+        /// Opens modally over the calling window.
         /// </summary>
         public void ShowDialog(object owner)
         {
-            var ownerview = owner as Window;
-            Owner = ownerview.Owner;
-            ownerview.Close();
+            Owner = owner as Window;
             this.ShowDialog();
         }
 

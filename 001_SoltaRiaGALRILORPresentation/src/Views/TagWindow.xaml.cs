@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Windows;
 using SoltaRia.GALRILOR.Applications.Services;
-using SoltaRia.GALRILOR.Applications.Threading;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Domain;
@@ -25,6 +24,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         public void FocusFirstControl()
         {
+            txtAuthorName.Focus();
         }
 
         /// <summary>

@@ -3,8 +3,7 @@ using System.Windows;
 using System.Windows.Input;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
-using SoltaRia.GALRILOR.Presentation.Threading;
-using Binding = SoltaRia.GALRILOR.Domain.Entities.Binding;
+using System.Waf.Applications;
 using DataGridRow = System.Windows.Controls.DataGridRow;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using MouseButtonEventArgs = System.Windows.Input.MouseButtonEventArgs;
@@ -23,7 +22,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         private TagsListViewModel ViewModel
         {
-            get { return ViewHelper.GetViewModel<TagsListViewModel>(DataContext); }
+            get { return ((IView)this).GetViewModel<TagsListViewModel>(); }
         }
 
         public TagsWindow()

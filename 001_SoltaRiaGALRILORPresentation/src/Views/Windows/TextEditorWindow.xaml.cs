@@ -26,11 +26,14 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Windows
         /// Only Focus the first control since the binding will be updated only on LostFocus.
         /// </summary>
         public void FocusFirstControl()
-        {            
+        {
+            txtText.Focus();
         }
 
         public void ShowDialog(object owner)
-        {            
+        {
+            Owner = owner as Window;
+            ShowDialog();
         }
 
         #region ITextEditorView Members       

@@ -1,36 +1,19 @@
 using System.Linq;
-using System.Text;
 using System.Windows.Documents;
 
 namespace SoltaRia.GALRILOR.Presentation.Views.Controls.EditableRichTextBox
 {
     public class PlainTextFormatter : ITextFormatter
     {
+        /// <summary>
+        /// The document's text, its paragraphs on lines of their own; the document is left as it
+        /// is.
+        /// </summary>
         public string GetText(FlowDocument document)
         {
             TextRange textRange = new TextRange(document.ContentStart, document.ContentEnd);
-            StringBuilder result = new StringBuilder();
-            for (TextPointer position = document.ContentStart; position != null && position.CompareTo(document.ContentEnd) <= 0;
-                 position = position.GetNextContextPosition(LogicalDirection.Forward))
-            {
-                if (position.GetPointerContext(LogicalDirection.Backward) == TextPointerContext.ElementEnd)
-                {
-                    if (position.Paragraph != null)
-                    {
-                        // This inserts a line break into the document itself, so GetText changes
-                        // the document it reads.
-                        position = position.InsertLineBreak().GetNextInsertionPosition(LogicalDirection.Forward);
-                        if (position == null)
-                            break;
-                        // Appends the text from the start of the current line up to the position.
-                        TextPointer lineStart = position.GetLineStartPosition(0);
-                        if (lineStart != null)
-                            result.Append(new TextRange(lineStart, position).Text);
-                    }
-                }
-            }
-
-            return result.ToString();
+            // The range ends every paragraph with a line break, the last one too.
+            return textRange.Text.TrimEnd('\r', '\n');
         }
 
         public void SetText(FlowDocument document, string text)

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 
 namespace SoltaRia.GALRILOR.Presentation.Views.Controls.EditableRichTextBox
@@ -23,9 +24,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Controls.EditableRichTextBox
                                         typeof(RichTextEditor),
                                         new PropertyMetadata(String.Empty));
 
+        private readonly ITextFormatter formatter = new PlainTextFormatter();
+
         public RichTextEditor()
         {
             InitializeComponent();
+            SetBinding(TextProperty, new Binding("Text") { Mode = BindingMode.TwoWay });
         }
 
         /// <summary>
@@ -50,8 +54,14 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Controls.EditableRichTextBox
         /// </summary>
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
+            Text = formatter.GetText(rtbText.Document);
             DialogResult = true;
             Close();
+        }
+
+        private void RichTextEditor_Loaded(object sender, RoutedEventArgs e)
+        {
+            formatter.SetText(rtbText.Document, Text);
         }
 
         public void FocusFirstControl()
