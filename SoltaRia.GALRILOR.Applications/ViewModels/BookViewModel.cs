@@ -375,7 +375,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
             questionService.ShowMessage(string.Format(valid ? Properties.Resources.ISBNValid : Properties.Resources.ISBNNotValid, isbn));
         }
 
-        private string EditText<TView>(TextViewModel<TView> editor, string text) where TView : IView
+        private string EditText<TView>(TextViewModel<TView> editor, string text) where TView : IDialogView
         {
             return editor != null && editor.Edit(Book.Title, text, View) ? editor.Text : text;
         }

@@ -26,16 +26,19 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// The library's entries of one kind, narrowed by the filter text: New, Edit and Delete change
     /// them, a double-click or Enter picks the selected ones and closes the list.
     /// </summary>
-    public abstract class ItemListViewModel<TView, T> : ViewModel<TView>, IItemListViewModel<T> where TView : IView where T : class, IItem, new()
+    public abstract class ItemListViewModel<TView, T> : ViewModel<TView>, IItemListViewModel<T> where TView : IDialogView where T : class, IItem, new()
     {
         private readonly ItemService itemService;
         private readonly Func<IItemEditor<T>> createEditor;
+        private readonly Action close;
         private T selectedItem;
 
-        protected ItemListViewModel(TView view, IEntityService entityService, ItemService itemService, Func<IItemEditor<T>> createEditor) : base(view)
+        protected ItemListViewModel(TView view, IEntityService entityService, ItemService itemService, Func<IItemEditor<T>> createEditor, Action close)
+            : base(view)
         {
             this.itemService = itemService;
             this.createEditor = createEditor;
+            this.close = close;
             List = new ItemList<T>(entityService);
             NewCommand = new DelegateCommand(New);
             EditCommand = new DelegateCommand(Edit);
@@ -43,7 +46,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
             SelectItemCommand = new DelegateCommand(() =>
             {
                 Picked = true;
-                Close();
+                close();
             });
         }
 
@@ -104,9 +107,10 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
             return SelectedItems.Count > 0 ? SelectedItems : new[] { SelectedItem };
         }
 
-        protected abstract void Show(object owner);
-
-        protected abstract void Close();
+        protected virtual void Show(object owner)
+        {
+            ViewCore.ShowDialog(owner);
+        }
 
         private void New()
         {
@@ -140,19 +144,8 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     {
         [ImportingConstructor]
         public AuthorListViewModel(IAuthorListView view, IEntityService entityService, ItemService itemService, ExportFactory<AuthorViewModel> editors)
-            : base(view, entityService, itemService, () => editors.CreateExport().Value)
+            : base(view, entityService, itemService, () => editors.CreateExport().Value, view.Close)
         {
-        }
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
         }
     }
 
@@ -161,7 +154,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     {
         [ImportingConstructor]
         public PublisherListViewModel(IPublisherListView view, IEntityService entityService, ItemService itemService, ExportFactory<PublisherViewModel> editors)
-            : base(view, entityService, itemService, () => editors.CreateExport().Value)
+            : base(view, entityService, itemService, () => editors.CreateExport().Value, view.Close)
         {
         }
 
@@ -178,17 +171,6 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         {
             return List.Items;
         }
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
-        }
     }
 
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
@@ -196,7 +178,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     {
         [ImportingConstructor]
         public SeriesListViewModel(ISeriesListView view, IEntityService entityService, ItemService itemService, ExportFactory<SeriesViewModel> editors)
-            : base(view, entityService, itemService, () => editors.CreateExport().Value)
+            : base(view, entityService, itemService, () => editors.CreateExport().Value, view.Close)
         {
         }
 
@@ -210,17 +192,6 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         {
             return List.Items;
         }
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
-        }
     }
 
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
@@ -228,19 +199,8 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     {
         [ImportingConstructor]
         public TagsListViewModel(ITagsListView view, IEntityService entityService, ItemService itemService, ExportFactory<TagViewModel> editors)
-            : base(view, entityService, itemService, () => editors.CreateExport().Value)
+            : base(view, entityService, itemService, () => editors.CreateExport().Value, view.Close)
         {
-        }
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
         }
     }
 
@@ -252,7 +212,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     {
         [ImportingConstructor]
         public GenreListViewModel(IGenreTreeView view, IEntityService entityService, ItemService itemService, ExportFactory<GenreViewModel> editors)
-            : base(view, entityService, itemService, () => editors.CreateExport().Value)
+            : base(view, entityService, itemService, () => editors.CreateExport().Value, view.Close)
         {
             List.Items.CollectionChanged += (sender, e) => RaisePropertyChanged(nameof(Roots));
         }
@@ -266,17 +226,6 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         {
             return string.IsNullOrEmpty(text) ? null
                 : List.Items.FirstOrDefault(g => g.Name.IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0);
-        }
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
         }
     }
 
@@ -292,7 +241,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
 
         [ImportingConstructor]
         public DriveListViewModel(IDriveListView view, IEntityService entityService, ItemService itemService, IQuestionService questionService)
-            : base(view, entityService, itemService, null)
+            : base(view, entityService, itemService, null, view.Close)
         {
             this.itemService = itemService;
             this.questionService = questionService;
@@ -315,17 +264,11 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         /// </summary>
         protected override void Show(object owner)
         {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
+            base.Show(owner);
             foreach (Drive drive in List.Items)
             {
                 itemService.Revert(drive);
             }
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
         }
     }
 }

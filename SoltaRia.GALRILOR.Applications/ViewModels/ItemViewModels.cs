@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
@@ -26,16 +27,18 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// The editor of an author, genre, publisher, series or tag: OK saves the entry when it keeps
     /// the domain's rules, closing without OK gives it its saved values back.
     /// </summary>
-    public abstract class ItemViewModel<TView, T> : ViewModel<TView>, IItemEditor<T> where TView : IView where T : class, IItem
+    public abstract class ItemViewModel<TView, T> : ViewModel<TView>, IItemEditor<T> where TView : IDialogView where T : class, IItem
     {
         private readonly ItemService itemService;
         private readonly IQuestionService questionService;
+        private readonly Action close;
         private T item;
 
-        protected ItemViewModel(TView view, ItemService itemService, IQuestionService questionService) : base(view)
+        protected ItemViewModel(TView view, ItemService itemService, IQuestionService questionService, Action close) : base(view)
         {
             this.itemService = itemService;
             this.questionService = questionService;
+            this.close = close;
             OkCommand = new DelegateCommand(Ok);
             ChangeImageCommand = new DelegateCommand(ChangeImage);
         }
@@ -56,7 +59,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         {
             Item = item;
             Saved = false;
-            Show(owner);
+            ViewCore.ShowDialog(owner);
             Revert();
             return Saved;
         }
@@ -72,16 +75,12 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
             }
         }
 
-        protected abstract void Show(object owner);
-
-        protected abstract void Close();
-
         private void Ok()
         {
             if (itemService.Save(Item))
             {
                 Saved = true;
-                Close();
+                close();
             }
         }
 
@@ -99,22 +98,11 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     public class AuthorViewModel : ItemViewModel<IAuthorView, Author>
     {
         [ImportingConstructor]
-        public AuthorViewModel(IAuthorView view, ItemService itemService, IQuestionService questionService) : base(view, itemService, questionService)
+        public AuthorViewModel(IAuthorView view, ItemService itemService, IQuestionService questionService) : base(view, itemService, questionService, view.Close)
         {
         }
 
         public Author Author => Item;
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
-        }
     }
 
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
@@ -123,7 +111,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         private readonly IEntityService entityService;
 
         [ImportingConstructor]
-        public GenreViewModel(IGenreView view, ItemService itemService, IQuestionService questionService, IEntityService entityService) : base(view, itemService, questionService)
+        public GenreViewModel(IGenreView view, ItemService itemService, IQuestionService questionService, IEntityService entityService) : base(view, itemService, questionService, view.Close)
         {
             this.entityService = entityService;
         }
@@ -155,24 +143,13 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
                 RaisePropertyChanged(nameof(Parents));
             }
         }
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
-        }
     }
 
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
     public class PublisherViewModel : ItemViewModel<IPublisherView, Publisher>
     {
         [ImportingConstructor]
-        public PublisherViewModel(IPublisherView view, ItemService itemService, IQuestionService questionService) : base(view, itemService, questionService)
+        public PublisherViewModel(IPublisherView view, ItemService itemService, IQuestionService questionService) : base(view, itemService, questionService, view.Close)
         {
         }
 
@@ -191,24 +168,13 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         {
             Item?.Refresh();
         }
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
-        }
     }
 
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
     public class SeriesViewModel : ItemViewModel<ISeriesView, Series>
     {
         [ImportingConstructor]
-        public SeriesViewModel(ISeriesView view, ItemService itemService, IQuestionService questionService) : base(view, itemService, questionService)
+        public SeriesViewModel(ISeriesView view, ItemService itemService, IQuestionService questionService) : base(view, itemService, questionService, view.Close)
         {
         }
 
@@ -224,38 +190,16 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         {
             Item?.Refresh();
         }
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
-        }
     }
 
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
     public class TagViewModel : ItemViewModel<ITagView, Tag>
     {
         [ImportingConstructor]
-        public TagViewModel(ITagView view, ItemService itemService, IQuestionService questionService) : base(view, itemService, questionService)
+        public TagViewModel(ITagView view, ItemService itemService, IQuestionService questionService) : base(view, itemService, questionService, view.Close)
         {
         }
 
         public Tag Tag => Item;
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
-        }
     }
 }

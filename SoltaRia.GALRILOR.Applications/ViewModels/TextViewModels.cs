@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.Composition;
 using System.Waf.Applications;
 using System.Windows.Input;
@@ -8,17 +9,17 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// <summary>
     /// A window that shows or edits a text of a book under the book's title.
     /// </summary>
-    public abstract class TextViewModel<TView> : ViewModel<TView> where TView : IView
+    public abstract class TextViewModel<TView> : ViewModel<TView> where TView : IDialogView
     {
         private string title;
         private string text;
 
-        protected TextViewModel(TView view) : base(view)
+        protected TextViewModel(TView view, Action close) : base(view)
         {
             OkCommand = new DelegateCommand(() =>
             {
                 Accepted = true;
-                Close();
+                close();
             });
         }
 
@@ -50,28 +51,18 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
             return Accepted;
         }
 
-        protected abstract void Show(object owner);
-
-        protected abstract void Close();
+        protected virtual void Show(object owner)
+        {
+            ViewCore.ShowDialog(owner);
+        }
     }
 
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
     public class TextEditorViewModel : TextViewModel<ITextEditorView>
     {
         [ImportingConstructor]
-        public TextEditorViewModel(ITextEditorView view) : base(view)
+        public TextEditorViewModel(ITextEditorView view) : base(view, view.Close)
         {
-        }
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
         }
     }
 
@@ -82,20 +73,14 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     public class RichTextEditorViewModel : TextViewModel<IRichTextEditor>
     {
         [ImportingConstructor]
-        public RichTextEditorViewModel(IRichTextEditor view) : base(view)
+        public RichTextEditorViewModel(IRichTextEditor view) : base(view, view.Close)
         {
         }
 
         protected override void Show(object owner)
         {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
+            base.Show(owner);
             Accepted |= ViewCore.DialogResult == true;
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
         }
     }
 
@@ -103,18 +88,8 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     public class DescriptionViewModel : TextViewModel<IDescriptionView>
     {
         [ImportingConstructor]
-        public DescriptionViewModel(IDescriptionView view) : base(view)
+        public DescriptionViewModel(IDescriptionView view) : base(view, view.Close)
         {
-        }
-
-        protected override void Show(object owner)
-        {
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
         }
     }
 
@@ -125,19 +100,8 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     public class CoverViewerViewModel : TextViewModel<ICoverViewerView>
     {
         [ImportingConstructor]
-        public CoverViewerViewModel(ICoverViewerView view) : base(view)
+        public CoverViewerViewModel(ICoverViewerView view) : base(view, view.Close)
         {
-        }
-
-        protected override void Show(object owner)
-        {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
-        }
-
-        protected override void Close()
-        {
-            ViewCore.Close();
         }
     }
 }

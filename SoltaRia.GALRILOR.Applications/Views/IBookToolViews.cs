@@ -1,15 +1,11 @@
-using System.Waf.Applications;
-
 namespace SoltaRia.GALRILOR.Applications.Views
 {
     /// <summary>
     /// The fields set at once on all the selected books.
     /// </summary>
-    public interface IEditBooksParametersView : IView
+    public interface IEditBooksParametersView : IDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }
@@ -17,9 +13,8 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// A book's description shown as pages.
     /// </summary>
-    public interface IDescriptionView : IView
+    public interface IDescriptionView : IDialogView
     {
-        void ShowDialog(object owner);
 
         void Close();
     }
@@ -27,13 +22,11 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// A text edited in a rich text box; DialogResult tells whether it was accepted.
     /// </summary>
-    public interface IRichTextEditor : IView
+    public interface IRichTextEditor : IDialogView
     {
         bool? DialogResult { get; set; }
 
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }
@@ -41,11 +34,9 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// A text edited in a plain text box.
     /// </summary>
-    public interface ITextEditorView : IView
+    public interface ITextEditorView : IDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }
@@ -53,13 +44,11 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// A cover shown large, zoomed by the mouse wheel.
     /// </summary>
-    public interface ICoverViewerView : IView
+    public interface ICoverViewerView : IDialogView
     {
         void SetSize(double width, double height);
 
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }
@@ -67,11 +56,9 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// Picks a book's cover among the images beside its files, a file or an address.
     /// </summary>
-    public interface IBookCoverSelectorView : IView
+    public interface IBookCoverSelectorView : IDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }
@@ -79,9 +66,8 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// The progress of an image download.
     /// </summary>
-    public interface IDownloadImageView : IView
+    public interface IDownloadImageView : IDialogView
     {
-        void ShowDialog(object owner);
 
         void Close();
     }
@@ -89,11 +75,9 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// Makes the stored thumbnails of the selected books again at another height.
     /// </summary>
-    public interface IResizeThumbView : IView
+    public interface IResizeThumbView : IDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }

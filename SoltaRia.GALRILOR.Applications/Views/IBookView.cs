@@ -1,11 +1,9 @@
-using System.Waf.Applications;
-
 namespace SoltaRia.GALRILOR.Applications.Views
 {
     /// <summary>
     /// The book editor. Its place on the screen is kept between openings.
     /// </summary>
-    public interface IBookView : IView
+    public interface IBookView : IDialogView
     {
         double Left { get; set; }
 
@@ -16,8 +14,6 @@ namespace SoltaRia.GALRILOR.Applications.Views
         double Height { get; set; }
 
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }

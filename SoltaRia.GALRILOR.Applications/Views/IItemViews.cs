@@ -1,4 +1,3 @@
-using System.Waf.Applications;
 using SoltaRia.GALRILOR.Domain;
 
 namespace SoltaRia.GALRILOR.Applications.Views
@@ -6,48 +5,38 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// The editor of one author of the library.
     /// </summary>
-    public interface IAuthorView : IView, IWindow
+    public interface IAuthorView : IDialogView, IWindow
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
     }
 
     /// <summary>
     /// The editor of one genre: its name, parent genre, about text and image.
     /// </summary>
-    public interface IGenreView : IView
+    public interface IGenreView : IDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }
 
-    public interface IPublisherView : IView
+    public interface IPublisherView : IDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }
 
-    public interface ISeriesView : IView
+    public interface ISeriesView : IDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }
 
-    public interface ITagView : IView
+    public interface ITagView : IDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }
@@ -55,29 +44,23 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// The authors of the library, to edit them or to pick some for a book.
     /// </summary>
-    public interface IAuthorListView : IItemsView, IView
+    public interface IAuthorListView : IItemsView, IDialogView
     {
         void Refresh();
-
-        void ShowDialog(object owner);
 
         void FocusFirstControl();
     }
 
-    public interface IPublisherListView : IItemsView, IView
+    public interface IPublisherListView : IItemsView, IDialogView
     {
         void Refresh();
-
-        void ShowDialog(object owner);
 
         void FocusFirstControl();
     }
 
-    public interface ISeriesListView : IItemsView, IView
+    public interface ISeriesListView : IItemsView, IDialogView
     {
         void Refresh();
-
-        void ShowDialog(object owner);
 
         void FocusFirstControl();
     }
@@ -85,7 +68,7 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// The genres of the library as a tree.
     /// </summary>
-    public interface IGenreTreeView : IView
+    public interface IGenreTreeView : IDialogView
     {
         void Search(Genre genre);
 
@@ -95,18 +78,14 @@ namespace SoltaRia.GALRILOR.Applications.Views
 
         void FocusFirstControl();
 
-        void ShowDialog(object owner);
-
         void Close();
     }
 
-    public interface ITagsListView : IView
+    public interface ITagsListView : IDialogView
     {
         void Refresh();
 
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }
@@ -114,13 +93,11 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// The drives the library's files and covers are on.
     /// </summary>
-    public interface IDriveListView : IView
+    public interface IDriveListView : IDialogView
     {
         void Refresh();
 
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }
