@@ -267,7 +267,12 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         /// </summary>
         public bool DownloadCover(string address, bool back)
         {
-            string extension = Path.GetExtension(new Uri(address).AbsolutePath);
+            if (!Uri.TryCreate(address, UriKind.Absolute, out Uri uri))
+            {
+                questionService.ShowError(string.Format(Properties.Resources.FileNotFound, address));
+                return false;
+            }
+            string extension = Path.GetExtension(uri.AbsolutePath);
             string path = CoverPath(back, imageExtensions.Contains(extension.ToLowerInvariant()) ? extension : ".jpg");
             if (downloads == null || !downloads.CreateExport().Value.Download(address, path, View))
             {
