@@ -9,11 +9,13 @@ using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.ViewModels.BookPresenter;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Applications.Views.BookPresenter;
+using IDescriptionView = SoltaRia.GALRILOR.Applications.Views.BookPresenter.IDescriptionView;
 using SoltaRia.GALRILOR.Domain;
 using SoltaRia.GALRILOR.Domain.Data;
 using Xceed.Wpf.AvalonDock.Layout;
 using Xunit;
 using BookView = SoltaRia.GALRILOR.Applications.Views.BookPresenter.IBookView;
+using BookViewModel = SoltaRia.GALRILOR.Applications.ViewModels.BookPresenter.BookViewModel;
 
 namespace Enterprise.Tests
 {

@@ -43,6 +43,8 @@ namespace Enterprise.Tests
         public StringCollection ExtensionChecked { get; set; } = new StringCollection();
 
         public bool IsGroupScanBooks { get; set; }
+
+        public string BookWindowPosition { get; set; }
     }
 
     internal class TestQuestions : IQuestionService
@@ -65,6 +67,8 @@ namespace Enterprise.Tests
 
         public string FolderToSelect { get; set; }
 
+        public bool Answer { get; set; } = true;
+
         public void ShowMessage(string message)
         {
             Messages.Add(message);
@@ -72,7 +76,17 @@ namespace Enterprise.Tests
 
         public bool ShowYesNoQuestion(string message)
         {
-            return true;
+            return Answer;
+        }
+
+        public string[] SelectFiles(string filepath, string title)
+        {
+            return new[] { FileToOpen };
+        }
+
+        public string SelectImageFile(string filename)
+        {
+            return FileToOpen;
         }
 
         public string SaveCSVFile(string title)

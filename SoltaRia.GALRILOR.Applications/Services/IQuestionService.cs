@@ -27,5 +27,9 @@ namespace SoltaRia.GALRILOR.Applications.Services
         /// Copies the file, showing the progress; false when the copy was cancelled or failed.
         /// </summary>
         bool CopyFile(string source, string destination, object owner);
+
+        string[] SelectFiles(string filepath, string title);
+
+        string SelectImageFile(string filename);
     }
 }

@@ -32,5 +32,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
         StringCollection ExtensionChecked { get; set; }
 
         bool IsGroupScanBooks { get; set; }
+
+        string BookWindowPosition { get; set; }
     }
 }

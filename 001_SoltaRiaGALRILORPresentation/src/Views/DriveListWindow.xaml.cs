@@ -4,7 +4,6 @@ using System.Waf.Foundation;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Resources;
-using EventAgg = System.Waf.Foundation.EventAggregator;
 using System.Windows.Controls;
 using SoltaRia.GALRILOR.Applications;
 
@@ -35,6 +34,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         public void FocusFirstControl()
         {
+            lv.Focus();
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         public void Refresh()
         {
-            Utility.RefreshItemContainer(lv);
+            lv.Items.Refresh();
         }
 
         public void ShowDialog(object owner)

@@ -7,6 +7,8 @@ using System.Waf.Applications;
 using SoltaRia.GALRILOR.Applications.Services;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Applications.Views.BookPresenter;
+using IBookView = SoltaRia.GALRILOR.Applications.Views.BookPresenter.IBookView;
+using IDescriptionView = SoltaRia.GALRILOR.Applications.Views.BookPresenter.IDescriptionView;
 using SoltaRia.GALRILOR.Domain;
 
 namespace SoltaRia.GALRILOR.Applications.ViewModels.BookPresenter
