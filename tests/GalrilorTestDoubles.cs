@@ -19,6 +19,18 @@ namespace Enterprise.Tests
         public void Save()
         {
         }
+
+        public bool IsAutoUpdate { get; set; }
+
+        public string Custom1 { get; set; }
+
+        public string Custom2 { get; set; }
+
+        public string Custom3 { get; set; }
+
+        public string Custom4 { get; set; }
+
+        public string Custom5 { get; set; }
     }
 
     internal class TestQuestions : IQuestionService
@@ -35,6 +47,21 @@ namespace Enterprise.Tests
         public string OpenSDFFile(string title)
         {
             return FileToOpen;
+        }
+
+        public string FolderToSelect { get; set; }
+
+        public void ShowSplashMessage(string mess)
+        {
+        }
+
+        public void SplashEndDisplay()
+        {
+        }
+
+        public string SelectFolder(string dir)
+        {
+            return FolderToSelect;
         }
     }
 

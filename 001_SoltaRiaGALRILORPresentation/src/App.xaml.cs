@@ -11,6 +11,7 @@ using System.Threading;
 using System.Windows;
 using System.Xml.Linq;
 using SoltaRia.GALRILOR.Applications.Controllers;
+using SoltaRia.GALRILOR.Applications.Services;
 using NLog;
 using NLog.Config;
 using NLog.Targets;
@@ -163,39 +164,16 @@ namespace SoltaRia.GALRILOR.Presentation
             }
         }
 
+        /// <summary>
+        /// Sets the thread's culture by the language number (LanguageSettings has the numbers)
+        /// and keeps its two-letter code.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetLanguage(int language)
         {
-            // Any value other than 0 to 3 falls back to en-US.
-            switch (language)
-            {
-                case 0:
-                    SetCulture("en-US");
-                    break;
-                case 1:
-                    SetCulture("ru-RU");
-                    break;
-                case 2:
-                    SetCulture("de-DE");
-                    break;
-                case 3:
-                    SetCulture("fr-FR");
-                    break;
-                default:
-                    SetCulture("en-US");
-                    break;
-            }
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void SetCulture(string name)
-        {
             // инициализация
             Lenguages.Load();
-            Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
-            Thread.CurrentThread.CurrentUICulture = new CultureInfo(name);
-            // Stores the two-letter code, e.g. "ru" for ru-RU.
-            SoltaRia.GALRILOR.Presentation.Properties.Settings.Default.CurrentLencuge = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
+            SoltaRia.GALRILOR.Presentation.Properties.Settings.Default.CurrentLencuge = LanguageSettings.SetLanguage(language);
         }
 
         void SetThemes()

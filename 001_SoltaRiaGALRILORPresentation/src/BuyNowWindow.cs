@@ -42,12 +42,11 @@ namespace SoltaRia.GALRILOR.Presentation
         }
 
         /// <summary>
-        /// Every close path sets DialogResult to true, including the Continue button, which cancels
-        /// through IsCancel.
+        /// The result stays the one the closing gave: true from Buy, false from Continue (which
+        /// cancels through IsCancel) or from any other close.
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
-            this.DialogResult = true;
         }
 
         public void FocusFirstControl()

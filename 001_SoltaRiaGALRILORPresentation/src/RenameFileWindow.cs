@@ -59,7 +59,7 @@ namespace SoltaRia.GALRILOR.Presentation
             // Name takes only the selected part of the combo text; Template takes the whole text.
             viewModel.Value.Template.Name = cmbPattern.SelectedText;
             viewModel.Value.Template.Template = cmbPattern.Text;
-            viewModel.Value.Template.WriteЕhemeFile();
+            viewModel.Value.Template.WriteSchemeFile();
         }
 
         /// <summary>

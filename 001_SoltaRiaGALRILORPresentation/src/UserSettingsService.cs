@@ -464,9 +464,9 @@ public  bool ExtractISBNFileContent
 /// </summary>
 public  bool ExtractThumb
 {
-    get {  return true; }
+    get { return Settings.Default.ScanWindows_chbCreatePreview; }
 
-    set {  }
+    set { Settings.Default.ScanWindows_chbCreatePreview = value; }
 }
 
 /// <summary>

@@ -33,12 +33,16 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
         [ImportMany]
         private IEnumerable<Lazy<IModuleController>> moduleControllers;
 
+        [Import]
+        private IQuestionService questionService;
+
         /// <summary>
         /// The application object is the presentation's; nothing here needs it.
         /// </summary>
         public void Initialize(object application)
         {
             presentationController.InitializeCultures();
+            questionService.ShowSplashMessage(Properties.Resources.SplashStarting);
             entityController.Initialize();
             foreach (var moduleController in moduleControllers)
             {
@@ -57,6 +61,8 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
             }
             dockManagerView.Value.LoadLayout();
             shell.Show();
+            // The splash closes once the main window is shown, so that a window stays open.
+            questionService.SplashEndDisplay();
         }
 
         public void Shutdown()

@@ -8,5 +8,11 @@ namespace SoltaRia.GALRILOR.Applications.Services
         void ShowError(string message);
 
         string OpenSDFFile(string title);
+
+        void ShowSplashMessage(string mess);
+
+        void SplashEndDisplay();
+
+        string SelectFolder(string dir);
     }
 }

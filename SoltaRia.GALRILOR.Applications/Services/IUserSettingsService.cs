@@ -8,5 +8,17 @@ namespace SoltaRia.GALRILOR.Applications.Services
         string LastOpenedDB { get; set; }
 
         void Save();
+
+        bool IsAutoUpdate { get; set; }
+
+        string Custom1 { get; set; }
+
+        string Custom2 { get; set; }
+
+        string Custom3 { get; set; }
+
+        string Custom4 { get; set; }
+
+        string Custom5 { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using System.Diagnostics;
 using System.Waf.Applications;
 
 using SoltaRia.GALRILOR.Applications.Services;
@@ -12,8 +13,12 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         private const string Update = "http://reader-portal.example/update";
         private const string ImportBookCat = "http://reader-portal.example/help/import_bookcat";
 
+        /// <summary>
+        /// Opens the help page of the view in the browser.
+        /// </summary>
         public void OpenHelp(IView view)
         {
+            Process.Start(new ProcessStartInfo(SelectHelpUrl(view)) { UseShellExecute = true });
         }
 
         /// <summary>

@@ -32,12 +32,37 @@ namespace SoltaRia.GALRILOR.Presentation.Services
     [Export(typeof(IQuestionService))]
     public class QuestionService : IQuestionService
     {
-        
+        [Import]
+        private ExportFactory<IStartRootView> startRootView;
+
+        private IStartRootView splash;
+
+        /// <summary>
+        /// Closes the splash window; the main window, open by then, becomes the application's.
+        /// </summary>
         public void SplashEndDisplay()
         {
+            if (splash == null)
+                return;
+            splash.Close();
+            if (System.Windows.Application.Current.MainWindow == splash)
+                System.Windows.Application.Current.MainWindow = System.Windows.Application.Current.Windows.OfType<Window>().FirstOrDefault();
+            splash = null;
         }
+
+        /// <summary>
+        /// Shows the message in the splash window, which opens with the first message, and lets
+        /// it be drawn before the start goes on.
+        /// </summary>
         public void ShowSplashMessage(string mess)
         {
+            if (splash == null)
+            {
+                splash = startRootView.CreateExport().Value;
+                splash.Show();
+            }
+            splash.SetMessage(mess, true);
+            System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => { }));
         }
 
         /// <summary>

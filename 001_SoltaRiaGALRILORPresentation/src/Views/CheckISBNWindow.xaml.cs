@@ -4,12 +4,9 @@ using System.Waf.Foundation;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Resources;
-using EventAgg = System.Waf.Foundation.EventAggregator;
 using System.Windows.Controls;
 using SoltaRia.GALRILOR.Applications;
 using SoltaRia.GALRILOR.Domain.Common;
-using SoltaRia.GALRILOR.Domain.ModelDTO;
-using SoltaRia.GALRILOR.Domain.ISBNSearching;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
 {
@@ -63,10 +60,10 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             Close();
         }
 
-        /// <summary>
-        /// Explicit implementation with its own backing store, so this value is separate from the
-        /// WPF DataContext used by bindings.
-        /// </summary>
-        object IView.DataContext { get; set; }
+        object IView.DataContext
+        {
+            get { return DataContext; }
+            set { DataContext = value; }
+        }
     }
 }

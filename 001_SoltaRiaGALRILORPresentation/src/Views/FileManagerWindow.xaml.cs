@@ -3,12 +3,10 @@ using System;
 using System.Linq;
 using System.Waf.Applications;
 using System.Waf.Foundation;
-using SoltaRia.GALRILOR.Applications.Commands;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Resources;
 using System.Windows.Controls;
-using SoltaRia.GALRILOR.Domain.DTO;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
 {
@@ -24,6 +22,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         public FileManagerWindow()
         {            
             InitializeComponent();
+            viewModel = new Lazy<FileManagerViewModel>(() => (FileManagerViewModel)DataContext);
         }
 
         /// <summary>
@@ -36,18 +35,9 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             Applications.Utility.SelectedTabView = (SelectedTabView)tcOperation.SelectedIndex;
             try
             {
-                var typeDTO = (from sqa in Data.Contexts.Domain.Current.DBContext.Setting
-                               where sqa.KeyString == "FileManagerNameTemplate"
-                               select sqa).FirstOrDefault();
-
-
-                // The pattern is saved only when a FileManagerNameTemplate row already exists; no
-                // new row is created.
-                if (typeDTO != null)
-                {
-                    typeDTO.ValueString = cmbPattern.Text;
-                    Data.Contexts.Domain.Current.DBContext.SaveChanges();
-                }
+                // The pattern is kept first among the saved templates.
+                viewModel.Value.Template.Template = cmbPattern.Text;
+                viewModel.Value.Template.WriteSchemeFile();
             }
             catch
             {
@@ -97,32 +87,22 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             if (cmbPattern.SelectedIndex >= 0)
             {
-                // SelectedValue must be a BookProject; any other value leaves this null and the
-                // next line throws.
-                BookProject bookProject = cmbPattern.SelectedValue as BookProject;
-
-                int id = bookProject.ID;
-                if (id >= 0)
+                // The templates are strings, kept by the view model's template store.
+                string template = (string)cmbPattern.SelectedItem;
+                try
                 {
-                    try
-                    {
-                        Data.Contexts.Domain.Current.DBContext.BookProjects.Remove(bookProject);
-                        Data.Contexts.Domain.Current.DBContext.SaveChanges();
-                        // Reloads the list from the database after the delete and selects its
-                        // first entry.
-                        cmbPattern.ItemsSource = Data.Contexts.Domain.Current.DBContext.BookProjects.ToList(); ;
-                        cmbPattern.SelectedIndex = 0;
-                        System.Windows.MessageBox.Show(Localization.MessageBoxTemplateDeleted,
-                           Localization.MessageBoxProjectCaption, System.Windows.MessageBoxButton.OK);
-                    }
-                    catch (Exception ex)
-                    {
-                        Service.ServiceManager.Log(ex);
-                    }
-
+                    viewModel.Value.Template.DeleteTemplate(template);
+                    // Shows the saved templates again after the delete and selects the first.
+                    cmbPattern.ItemsSource = viewModel.Value.Template.Templates;
+                    cmbPattern.SelectedIndex = 0;
+                    System.Windows.MessageBox.Show(Applications.Properties.Resources.TemplateDeleted,
+                       Title, System.Windows.MessageBoxButton.OK);
+                }
+                catch (Exception ex)
+                {
+                    LogUntil.WriteLog(ex.Message);
                 }
             }
-           
         }
 
         void IFileManagerView.Close()
@@ -130,6 +110,10 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             Close();
         }
 
-        object IView.DataContext { get; set; }
+        object IView.DataContext
+        {
+            get { return DataContext; }
+            set { DataContext = value; }
+        }
     }
 }

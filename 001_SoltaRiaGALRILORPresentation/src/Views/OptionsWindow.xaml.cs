@@ -10,8 +10,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using Applications.Services;
     using Applications.ViewModels;
     using Applications.Views;
-    using Domain.Services;
-    using SoltaRia.Applications.Services;
     using SoltaRia.Controls;
 
     /// <summary>
@@ -80,12 +78,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Opens the database path shown in the properties text box with the shell's default
+        /// Opens the database folder shown in the properties text box with the shell's default
         /// handler, not the hyperlink's own target.
         /// </summary>
         private void Hyperlink_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
-            Process.Start(this.prop.txtPathDataBase.Text);
+            Process.Start(new ProcessStartInfo(this.prop.txtPathDataBase.Text) { UseShellExecute = true });
             // Marks the navigation handled so WPF does not also try to navigate to the hyperlink's
             // Uri.
             e.Handled = true;

@@ -7,7 +7,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using System.Windows.Input;
     using Applications.ViewModels;
     using Applications.Views;
-    using Resources.Resources.Controls;
 
     /// <summary>
     /// Interaction logic for ProgressWindow.xaml

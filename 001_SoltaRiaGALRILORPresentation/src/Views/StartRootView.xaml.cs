@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media.Effects;
 
 using SoltaRia.GALRILOR.Applications.Views;
-using WPFSpark;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
 {

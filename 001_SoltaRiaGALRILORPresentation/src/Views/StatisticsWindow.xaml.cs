@@ -24,7 +24,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         private void StatisticsWindow_Loaded(object sender, RoutedEventArgs e)
         {
             // The window only takes focus on load when the ClickingToSelectWord setting is on.
-            if (Settings.Default.ClickingToSelectWord) Focus();
+            if (Properties.Settings.Default.ClickingToSelectWord) Focus();
         }
 
         public void FocusFirstControl()

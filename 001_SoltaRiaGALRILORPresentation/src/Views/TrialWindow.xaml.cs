@@ -28,6 +28,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             Process proc = new Process();            
             proc.EnableRaisingEvents = false;            
             proc.StartInfo.FileName = TrialViewModel.URL;
+            // A web address is opened by the shell.
+            proc.StartInfo.UseShellExecute = true;
             proc.Start();
         }
 

@@ -28,6 +28,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Windows
             System.Version ver = Assembly.GetExecutingAssembly().GetName().Version;
             string dvep = ver.Major + "." + ver.Minor + "." + ver.Build;
             labelVersion.Text=dvep;
+            txtProductName.Text = Assembly.GetExecutingAssembly().GetCustomAttribute<AssemblyProductAttribute>()?.Product;
 
         }
 
@@ -96,13 +97,21 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Windows
         { }
 
         /// <summary>
-        /// Takes the caller's owner and closes the caller, then opens modally.
+        /// Takes the place of a calling dialog: takes its owner and closes it, then opens
+        /// modally. A caller that has no owner, as the main window, becomes the owner.
         /// </summary>
         public void ShowDialog(object owner)
         {
             var ownerview = owner as Window;
-            Owner = ownerview.Owner;
-            ownerview.Close();
+            if (ownerview.Owner == null)
+            {
+                Owner = ownerview;
+            }
+            else
+            {
+                Owner = ownerview.Owner;
+                ownerview.Close();
+            }
             this.ShowDialog();
         }
 
