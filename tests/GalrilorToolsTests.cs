@@ -132,7 +132,7 @@ namespace Enterprise.Tests
                 }
 
                 var viewModel = host.Get<FileManagerViewModel>();
-                viewModel.Template.Template = "Author - Title";
+                viewModel.Pattern = "Author - Title";
                 viewModel.TargetFolder = target;
                 Assert.Equal(Path.Combine(target, "Austen Jane - Emma.epub"), viewModel.Files.Single(f => f.File.Book.Title == "Emma").NewPath);
                 viewModel.Rename();
@@ -174,8 +174,26 @@ namespace Enterprise.Tests
         }
     }
 
-    public class GalrilorLanguageTests
+    public class GalrilorToolSettingsTests
     {
+        [Fact]
+        public void RenameTemplatesAreKeptLastUsedFirstAndDeletedByName()
+        {
+            string file = Path.Combine(Directory.CreateTempSubdirectory("galrilor").FullName, "templates.txt");
+            var templates = new RenameTemplate(file) { Template = "Title", Name = "Short" };
+            templates.WriteSchemeFile();
+            templates.Template = "Author - Title";
+            templates.Name = null;
+            templates.WriteSchemeFile();
+
+            var read = new RenameTemplate(file);
+            Assert.Equal(new[] { "Author - Title", "Title" }, read.Templates);
+            Assert.Equal("Author - Title", read.Template);
+
+            read.DeleteTemplate("Short");
+            Assert.Equal(new[] { "Author - Title" }, new RenameTemplate(file).Templates);
+        }
+
         [Fact]
         public void TheLanguageSettingSetsTheThreadCulture()
         {

@@ -40,13 +40,14 @@ namespace SoltaRia.GALRILOR.Applications.Services
     }
 
     /// <summary>
-    /// Renames and moves the files of books by a name template. The words Author, Title,
-    /// SubTitle, Series, Publisher, Year and ISBN of the template stand for the book's values;
-    /// the rest of the template is kept as it is written.
+    /// Renames and moves the files of books by a name template. The words Author, SubTitle,
+    /// Title, Series, Publisher, Year and ISBN of the template stand for the book's values, also
+    /// when they are written together as the file manager's buttons put them; the rest of the
+    /// template is kept as it is written.
     /// </summary>
     public class FileRenamer
     {
-        private static readonly Regex Fields = new Regex(@"\b(Author|Title|SubTitle|Series|Publisher|Year|ISBN)\b");
+        private static readonly Regex Fields = new Regex("Author|SubTitle|Title|Series|Publisher|Year|ISBN");
 
         public string Template { get; set; }
 

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
-using System.Waf.Foundation;
 using SoltaRia.GALRILOR.Domain;
 
 namespace SoltaRia.GALRILOR.Applications.Services
@@ -13,11 +12,10 @@ namespace SoltaRia.GALRILOR.Applications.Services
     /// file, each under its name. Both rename windows share it.
     /// </summary>
     [Export]
-    public class RenameTemplate : Model
+    public class RenameTemplate
     {
         private readonly string schemeFile;
         private readonly Dictionary<string, string> names = new Dictionary<string, string>();
-        private string template;
 
         public RenameTemplate() : this(Path.Combine(Constants.AEMDATA_PATH, "RenameTemplates.txt"))
         {
@@ -37,7 +35,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
                     names[line[1]] = line[0];
                 }
             }
-            template = Templates.FirstOrDefault();
+            Template = Templates.FirstOrDefault();
         }
 
         public ObservableCollection<string> Templates { get; } = new ObservableCollection<string>();
@@ -47,11 +45,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
         /// </summary>
         public string Name { get; set; }
 
-        public string Template
-        {
-            get { return template; }
-            set { SetProperty(ref template, value); }
-        }
+        public string Template { get; set; }
 
         /// <summary>
         /// Saves the template in use first among the saved ones, and writes the scheme file.
@@ -64,7 +58,6 @@ namespace SoltaRia.GALRILOR.Applications.Services
                 Templates.Remove(current);
                 Templates.Insert(0, current);
                 names[current] = string.IsNullOrEmpty(Name) ? current : Name;
-                Template = current;
             }
             Write();
         }

@@ -22,13 +22,29 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
             entityService.Entities.Drives.Load();
             Files = selectionService.SelectedBooks.SelectMany(b => b.BookFiles).Select(f => new RenameItem(f)).ToList();
             Template = template;
-            Template.PropertyChanged += (sender, e) => OnOptionChanged();
+            Renamer.Template = template.Template;
             NotifyUpdate();
         }
 
         public IReadOnlyList<RenameItem> Files { get; }
 
+        /// <summary>
+        /// The saved templates; the window saves the pattern among them when it closes.
+        /// </summary>
         public RenameTemplate Template { get; }
+
+        /// <summary>
+        /// The name template the files are renamed by.
+        /// </summary>
+        public string Pattern
+        {
+            get { return Renamer.Template; }
+            set
+            {
+                Renamer.Template = value;
+                OnOptionChanged();
+            }
+        }
 
         protected FileRenamer Renamer { get; } = new FileRenamer();
 
@@ -57,7 +73,6 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         /// </summary>
         public void NotifyUpdate()
         {
-            Renamer.Template = Template.Template;
             foreach (RenameItem item in Files)
             {
                 item.NewPath = Renamer.GetNewPath(item.File);
