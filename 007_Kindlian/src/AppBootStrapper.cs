@@ -70,6 +70,9 @@ namespace Kindlian
 
             ViewLocator.ConfigureTypeMappings(config);
             ViewModelLocator.ConfigureTypeMappings(config);
+            // The reader's and the OPDS client's view models sit in ViewModels namespaces and their
+            // views in Views; the mappings above keep no such rule.
+            ViewLocator.AddSubNamespaceMapping("ViewModels", "Views");
 
             // The previous parser is kept so that trigger text this override does not recognise
             // still goes to the default handling.
