@@ -16,8 +16,16 @@ namespace Enterprise.Tests
     /// <summary>
     /// The views of the tools, as the tests stand them in for the windows.
     /// </summary>
-    internal class TestToolView : ICheckISBNView, IStatisticsView, IFileManagerView, IOptionsView, IProgressView
+    internal class TestToolView : ICheckISBNView, IStatisticsView, IFileManagerView, IOptionsView, IProgressView, IBooksFormatConverterView
     {
+        public bool IsActive => false;
+
+        public bool Topmost { get; set; }
+
+        public void ShowTopMost()
+        {
+        }
+
         public object DataContext { get; set; }
 
         public bool IsClosed { get; private set; }
@@ -48,6 +56,7 @@ namespace Enterprise.Tests
             host.Container.ComposeExportedValue<IFileManagerView>(view);
             host.Container.ComposeExportedValue<IOptionsView>(view);
             host.Container.ComposeExportedValue<IProgressView>(view);
+            host.Container.ComposeExportedValue<IBooksFormatConverterView>(view);
             return host;
         }
 
@@ -151,6 +160,30 @@ namespace Enterprise.Tests
                     Assert.Equal(Path.Combine("sorted", "Austen Jane - Persuasion.pdf"), paths[persuasion.BookId]);
                     Assert.Equal(Path.Combine("books", "s1.pdf"), paths[clash.BookId]);
                 }
+            }
+        }
+
+        [Fact]
+        public void TheConverterTakesTheBooksFilesItConvertsAndLogsWhatItSays()
+        {
+            using (var host = NewHost())
+            {
+                var drive = new Drive { Letter = host.Folder + Path.DirectorySeparatorChar, Name = "test" };
+                Book emma = AddBook(host, "Emma", null, 1815, "Novel");
+                AddFile(host, emma, drive, Path.Combine(host.Folder, "emma.epub"));
+                AddFile(host, emma, drive, Path.Combine(host.Folder, "emma.pdf"));
+                var selection = host.Get<SelectionService>();
+                selection.Reload();
+                selection.SelectedBooks.Add(selection.Books.Single());
+
+                var viewModel = host.Get<BooksFormatConverterViewModel>();
+                viewModel.Converter.ConverterPath = Path.Combine(AppContext.BaseDirectory, OperatingSystem.IsWindows() ? "kindlegen.exe" : "kindlegen");
+                Assert.Equal("emma.epub", viewModel.Files.Single().FileName);
+                viewModel.ConvertAsync().Wait();
+
+                Assert.Contains("emma.epub was not converted", viewModel.Log);
+                Assert.Contains(SoltaRia.GALRILOR.Applications.Properties.Resources.ConvertFailed, viewModel.Log);
+                Assert.Equal(2, emma.BookFiles.Count);
             }
         }
 
