@@ -45,6 +45,18 @@ namespace Enterprise.Tests
         public bool IsGroupScanBooks { get; set; }
 
         public string BookWindowPosition { get; set; }
+
+        public bool IsAutoUpdate { get; set; }
+
+        public string Custom1 { get; set; }
+
+        public string Custom2 { get; set; }
+
+        public string Custom3 { get; set; }
+
+        public string Custom4 { get; set; }
+
+        public string Custom5 { get; set; }
     }
 
     internal class TestQuestions : IQuestionService
@@ -117,6 +129,14 @@ namespace Enterprise.Tests
         public bool CopyFile(string source, string destination, object owner)
         {
             return false;
+        }
+
+        public void ShowSplashMessage(string mess)
+        {
+        }
+
+        public void SplashEndDisplay()
+        {
         }
     }
 

@@ -31,5 +31,9 @@ namespace SoltaRia.GALRILOR.Applications.Services
         string[] SelectFiles(string filepath, string title);
 
         string SelectImageFile(string filename);
+
+        void ShowSplashMessage(string mess);
+
+        void SplashEndDisplay();
     }
 }

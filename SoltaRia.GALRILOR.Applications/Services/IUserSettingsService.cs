@@ -34,5 +34,17 @@ namespace SoltaRia.GALRILOR.Applications.Services
         bool IsGroupScanBooks { get; set; }
 
         string BookWindowPosition { get; set; }
+
+        bool IsAutoUpdate { get; set; }
+
+        string Custom1 { get; set; }
+
+        string Custom2 { get; set; }
+
+        string Custom3 { get; set; }
+
+        string Custom4 { get; set; }
+
+        string Custom5 { get; set; }
     }
 }
