@@ -16,6 +16,8 @@ namespace Enterprise.Tests
     {
         public string LastOpenedDB { get; set; }
 
+        public int PaneActivated { get; set; }
+
         public void Save()
         {
         }

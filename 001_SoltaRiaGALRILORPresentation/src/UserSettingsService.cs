@@ -1178,6 +1178,8 @@ public bool IsTagsSortingAsc { get { return true; } set {  } }
 
 public bool IsGenresSortingAsc { get { return true; } set {  } }
 
+public int PaneActivated { get { return Settings.Default.iPaneActivated; } set { Settings.Default.iPaneActivated = value; } }
+
 public string HtmlImageBookViewType { get { return Settings.Default.HtmlImageBookViewType; } set { Settings.Default.HtmlImageBookViewType = value; } }
 
 public string HtmlImageBookView { get { return Settings.Default.HtmlImageBookView; } set { Settings.Default.HtmlImageBookView = value; } }

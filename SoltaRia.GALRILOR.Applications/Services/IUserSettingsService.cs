@@ -8,5 +8,10 @@ namespace SoltaRia.GALRILOR.Applications.Services
         string LastOpenedDB { get; set; }
 
         void Save();
+
+        /// <summary>
+        /// The number of the facet pane shown last (from 1); 0 when none was kept.
+        /// </summary>
+        int PaneActivated { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.Data.Entity;
@@ -65,16 +66,25 @@ namespace SoltaRia.GALRILOR.Applications.Services
             SelectedBook = null;
             SelectedBooks.Clear();
             Books.Clear();
-            if (entityService.Entities == null)
-            {
-                return;
-            }
-            var books = entityService.Entities.Books.Include(b => b.Authors).Include(b => b.Genres).Include(b => b.Tags)
-                .Include(b => b.BookFiles).Include(b => b.Publisher).Include(b => b.Series).AsEnumerable();
+            var books = ReadBooks();
             foreach (Book book in filter == null ? books : books.Where(filter))
             {
                 Books.Add(book);
             }
+        }
+
+        /// <summary>
+        /// All the books of the open library (none when no library is open), loaded with what
+        /// the book list shows of them.
+        /// </summary>
+        public IEnumerable<Book> ReadBooks()
+        {
+            if (entityService.Entities == null)
+            {
+                return Enumerable.Empty<Book>();
+            }
+            return entityService.Entities.Books.Include(b => b.Authors).Include(b => b.Genres).Include(b => b.Tags)
+                .Include(b => b.BookFiles).Include(b => b.Publisher).Include(b => b.Series).AsEnumerable();
         }
     }
 }
