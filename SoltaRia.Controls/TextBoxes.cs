@@ -64,6 +64,10 @@ namespace SoltaRia.Controls
     /// </summary>
     public class AListView : ListView
     {
+        /// <summary>
+        /// The property of the items that the list is sorted by.
+        /// </summary>
+        public string DisplaySortMemberPath { get; set; }
     }
 
     /// <summary>

@@ -52,6 +52,19 @@ namespace Xceed.Wpf.AvalonDock.Layout
     public class LayoutAnchorablePane : LayoutGroup
     {
         public double DockWidth { get; set; }
+
+        public double DockHeight { get; set; }
+    }
+
+    /// <summary>
+    /// Panes side by side (Horizontal) or one above the other (Vertical); the one layout class
+    /// that names a WPF type.
+    /// </summary>
+    public class LayoutAnchorablePaneGroup : LayoutGroup
+    {
+        public System.Windows.Controls.Orientation Orientation { get; set; }
+
+        public double DockWidth { get; set; }
     }
 
     [ContentProperty("RootPanel")]

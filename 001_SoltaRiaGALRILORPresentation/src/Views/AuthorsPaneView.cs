@@ -13,13 +13,10 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using System.Windows.Input;
 
     using SoltaRia.GALRILOR.Applications;
-    using SoltaRia.GALRILOR.Applications.Constants;
     using SoltaRia.GALRILOR.Applications.Services;
     using SoltaRia.GALRILOR.Applications.ViewModels;
     using SoltaRia.GALRILOR.Applications.Views;
-    using SoltaRia.GALRILOR.Domain.Core;
     using SoltaRia.GALRILOR.Presentation.Views.Controls;
-    using SoltaRia.GALRILOR.Resources.Constants;
     using SoltaRia.GALRILOR.Resources.Properties;
     using SoltaRia.Controls;
 
@@ -54,67 +51,46 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         private void rootAuthors_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-            FacetEvents.RaiseFacetAuthorSelected(this, EventArgs.Empty);
+            this.viewModel.Value.SelectedEntry = e.NewValue as FacetEntry;
         }
 
         public void SetItemsSource()
         {
             try
             {
-                // The tree fills only once the view model has been created elsewhere; until then,
-                // or with no authors, the tree is left empty.
-                if (this.viewModel.IsValueCreated && this.viewModel.Value.Authors != null)
+                // The tree fills once the view has its view model; with no authors it is left empty.
+                if (this.viewModel.Value != null && this.viewModel.Value.Authors != null)
                 {
-                    // Change notifications are held back while the children lists and the entry
-                    // are changed, so bound views do not update after each change.
-                    using (this.viewModel.Value.Entry.SuppressChangeNotifications())
+                    // Top-level entries (the letters, or the authors when they are not
+                    // grouped) have no parent; only these become tree roots.
+                    List<FacetEntry> authors1 = this.viewModel.Value.Authors.Where(s => s.Parent == null).ToList();
+
+                    foreach (FacetEntry author1 in authors1)
                     {
-                        // Top-level authors are those with no child info or zero child rows; only
-                        // these become tree roots.
-                        List<GALRILORAuthor> authors1 = this.viewModel.Value.Authors.Where(s => s.ChildrenInfo == null || s.ChildrenInfo.Rows == 0).ToList();
-
-                        foreach (GALRILORAuthor author1 in authors1)
+                        try
                         {
-                            try
+                            FacetEntry author = author1;
+                            // Children are the authors whose parent is the root, in the view
+                            // model's order. Contains keeps a repeated refresh from adding
+                            // the same child twice.
+                            List<FacetEntry> authors2 = this.viewModel.Value.Authors.Where(s => s.Parent == author).ToList(); 
+
+                            if (authors2.Count > 0)
                             {
-                                GALRILORAuthor author = author1;
-                                // Children are authors with child info whose ParentID matches the
-                                // root's AuthorID. Contains keeps a repeated refresh from adding
-                                // the same child twice.
-                                List<GALRILORAuthor> authors2 = this.viewModel.Value.Authors.Where(s => s.ChildrenInfo != null && s.ParentID == author.AuthorID).ToList(); 
-
-                                if (authors2.Count > 0)
+                                foreach (FacetEntry author2 in authors2)
                                 {
-                                    foreach (GALRILORAuthor author2 in authors2)
-                                    {
-                                        if (!author.Children.Contains(author2))
-                                            author.Children.Add(author2);
-                                    }
+                                    if (!author.Children.Contains(author2))
+                                        author.Children.Add(author2);
                                 }
-
-                                if (author.Children.Count > 0)
-                                {
-                                    // Each root's children are sorted by name, ascending.
-                                    author.Children.Sort(MetadataInfo.NamePropertyName, System.ComponentModel.ListSortDirection.Ascending);
-                                }
-
                             }
-                            catch (Exception)
-                            {
-                            }
+
                         }
-
-                        // Roots are ordered by name before they go to the entry and to the tree.
-                        IQueryable<GALRILORAuthor> authors = authors1.OrderBy(s => s.Name).AsQueryable();
-
-                        // With no roots, neither the entry nor the tree is updated, so the
-                        // previous items stay on show.
-                        if (authors1.Count > 0)
+                        catch (Exception)
                         {
-                            this.viewModel.Value.Entry.SetCountAndItems(authors, authors.Count(), MetadataInfo.NamePropertyName, System.ComponentModel.ListSortDirection.Ascending);
-                            this.tvAuthors.ItemsSource = authors1;
                         }
                     }
+
+                    this.tvAuthors.ItemsSource = authors1;
                 }
                 else
                 {
@@ -157,7 +133,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             try
             {
-                ListCollectionView view = listview.Items as ListCollectionView;
+                ListCollectionView view = CollectionViewSource.GetDefaultView(listview.ItemsSource) as ListCollectionView;
                 if (view != null) view.Refresh();
             }
             catch (Exception ex)
@@ -191,13 +167,13 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             {
                 if (this.listview.SelectedItem != null)
                 {
-                    var selectedFacet = this.listview.SelectedItem as GALRILORAuthor;
+                    var selectedFacet = this.listview.SelectedItem as FacetEntry;
 
                     if (selectedFacet != null)
                     {
-                        // Enter runs the navigation plan for the selected author, and the key is
-                        // consumed only when the plan reports success.
-                        bool planDone = AppHost.GALRILORHelper.Plan.Perform(GALRILORConstants.GALRILORPlan.NavigationPlan, selectedFacet, MetadataInfo.AuthorPropertyName);
+                        // Enter shows the books of the selected author, and the key is consumed
+                        // only when that is done.
+                        bool planDone = this.viewModel.Value.ShowBooks(selectedFacet);
                         if (planDone)
                         {
                             e.Handled = true;

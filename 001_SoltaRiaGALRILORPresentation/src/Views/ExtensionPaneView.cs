@@ -12,7 +12,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using SoltaRia.GALRILOR.Applications;
     using SoltaRia.GALRILOR.Applications.ViewModels;
     using SoltaRia.GALRILOR.Applications.Views;
-    using SoltaRia.GALRILOR.Domain.Core;
     using SoltaRia.Controls;
 
     using NLog;
@@ -30,9 +29,9 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             try
             {
-                // Entries that are not GALRILOREntry get a null extension, so they are filtered out
+                // Entries that are not FacetEntry get a null extension, so they are filtered out
                 // along with entries whose extension is null.
-                string extension = e.Item is GALRILOREntry ? (e.Item as GALRILOREntry).Extension : null;
+                string extension = e.Item is FacetEntry ? (e.Item as FacetEntry).Name : null;
 
                 e.Accepted = !extension.IsNull();
             }

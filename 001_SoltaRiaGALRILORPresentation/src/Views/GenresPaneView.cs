@@ -15,13 +15,10 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using System.Windows.Data;
 
     using SoltaRia.GALRILOR.Applications;
-    using SoltaRia.GALRILOR.Applications.Constants;
     using SoltaRia.GALRILOR.Applications.Services;
     using SoltaRia.GALRILOR.Applications.ViewModels;
     using SoltaRia.GALRILOR.Applications.Views;
-    using SoltaRia.GALRILOR.Domain.Core;
     using SoltaRia.GALRILOR.Presentation.Views.Controls;
-    using SoltaRia.GALRILOR.Resources.Constants;
     using SoltaRia.Controls;
 
     using NLog;
@@ -56,7 +53,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         private void NodeGenreSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-            FacetEvents.RaiseFacetGenreSelected(this, EventArgs.Empty);
+            this.viewModel.Value.SelectedEntry = e.NewValue as FacetEntry;
         }
 
         public void Refresh()
@@ -84,25 +81,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             try
             {
-                // The filter always requires a source and the Genre category; the text term is
-                // added only when the filter box has text.
-                Expression<Func<GALRILORFacet, bool>> expr = f => !f.Source.IsNull();
-                expr = expr.And(f => f.Category == GALRILORCategoryFacet.Genre);
-
-                if (this.filter.Text.HasText())
-                    expr = expr.And(f => f.TermNameContains(this.filter.Text));
-
+                // The view model narrows the genres to the text of the filter box.
                 ICollection items = this.viewModel.Value.Facets;
                 // The source is reassigned only when it changed, so the view is not rebuilt on
                 // each refresh.
                 if (cvs.Source != items)
                     cvs.Source = items;
-
-                ListCollectionView view = cvs.View as ListCollectionView;
-                // The expression filter can be applied only to a FlatObservableCollection; for any
-                // other source the view keeps its current filter.
-                if (view != null && items is FlatObservableCollection<GALRILORFacet> && expr != null)
-                    view.Filter = (items as FlatObservableCollection<GALRILORFacet>).ApplyFilter(expr);
 
                 if (cvs.View != null)
                     cvs.View.Refresh();
@@ -127,7 +111,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         private void RefreshButton_OnClick(object sender, RoutedEventArgs e)
         {
-            FacetEvents.FilterPaneFacetRefresh(this, EventArgs.Empty);
+            this.viewModel.Value.Refresh();
         }
 
         private void EventSetter_OnHandler(object sender, RequestBringIntoViewEventArgs e)

@@ -10,7 +10,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using SoltaRia.GALRILOR.Applications;
     using SoltaRia.GALRILOR.Applications.ViewModels;
     using SoltaRia.GALRILOR.Applications.Views;
-    using SoltaRia.GALRILOR.Domain.Core;
     using SoltaRia.GALRILOR.Resources.Properties;
     using SoltaRia.Controls;
 
@@ -31,7 +30,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             // Newest history entries come first. This adds a sort description on each Loaded, so a
             // repeated load adds another one.
-            this.nodeHistory.Items.SortDescriptions.Add(MetadataInfoHistory.TimeStampPropertyName.CreateSortDescription(System.ComponentModel.ListSortDirection.Descending));
+            this.nodeHistory.Items.SortDescriptions.Add(nameof(FacetEntry.Key).CreateSortDescription(System.ComponentModel.ListSortDirection.Descending));
         }
 
         private void DtHistorySelectedDatesChanged(object sender, SelectionChangedEventArgs e)

@@ -6,7 +6,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using System.Windows.Controls;
 
     using SoltaRia.GALRILOR.Applications.ViewModels;
-    using SoltaRia.GALRILOR.Applications.ReaderService;
     
     /// <summary>
     /// Interaction logic for LettersView.xaml

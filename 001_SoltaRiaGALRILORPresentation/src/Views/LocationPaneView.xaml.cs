@@ -4,6 +4,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.ComponentModel.Composition;
+    using System.Waf.Applications;
     using System.Windows;
     using System.Windows.Controls;
     using SoltaRia.GALRILOR.Applications;
@@ -30,6 +31,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             // MEF creates a new instance for each import because the part is NonShared, so every
             // folder tree keeps its own state.
             InitializeComponent();
+            this.viewModel = new Lazy<LocationPaneViewModel>(() => this.GetViewModel<LocationPaneViewModel>());
         }
 
         private void LocationPaneViewLoaded(object sender, RoutedEventArgs e)
@@ -48,6 +50,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         public void ClearSelection()
         {
+            // Generating the tree's items again leaves none of them selected.
+            this.rootLocation.Items.Refresh();
         }
 
         /// <summary>
@@ -73,6 +77,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         private void RootLocationSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
+            this.viewModel.Value.SelectedEntry = e.NewValue as FacetEntry;
         }
 
         private void RootLocationContextMenuOpening(object sender, ContextMenuEventArgs e)

@@ -12,8 +12,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using SoltaRia.GALRILOR.Applications;
     using SoltaRia.GALRILOR.Applications.ViewModels;
     using SoltaRia.GALRILOR.Applications.Views;
+    using SoltaRia.GALRILOR.Presentation.Properties;
     using SoltaRia.GALRILOR.Presentation.Views.Controls;
-    using SoltaRia.GALRILOR.Resources.Constants;
     using SoltaRia.Controls;
 
     using Res = SoltaRia.GALRILOR.Resources.Properties.Resources;
@@ -45,28 +45,24 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         private void NavigationPaneView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            if (this.ViewModel != null)
+            // A new view model has no item yet: the pane restored from the settings stays chosen.
+            if (this.ViewModel != null && this.ViewModel.SelectedFacetPaneItem != null)
                 this.outlookPane.SelectedItem = this.ViewModel.SelectedFacetPaneItem;
         }
 
         public void LoadState()
         {
             // A stored value of 0 means no pane was saved, and the Authors pane opens expanded.
-            if (Preferences.Settings.User.iPaneActivated == 0)
+            if (Settings.Default.iPaneActivated == 0)
             {
                 this.SetPane();
             }
             else
             {
-                this.outlookPane.IsExpanded = Preferences.Settings.User.iIsExpanded;
-                // Pane numbers map to resources "caption_1", "caption_2" and so on. In the
-                // caption, 1 is Authors, 2 is Genres and any other value is Publishers.
-                DataTemplate s = this.outlookPane.FindResource("caption_" + Preferences.Settings.User.iPaneActivated.ToString()) as DataTemplate;
-                this.outlookPane.SelectedItem = new OutlookPaneItem()
-                {
-                    Caption = Preferences.Settings.User.iPaneActivated == 1 ? Res.AuthorsPane : (Preferences.Settings.User.iPaneActivated == 2 ? Res.GenresPane : Res.PublishersPane),
-                    CaptionHeaderTemplate = s
-                };
+                this.outlookPane.IsExpanded = Settings.Default.iIsExpanded;
+                // Pane numbers count the items of the outlook pane from 1; each item has its own
+                // caption and caption template ("caption_1", "caption_2" and so on).
+                this.outlookPane.SelectedIndex = Settings.Default.iPaneActivated - 1;
             }
         }
 
@@ -86,9 +82,9 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         public void SaveState()
         {
             if (this.outlookPane.SelectedIndex >= 0)
-                Preferences.Settings.User.iPaneActivated = this.outlookPane.SelectedIndex + 1;
+                Settings.Default.iPaneActivated = this.outlookPane.SelectedIndex + 1;
 
-            Preferences.Settings.User.iIsExpanded = this.outlookPane.IsExpanded;
+            Settings.Default.iIsExpanded = this.outlookPane.IsExpanded;
         }
 
         private void NavigationPaneView_Loaded(object sender, RoutedEventArgs e)
@@ -124,7 +120,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                     {
                         viewModel.SelectedFacetPaneItem = selectedItem;
 
-                        PaneService.Instance.ShowAnchorableView(string.Format(GALRILORConstants.Pane.FacetPaneCaption, item));
+                        viewModel.ShowAnchorableView(item);
                     }
                 }
             }
@@ -139,11 +135,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         public void SetPane()
         {
             this.outlookPane.IsExpanded = true;
-            this.outlookPane.SelectedItem = new OutlookPaneItem()
-            {
-                Caption = Res.AuthorsPane,
-                CaptionHeaderTemplate = this.outlookPane.FindResource("caption_1") as DataTemplate
-            };
+            this.outlookPane.SelectedIndex = 0;
         }
     }
 }

@@ -69,7 +69,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             try
             {
-                ListCollectionView view = listview.Items as ListCollectionView;
+                ListCollectionView view = CollectionViewSource.GetDefaultView(listview.ItemsSource) as ListCollectionView;
                 if (view != null) view.Refresh();
             }
             catch (Exception ex)
@@ -97,7 +97,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                 if (this.listview.SelectedItem != null)
                 {
                     BindingExpression be =
-                        BindingOperations.GetBindingExpression(this.filter, TextBox.TextProperty);
+                        BindingOperations.GetBindingExpression(this.listview, ListView.SelectedItemProperty);
 
                     if (be != null) be.UpdateSource();
 

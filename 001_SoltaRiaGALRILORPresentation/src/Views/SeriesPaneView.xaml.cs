@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
+using System.Waf.Applications;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -26,6 +27,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         public SeriesPaneView()
         {
             InitializeComponent();
+            this.viewModel = new Lazy<SeriesPaneViewModel>(() => this.GetViewModel<SeriesPaneViewModel>());
         }
 
         #endregion
@@ -36,10 +38,10 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             // The first entry is selected when there is no selected book or the book has no
             // series. Otherwise the selection follows the book's series through SelectedValuePath.
-            if (this.viewModel.Value.SelectedBook == null || this.viewModel.Value.SelectedBook.Series_Id == Guid.Empty)
+            if (this.viewModel.Value.SelectedBook == null || this.viewModel.Value.SelectedBook.SeriesId == null)
                 this.listview.SelectedIndex = 0;
             else
-                this.listview.SelectedValue = this.viewModel.Value.SelectedBook.Series_Id;
+                this.listview.SelectedValue = this.viewModel.Value.SelectedBook.SeriesId;
         }
 
         public void Refresh()
@@ -59,8 +61,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             {
                 this.listview.Items.SortDescriptions.Clear();
                 // Any existing sort is cleared first so that only one sort key stays active. The
-                // direction is ascending only when the setting is true; false gives descending.
-                this.listview.Items.SortDescriptions.Add(new SortDescription(listview.DisplaySortMemberPath, ApplicationServices.Settings.BooksSortListDirection == true ? ListSortDirection.Ascending : ListSortDirection.Descending));
+                // direction is descending only when the sort button says so.
+                this.listview.Items.SortDescriptions.Add(new SortDescription(listview.DisplaySortMemberPath, this.viewModel.Value.SortDescending == false ? ListSortDirection.Ascending : ListSortDirection.Descending));
             }
         }
         #endregion
