@@ -36,10 +36,5 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         public ObservableCollection<FacetEntry> Children { get; } = new ObservableCollection<FacetEntry>();
 
         public Func<Book, bool> Filter { get; }
-
-        public override string ToString()
-        {
-            return Caption;
-        }
     }
 }
