@@ -18,6 +18,8 @@ namespace Enterprise.Tests
     {
         public string LastOpenedDB { get; set; }
 
+        public int PaneActivated { get; set; }
+
         public void Save()
         {
         }

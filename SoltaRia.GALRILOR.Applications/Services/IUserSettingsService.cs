@@ -46,5 +46,10 @@ namespace SoltaRia.GALRILOR.Applications.Services
         string Custom4 { get; set; }
 
         string Custom5 { get; set; }
+
+        /// <summary>
+        /// The number of the facet pane shown last (from 1); 0 when none was kept.
+        /// </summary>
+        int PaneActivated { get; set; }
     }
 }
