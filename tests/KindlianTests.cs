@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Caliburn.Micro;
+using MeltaDex.Reader.Common;
 using Kindlian;
 using Kindlian.Controllers;
 using Kindlian.Data;
@@ -152,10 +153,14 @@ namespace Enterprise.Tests
 
             await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.AddBooks, files));
             await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.ViewBook, files[0]));
+            // The reader asks for its book to be added to the library and to be opened again.
+            var read = WriteFile("Read/ulysses.epub", 5);
+            await events.PublishOnUIThreadAsync(new BookMessage(MeltaDex.Reader.Common.Messages.AddToLibrary, read));
+            await events.PublishOnUIThreadAsync(new BookMessage(MeltaDex.Reader.Common.Messages.ViewBook, read));
 
-            Assert.Equal(new[] { "dune", "emma" }, Reload(out var reloadedUnit).Books.Select(b => b.Title).OrderBy(t => t));
+            Assert.Equal(new[] { "dune", "emma", "ulysses" }, Reload(out var reloadedUnit).Books.Select(b => b.Title).OrderBy(t => t));
             reloadedUnit.Shutdown();
-            Assert.Equal(files[0], Assert.IsType<BookReaderViewModel>(Assert.Single(windows.Shown)).FilePath);
+            Assert.Equal(new[] { files[0], read }, windows.Shown.Cast<BookReaderViewModel>().Select(r => r.FilePath));
         }
     }
 }

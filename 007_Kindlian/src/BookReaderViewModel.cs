@@ -30,6 +30,14 @@ namespace Kindlian
                 throw new FileNotFoundException();
 
             var vm = ViewModelFactory.CreateBookViewModel(ViewModelFactory.CreateBook(FilePath));
+            // The shell adds the book to the library on the reader's AddToLibrary message.
+            if (vm is BaseBookViewModel book)
+                book.IsCanAddToLibrary = true;
+            if (vm is ImageBookViewModel imageBook && imageBook.ImagePanelViewModel != null)
+                imageBook.ImagePanelViewModel.IsCanAddToLibrary = true;
+            // Leaving the book closes its window.
+            if (vm is IDeactivate deactivate)
+                deactivate.Deactivated += (sender, e) => e.WasClosed ? TryCloseAsync() : Task.CompletedTask;
             this.Title = Path.GetFileName(FilePath);
             this.ActivateItem(vm);
 

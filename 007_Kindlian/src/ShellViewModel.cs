@@ -6,6 +6,7 @@ using Kindlian.Data;
 using Kindlian.Lifecycle;
 using Kindlian.Services;
 using MeltaDex.OPDS.Core;
+using MeltaDex.Reader.Common;
 using MeltaDex.OPDS.ViewModels;
 
 namespace Kindlian
@@ -14,7 +15,7 @@ namespace Kindlian
     /// The main window: loads the library and the attached readers, shows the OPDS client, opens a
     /// reader window for a book to read and adds downloaded and given books to the library.
     /// </summary>
-    public class ShellViewModel : Conductor<IScreen>, IShell, IHandle<FileMessage>
+    public class ShellViewModel : Conductor<IScreen>, IShell, IHandle<FileMessage>, IHandle<BookMessage>
     {
         private readonly IWindowManager windowManager;
         private readonly IKindlianRepository repository;
@@ -67,6 +68,25 @@ namespace Kindlian
                 case OPDSMessages.AddBooks:
                     foreach (var path in message.FilePaths ?? new List<string> { message.FilePath })
                         AddToLibrary(path, false);
+                    repository.Save();
+                    break;
+            }
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The reader asks for a book to be opened again (its HTML5 option changed, or a book
+        /// file was dropped on it) or to be added to the library.
+        /// </summary>
+        public Task HandleAsync(BookMessage message, CancellationToken cancellationToken)
+        {
+            switch (message.Messages)
+            {
+                case Messages.ViewBook:
+                    OpenReader(message.FilePath);
+                    break;
+                case Messages.AddToLibrary:
+                    AddToLibrary(message.FilePath, false);
                     repository.Save();
                     break;
             }
