@@ -1,3 +1,5 @@
+using System.Collections.Specialized;
+
 namespace SoltaRia.GALRILOR.Applications.Services
 {
     /// <summary>
@@ -10,5 +12,44 @@ namespace SoltaRia.GALRILOR.Applications.Services
         void Save();
 
         ViewMode SelectedViewMode { get; set; }
+
+        string HTMLExportFolder { get; set; }
+
+        bool HTMLIsViewResult { get; set; }
+
+        bool HTMLIsDetailed { get; set; }
+
+        int HTMLBooksCount { get; set; }
+
+        string HTMLIndex { get; set; }
+
+        bool HTMLIsPagedbyPage { get; set; }
+
+        StringCollection RenamingFilesTemplates { get; set; }
+
+        StringCollection Extension { get; set; }
+
+        StringCollection ExtensionChecked { get; set; }
+
+        bool IsGroupScanBooks { get; set; }
+
+        string BookWindowPosition { get; set; }
+
+        bool IsAutoUpdate { get; set; }
+
+        string Custom1 { get; set; }
+
+        string Custom2 { get; set; }
+
+        string Custom3 { get; set; }
+
+        string Custom4 { get; set; }
+
+        string Custom5 { get; set; }
+
+        /// <summary>
+        /// The number of the facet pane shown last (from 1); 0 when none was kept.
+        /// </summary>
+        int PaneActivated { get; set; }
     }
 }

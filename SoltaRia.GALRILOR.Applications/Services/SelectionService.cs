@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
@@ -72,16 +73,12 @@ namespace SoltaRia.GALRILOR.Applications.Services
             SelectedBook = null;
             SelectedBooks.Clear();
             Books.Clear();
-            if (entityService.Entities != null)
+            var books = ReadBooks();
+            foreach (Book book in (filter == null ? books : books.Where(filter)).OrderBy(b => b.Title, StringComparer.CurrentCulture))
             {
-                var books = entityService.Entities.Books.Include(b => b.Authors).Include(b => b.Genres).Include(b => b.Tags)
-                    .Include(b => b.BookFiles).Include(b => b.Publisher).Include(b => b.Series).AsEnumerable();
-                foreach (Book book in (filter == null ? books : books.Where(filter)).OrderBy(b => b.Title, StringComparer.CurrentCulture))
-                {
-                    book.PropertyChanged -= BookPropertyChanged;
-                    book.PropertyChanged += BookPropertyChanged;
-                    Books.Add(book);
-                }
+                book.PropertyChanged -= BookPropertyChanged;
+                book.PropertyChanged += BookPropertyChanged;
+                Books.Add(book);
             }
             RaisePropertyChanged(nameof(Books));
         }
@@ -101,6 +98,20 @@ namespace SoltaRia.GALRILOR.Applications.Services
             {
                 SelectedBooks.Remove(book);
             }
+        }
+
+        /// <summary>
+        /// All the books of the open library (none when no library is open), loaded with what
+        /// the book list shows of them.
+        /// </summary>
+        public IEnumerable<Book> ReadBooks()
+        {
+            if (entityService.Entities == null)
+            {
+                return Enumerable.Empty<Book>();
+            }
+            return entityService.Entities.Books.Include(b => b.Authors).Include(b => b.Genres).Include(b => b.Tags)
+                .Include(b => b.BookFiles).Include(b => b.Publisher).Include(b => b.Series).AsEnumerable();
         }
     }
 }

@@ -122,7 +122,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
             }
             catch (Exception e)
             {
-                questionService.ShowError(string.Format(Properties.Resources.MetadataNotRead, bookFile.FileName, e.Message));
+                questionService.ShowError(string.Format(Properties.Resources.FileNotRead, bookFile.FileName, e.Message));
                 return false;
             }
             Persons = new MetadataList(Metadata.Persons, entry => Editors.EditPerson(View, entry));
@@ -196,7 +196,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
             }
             catch (Exception e)
             {
-                questionService.ShowError(string.Format(Properties.Resources.MetadataNotRead, BookFile.FileName, e.Message));
+                questionService.ShowError(string.Format(Properties.Resources.FileNotRead, BookFile.FileName, e.Message));
             }
         }
     }

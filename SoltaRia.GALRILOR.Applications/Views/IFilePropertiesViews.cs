@@ -1,16 +1,12 @@
-using System.Waf.Applications;
-
 namespace SoltaRia.GALRILOR.Applications.Views
 {
     /// <summary>
     /// A window of a book file's properties or of one item of them, shown modal over its owner.
     /// Each view declares its own Close, which its window implements explicitly.
     /// </summary>
-    public interface IMetadataDialogView : IView
+    public interface IMetadataDialogView : IDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
     }
 
     /// <summary>
