@@ -104,7 +104,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
                 return new ISBNCheckResult(book, false, string.Format(Properties.Resources.ISBNNotValid, book.ISBN13));
             }
             bool hasISBN = !string.IsNullOrEmpty(book.ISBN10) || !string.IsNullOrEmpty(book.ISBN13);
-            return new ISBNCheckResult(book, true, hasISBN ? Properties.Resources.ISBNValid : Properties.Resources.ISBNMissing);
+            return new ISBNCheckResult(book, true, hasISBN ? string.Format(Properties.Resources.ISBNValid, book.ISBN13 ?? book.ISBN10) : Properties.Resources.ISBNMissing);
         }
     }
 }
