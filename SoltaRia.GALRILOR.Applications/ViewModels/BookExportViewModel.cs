@@ -13,7 +13,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// <summary>
     /// An export of all the books of the list or of the selected ones.
     /// </summary>
-    public abstract class BookExportViewModel<TView> : ModalDialogViewModel<TView> where TView : IShowDialogView
+    public abstract class BookExportViewModel<TView> : ModalDialogViewModel<TView> where TView : IDialogView
     {
         private bool isSelectedBooks;
 

@@ -17,7 +17,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// An import of books read from a file: the list shows them all chosen, the user may choose
     /// fewer, and the chosen ones are added to the open library.
     /// </summary>
-    public abstract class BookImportViewModel<TView> : ModalDialogViewModel<TView> where TView : IShowDialogView
+    public abstract class BookImportViewModel<TView> : ModalDialogViewModel<TView> where TView : IDialogView
     {
         private readonly IEntityService entityService;
         private readonly SelectionService selectionService;

@@ -11,7 +11,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// <summary>
     /// The view model of a modal window.
     /// </summary>
-    public abstract class ModalDialogViewModel<TView> : ViewModel<TView>, IModalDialogViewModel where TView : IShowDialogView
+    public abstract class ModalDialogViewModel<TView> : ViewModel<TView>, IModalDialogViewModel where TView : IDialogView
     {
         protected ModalDialogViewModel(TView view) : base(view)
         {

@@ -1,13 +1,13 @@
 namespace SoltaRia.GALRILOR.Applications.Views
 {
-    public interface ICVSExportView : IShowDialogView
+    public interface ICVSExportView : IDialogView
     {
         void Close();
 
         void FocusFirstControl();
     }
 
-    public interface IHTMLExportView : IShowDialogView
+    public interface IHTMLExportView : IDialogView
     {
         void Close();
 
@@ -18,14 +18,14 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// The dialog result tells whether the export was accepted; the file-name template is handed
     /// to the view model when the window closes.
     /// </summary>
-    public interface ITextExportView : IShowDialogView
+    public interface ITextExportView : IDialogView
     {
         bool? DialogResult { get; }
 
         void FocusFirstControl();
     }
 
-    public interface IXMLExportView : IShowDialogView
+    public interface IXMLExportView : IDialogView
     {
         void Close();
 

@@ -2,7 +2,7 @@ using MeltaDex.ReaderService.Common;
 
 namespace SoltaRia.GALRILOR.Applications.Views
 {
-    public interface IImportView : IShowDialogView
+    public interface IImportView : IDialogView
     {
         void Close();
 
@@ -11,7 +11,7 @@ namespace SoltaRia.GALRILOR.Applications.Views
         void SelectAll();
     }
 
-    public interface IImportGoogleLibraryView : IShowDialogView
+    public interface IImportGoogleLibraryView : IDialogView
     {
         void Close();
 
@@ -23,14 +23,14 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// The delimiter and the text qualifier are the ones chosen in the window.
     /// </summary>
-    public interface IImportTextFileView : IShowDialogView, IParseSettings
+    public interface IImportTextFileView : IDialogView, IParseSettings
     {
         void Close();
 
         void FocusFirstControl();
     }
 
-    public interface IAddISBNView : IShowDialogView
+    public interface IAddISBNView : IDialogView
     {
         void Close();
 

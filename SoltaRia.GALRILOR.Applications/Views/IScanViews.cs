@@ -1,6 +1,6 @@
 namespace SoltaRia.GALRILOR.Applications.Views
 {
-    public interface IScanListView : IShowDialogView
+    public interface IScanListView : IDialogView
     {
         void Close();
 
@@ -15,14 +15,14 @@ namespace SoltaRia.GALRILOR.Applications.Views
         void FocusFirstControl();
     }
 
-    public interface IAddExtensionView : IShowDialogView
+    public interface IAddExtensionView : IDialogView
     {
         void Close();
 
         void FocusFirstControl();
     }
 
-    public interface IFileParserView : IShowDialogView
+    public interface IFileParserView : IDialogView
     {
         void Close();
 
@@ -41,28 +41,28 @@ namespace SoltaRia.GALRILOR.Applications.Views
         string CheckBook { get; }
     }
 
-    public interface ISelectBookFileView : IShowDialogView
+    public interface ISelectBookFileView : IDialogView
     {
         void Close();
 
         void FocusFirstControl();
     }
 
-    public interface IMergeBookFiles : IShowDialogView
+    public interface IMergeBookFiles : IDialogView
     {
         void Close();
 
         void FocusFirstControl();
     }
 
-    public interface IFileFinderView : IShowDialogView
+    public interface IFileFinderView : IDialogView
     {
         void Close();
 
         void FocusFirstControl();
     }
 
-    public interface IDuplicateBooksView : IShowDialogView
+    public interface IDuplicateBooksView : IDialogView
     {
         void Close();
 
