@@ -43,8 +43,8 @@ namespace AmazonHelper
         private readonly List<WebBook> listBaseBookInfos = new List<WebBook>();
 
         /// <summary>
-        /// Holds the message of the most recent failed item. It is not reset between items or
-        /// searches, so every later book is stamped with it at the end of ItemToBaseBookInfo.
+        /// Holds the message of a failure met while the current item is read; each item starts
+        /// without one.
         /// </summary>
         private string Exception { get; set; }
 
@@ -149,6 +149,7 @@ namespace AmazonHelper
             {
                 try
                 {
+                    Exception = null;
                     ItemToBaseBookInfo(item);
                 }
                 catch (Exception ex)
@@ -177,7 +178,7 @@ namespace AmazonHelper
                 baseBookInfo.LargeImage = item.LargeImage.URL;
             }
 
-            if (IsGetSubjects)
+            if (IsGetSubjects && item.BrowseNodes != null && item.BrowseNodes.BrowseNode != null)
             {
                 foreach (var node in item.BrowseNodes.BrowseNode)
                 {

@@ -33,9 +33,8 @@ namespace AmazonHelper
 
                 AmazonNewApi.com.amazon.webservices.AWSECommerceService service = new AmazonNewApi.com.amazon.webservices.AWSECommerceService();
                 AmazonNewApi.com.amazon.webservices.ItemSearch search = new AmazonNewApi.com.amazon.webservices.ItemSearch();
-                // The request body carries the key from Constants, while the signing assertion
-                // below is built from the subscriptionsid and securecode arguments.
-                search.AWSAccessKeyId = Constants.SUBSCRIPTIONS_ID;
+                // The request body carries the same key id as the signing assertion below.
+                search.AWSAccessKeyId = subscriptionsid;
                 search.AssociateTag = Constants.ASSOCIATED_TAG;
 
                 // Only one request is sent per call, which is why only Items[0] of the response is
@@ -69,7 +68,7 @@ namespace AmazonHelper
 
                 AmazonNewApi.com.amazon.webservices.ItemSearchResponse searchresponse = service.ItemSearch(search);
 
-                if (searchresponse != null && searchresponse.Items.Length != 0 && searchresponse.Items[0].Item != null)
+                if (searchresponse != null && searchresponse.Items != null && searchresponse.Items.Length != 0 && searchresponse.Items[0].Item != null)
                 {
                     // If the text is missing or not a number, TryParse writes 0 and no exception
                     // is raised.
@@ -120,7 +119,7 @@ namespace AmazonHelper
 
                 AmazonNewApi.com.amazon.webservices.AWSECommerceService service = new AmazonNewApi.com.amazon.webservices.AWSECommerceService();
                 AmazonNewApi.com.amazon.webservices.ItemSearch search = new AmazonNewApi.com.amazon.webservices.ItemSearch();
-                search.AWSAccessKeyId = Constants.SUBSCRIPTIONS_ID;
+                search.AWSAccessKeyId = subscriptionsid;
                 search.AssociateTag = Constants.ASSOCIATED_TAG;
 
                 search.Request = new AmazonNewApi.com.amazon.webservices.ItemSearchRequest[1];
@@ -145,7 +144,7 @@ namespace AmazonHelper
 
                 AmazonNewApi.com.amazon.webservices.ItemSearchResponse searchresponse = service.ItemSearch(search);
 
-                if (searchresponse != null && searchresponse.Items.Length != 0 && searchresponse.Items[0].Item != null)
+                if (searchresponse != null && searchresponse.Items != null && searchresponse.Items.Length != 0 && searchresponse.Items[0].Item != null)
                 {
                     return searchresponse.Items[0].Item;
                 }
@@ -182,7 +181,7 @@ namespace AmazonHelper
 
                 AmazonNewApi.com.amazon.webservices.AWSECommerceService service = new AmazonNewApi.com.amazon.webservices.AWSECommerceService();
                 AmazonNewApi.com.amazon.webservices.ItemSearch search = new AmazonNewApi.com.amazon.webservices.ItemSearch();
-                search.AWSAccessKeyId = Constants.SUBSCRIPTIONS_ID;
+                search.AWSAccessKeyId = subscriptionsid;
                 search.AssociateTag = Constants.ASSOCIATED_TAG;
 
                 search.Request = new AmazonNewApi.com.amazon.webservices.ItemSearchRequest[1];
@@ -207,7 +206,7 @@ namespace AmazonHelper
 
                 AmazonNewApi.com.amazon.webservices.ItemSearchResponse searchresponse = service.ItemSearch(search);
 
-                if (searchresponse != null && searchresponse.Items.Length != 0 && searchresponse.Items[0].Item != null)
+                if (searchresponse != null && searchresponse.Items != null && searchresponse.Items.Length != 0 && searchresponse.Items[0].Item != null)
                 {
                     return searchresponse.Items[0].Item;
                 }
@@ -247,7 +246,7 @@ namespace AmazonHelper
 
                 service.SetPolicy(aha_frontend.Policy());
                 AmazonNewApi.com.amazon.webservices.ItemLookup search = new AmazonNewApi.com.amazon.webservices.ItemLookup();
-                search.AWSAccessKeyId = Constants.SUBSCRIPTIONS_ID;
+                search.AWSAccessKeyId = subscriptionsid;
                 search.AssociateTag = Constants.ASSOCIATED_TAG;
 
                 AmazonNewApi.com.amazon.webservices.ItemLookupRequest request = new AmazonNewApi.com.amazon.webservices.ItemLookupRequest();
@@ -261,7 +260,7 @@ namespace AmazonHelper
                 // The first group's Item is returned without a null check and response errors are
                 // not logged, so a lookup that finds nothing can return null as well as an empty
                 // array.
-                if (searchresponse != null && searchresponse.Items.Length != 0)
+                if (searchresponse != null && searchresponse.Items != null && searchresponse.Items.Length != 0)
                 {
                     return searchresponse.Items[0].Item;
                 }

@@ -1,7 +1,6 @@
 using System.Security.Principal;
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.Web.Services3;
-using Microsoft.Web.Services3.Messaging;
 using Microsoft.Web.Services3.Design;
 
 namespace AmazonHelper.AmazonProductAdvtApi
