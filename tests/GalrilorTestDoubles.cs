@@ -19,6 +19,14 @@ namespace Enterprise.Tests
         public void Save()
         {
         }
+
+        public string WebSearchService { get; set; }
+
+        public bool IsAmazonLargeImage { get; set; }
+
+        public bool IsGetSubjects { get; set; }
+
+        public bool IsGetTags { get; set; }
     }
 
     internal class TestQuestions : IQuestionService

@@ -1134,6 +1134,11 @@ public bool Book3DVisible { get { return true; } set {  } }
 public bool IsAmazonLargeImage { get { return true; } set {  } }
 
 /// <summary>
+/// Адрес веб-сервиса поиска книг
+/// </summary>
+public string WebSearchService { get { return Settings.Default.WebSearchService; } set { Settings.Default.WebSearchService = value; } }
+
+/// <summary>
 /// Получать темы книг
 /// </summary>
 public bool IsGetSubjects { get { return true; } set {  } }

@@ -8,5 +8,13 @@ namespace SoltaRia.GALRILOR.Applications.Services
         string LastOpenedDB { get; set; }
 
         void Save();
+
+        string WebSearchService { get; }
+
+        bool IsAmazonLargeImage { get; }
+
+        bool IsGetSubjects { get; }
+
+        bool IsGetTags { get; }
     }
 }

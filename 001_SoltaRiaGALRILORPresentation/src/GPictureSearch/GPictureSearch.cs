@@ -18,12 +18,18 @@ namespace SoltaRia.GALRILOR.Presentation.GPictureSearch
         private readonly GSearchClient _client;
 
         /// <summary>
-        /// The constructor never assigns _client, so it stays null unless something else sets it.
+        /// Searches the image-search service that the settings name.
         /// </summary>
         public GPictureSearch()
-            : base()
+            : this(SoltaRia.GALRILOR.Presentation.Properties.Settings.Default.ImageSearchService)
         {
-           
+        }
+
+        public GPictureSearch(string serviceUri)
+        {
+            _client = new GSearchClient(serviceUri);
+            _client.SearchComplete += _client_SearchComplete;
+            _client.SearchFailed += _client_SearchFailed;
         }
 
         public string ServiceURI
@@ -101,10 +107,11 @@ namespace SoltaRia.GALRILOR.Presentation.GPictureSearch
             
             foreach (var node in resultImageNodes)
             {
-                // The link is cut at its first '&', URL-decoded, and the "/imgres?imgurl=" prefix
-                // is removed, which leaves the full picture URL.
+                // The link is cut at its first '&', if any, URL-decoded, and the "/imgres?imgurl="
+                // prefix is removed, which leaves the full picture URL.
                 var str = node.Attributes["href"].Value;
-                str = str.Substring(0, str.IndexOf("&"));
+                if (str.IndexOf("&") >= 0)
+                    str = str.Substring(0, str.IndexOf("&"));
 
                 str = System.Web.HttpUtility.UrlDecode(str);
 

@@ -127,10 +127,10 @@ namespace SoltaRia.GALRILOR.Presentation.GPictureSearch
         public string ToQueryString()
         {
             var args = new Dictionary<string, string>();
-            // An undefined image type becomes photo, an undefined file type becomes jpg, and an
+            // An undefined image type becomes photo, an unset (All) file type becomes Jpg, and an
             // undefined result size becomes large.
             imageType = imageType == SearchImageType.undefined ? SearchImageType.photo : imageType;
-            fileType = fileType == SearchImageFileType.undefined ? SearchImageFileType.jpg : fileType;
+            fileType = fileType == SearchImageFileType.All ? SearchImageFileType.Jpg : fileType;
             resultSize =resultSize== SearchResultSize.undefined?SearchResultSize.large:resultSize;
             // Each parameter is set by key, so a repeated key would overwrite the earlier value
             // rather than add a second one.

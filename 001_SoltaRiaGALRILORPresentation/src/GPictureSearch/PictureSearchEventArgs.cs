@@ -18,12 +18,11 @@ namespace SoltaRia.GALRILOR.Presentation.GPictureSearch
         }
 
         /// <summary>
-        /// This overload copies nothing from the argument, so the new instance keeps default
-        /// values.
+        /// Copies the status, result and exception of the argument.
         /// </summary>
         public PictureSearchEventArgs(PictureSearchEventArgs  isea)
+            : this(isea.s, isea.result, isea.ex)
         {
-
         }
         
         /// <summary>

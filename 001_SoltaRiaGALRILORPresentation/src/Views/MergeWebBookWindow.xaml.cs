@@ -8,8 +8,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
     using Applications.Services;
     using Applications.ViewModels;
     using Applications.Views;
-    using Controls.EditableRichTextBox;
-    using Resources.Resources.Controls;
 
     /// <summary>
     /// Interaction logic for MergeWebBookWindow.xaml.

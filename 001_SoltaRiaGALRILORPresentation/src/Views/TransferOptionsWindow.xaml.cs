@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
-using SoltaRia.GALRILOR.Resources;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
 {
@@ -58,10 +57,6 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             viewmodel.Transfer_Cover_Front = (bool)this.chbFront.IsChecked; ;
             viewmodel.Transfer_Cover_Back = (bool)this.chbBack.IsChecked; ;
 
-            // Settings are saved right after the checkbox values, and before the cover folders are
-            // split.
-            Settings.Default.Save();
-
             // One folder per line; blank lines are dropped, and empty text gives an empty array
             // instead of null.
             viewmodel.TransferFrontCoverFolder = string.IsNullOrEmpty(txtFrontCoverFolder.Text) ? new string[] { } : txtFrontCoverFolder.Text.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
@@ -77,15 +72,15 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
             ApplyOptions();
             var b = DataContext as TransferOptionsViewModel;
-            bool titlePress = (bool)Settings.Default.Transfer_ratetitle || string.IsNullOrEmpty(b.Title), splitPress = (bool)Settings.Default.Transfer_Split || string.IsNullOrEmpty(b.BookData.Split), bindingPress = (bool)Settings.Default.Transfer_Binding || string.IsNullOrEmpty(b.Binding.Name),
-            weightPress = (bool)Settings.Default.Transfer_Weight || b.BookData.Weight == 0, pricePress = (bool)Settings.Default.Transfer_Price || b.BookExtension.Price == 0, dimensionPress = (bool)Settings.Default.Transfer_Size || b.BookData.Dimension == null,
-            snapshotPress = (bool)Settings.Default.Transfer_Snapshot || string.IsNullOrEmpty(b.Synopsis), tocPress = (bool)Settings.Default.Transfer_ratecontents || string.IsNullOrEmpty(b.TableOfContents),
-            webLinksPress = (bool)Settings.Default.Transfer_WebLinks, thumbsPress = (bool)Settings.Default.Transfer_Thumbs || b.PictureExtensions == null || b.PictureExtensions.Count == 0,
-            auhorsPress = (bool)Settings.Default.Transfer_Authors || b.BookExtension.Author == null || b.BookExtension.Author.Author.Count == 0, genresPress = (bool)Settings.Default.Transfer_Genres || b.Genres == null || b.Genres.Count == 0,
-            publisherPress = (bool)Settings.Default.Transfer_Publisher || string.IsNullOrEmpty(b.Publisher.PublisherName), seriesPress = (bool)Settings.Default.Transfer_Series || b.Series == null || b.Series.Count == 0,
-            datePress = (bool)Settings.Default.Transfer_Publish_Date || string.IsNullOrEmpty(b.Published), isbnPress = (bool)Settings.Default.Transfer_ISBN || b.ShortISBN == null, eanPress = (bool)Settings.Default.Transfer_EAN13 || b.ISBN == null,
-            pagesPress = (bool)Settings.Default.Transfer_Pages || b.Pages == 0, editionPress = (bool)Settings.Default.Transfer_Edition, frontPress = (bool)Settings.Default.Transfer_Cover_Front || File.Exists(b.FrontCover),
-            backPress = (bool)Settings.Default.Transfer_Cover_Back || File.Exists(b.BackCover);
+            bool titlePress = b.Transfer_ratetitle || string.IsNullOrEmpty(b.Book.Title), splitPress = b.Transfer_Split || string.IsNullOrEmpty(b.Book.SubTitle), bindingPress = b.Transfer_Binding || string.IsNullOrEmpty(b.Book.Format),
+            weightPress = b.Transfer_Weight || string.IsNullOrEmpty(b.Book.Weight), pricePress = b.Transfer_Price || string.IsNullOrEmpty(b.Book.Price), dimensionPress = b.Transfer_Size || b.Book.Height == null,
+            snapshotPress = b.Transfer_Snapshot || string.IsNullOrEmpty(b.Book.Description), tocPress = b.Transfer_ratecontents || string.IsNullOrEmpty(b.Book.TOC),
+            webLinksPress = b.Transfer_WebLinks, thumbsPress = b.Transfer_Thumbs || b.Book.Thumb == null,
+            auhorsPress = b.Transfer_Authors || b.Book.Authors.Count == 0, genresPress = b.Transfer_Genres || b.Book.Genres.Count == 0,
+            publisherPress = b.Transfer_Publisher || b.Book.Publisher == null, seriesPress = b.Transfer_Series || b.Book.Series == null,
+            datePress = b.Transfer_Publish_Date || b.Book.PublishDate == null, isbnPress = b.Transfer_ISBN || string.IsNullOrEmpty(b.Book.ISBN10), eanPress = b.Transfer_EAN13 || string.IsNullOrEmpty(b.Book.ISBN13),
+            pagesPress = b.Transfer_Pages || b.Book.Pages == 0, editionPress = b.Transfer_Edition, frontPress = b.Transfer_Cover_Front || !File.Exists(b.Book.FrontCoverLocation),
+            backPress = b.Transfer_Cover_Back || !File.Exists(b.Book.BackCoverLocation);
 
             // Front and back covers and thumbnails only count toward checking when their checkbox
             // is enabled.
@@ -121,30 +116,29 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         {
 
             var b = DataContext as TransferOptionsViewModel;
-            if (chbTitle.IsEnabled) chbTitle.IsChecked = check && (Settings.Default.Transfer_ratetitle || string.IsNullOrEmpty(b.Title));
-            if ((bool)chbSplit.IsEnabled) chbSplit.IsChecked = check && (Settings.Default.Transfer_Split || string.IsNullOrEmpty(b.BookData.Split));
-            if ((bool)chbBinding.IsEnabled) chbBinding.IsChecked = check && (Settings.Default.Transfer_Binding || string.IsNullOrEmpty(b.Binding.Name));
-            if ((bool)chbWeight.IsEnabled) chbWeight.IsChecked = check && (Settings.Default.Transfer_Weight || b.BookData.Weight == 0);
-            if ((bool)chbPrice.IsEnabled) chbPrice.IsChecked = check && (Settings.Default.Transfer_Price || b.BookExtension.Price == 0);
-            if ((bool)chbDimension.IsEnabled) chbDimension.IsChecked = check && (Settings.Default.Transfer_Size || b.BookData.Dimension == null);
-            if ((bool)chbSynopsis.IsEnabled) chbSynopsis.IsChecked = check && (Settings.Default.Transfer_Snapshot || string.IsNullOrEmpty(b.Synopsis));
-            if ((bool)chbTOC.IsEnabled) chbTOC.IsChecked = check && (Settings.Default.Transfer_ratecontents || string.IsNullOrEmpty(b.TableOfContents));
-            if ((bool)chbWebLinks.IsEnabled) chbWebLinks.IsChecked = check && Settings.Default.Transfer_WebLinks;
-            if ((bool)chbThumbs.IsEnabled) chbThumbs.IsChecked = check && (Settings.Default.Transfer_Thumbs || b.PictureExtensions == null || b.PictureExtensions.Count == 0);
-            if ((bool)chbAuthors.IsEnabled) chbAuthors.IsChecked = check && (Settings.Default.Transfer_Authors || b.BookExtension.Author == null || b.BookExtension.Author.Author.Count == 0);
-            if ((bool)chbGenres.IsEnabled) chbGenres.IsChecked = check && (Settings.Default.Transfer_Genres || b.Genres == null || b.Genres.Count == 0);
-            if ((bool)chbPublisher.IsEnabled) chbPublisher.IsChecked = check && (Settings.Default.Transfer_Publisher || string.IsNullOrEmpty(b.Publisher.PublisherName));
-            if ((bool)chbSeries.IsEnabled) chbSeries.IsChecked = check && (Settings.Default.Transfer_Series || b.Series == null || b.Series.Count == 0);
-            if ((bool)chbDate.IsEnabled) chbDate.IsChecked = check && (Settings.Default.Transfer_Publish_Date || string.IsNullOrEmpty(b.Published));
-            if ((bool)chbISBN_10.IsEnabled) chbISBN_10.IsChecked = check && (Settings.Default.Transfer_ISBN || b.ShortISBN == null);
-            if ((bool)chbISBN_13.IsEnabled) chbISBN_13.IsChecked = check && (Settings.Default.Transfer_EAN13 || b.ISBN == null);
-            if ((bool)chbPages.IsEnabled) chbPages.IsChecked = check && (Settings.Default.Transfer_Pages || b.Pages == 0);
-            // Edition is always unticked here, whatever the value of check.
-            if ((bool)chbEdition.IsEnabled) chbEdition.IsChecked = false;
+            if (chbTitle.IsEnabled) chbTitle.IsChecked = check && (b.Transfer_ratetitle || string.IsNullOrEmpty(b.Book.Title));
+            if ((bool)chbSplit.IsEnabled) chbSplit.IsChecked = check && (b.Transfer_Split || string.IsNullOrEmpty(b.Book.SubTitle));
+            if ((bool)chbBinding.IsEnabled) chbBinding.IsChecked = check && (b.Transfer_Binding || string.IsNullOrEmpty(b.Book.Format));
+            if ((bool)chbWeight.IsEnabled) chbWeight.IsChecked = check && (b.Transfer_Weight || string.IsNullOrEmpty(b.Book.Weight));
+            if ((bool)chbPrice.IsEnabled) chbPrice.IsChecked = check && (b.Transfer_Price || string.IsNullOrEmpty(b.Book.Price));
+            if ((bool)chbDimension.IsEnabled) chbDimension.IsChecked = check && (b.Transfer_Size || b.Book.Height == null);
+            if ((bool)chbSynopsis.IsEnabled) chbSynopsis.IsChecked = check && (b.Transfer_Snapshot || string.IsNullOrEmpty(b.Book.Description));
+            if ((bool)chbTOC.IsEnabled) chbTOC.IsChecked = check && (b.Transfer_ratecontents || string.IsNullOrEmpty(b.Book.TOC));
+            if ((bool)chbWebLinks.IsEnabled) chbWebLinks.IsChecked = check && b.Transfer_WebLinks;
+            if ((bool)chbThumbs.IsEnabled) chbThumbs.IsChecked = check && (b.Transfer_Thumbs || b.Book.Thumb == null);
+            if ((bool)chbAuthors.IsEnabled) chbAuthors.IsChecked = check && (b.Transfer_Authors || b.Book.Authors.Count == 0);
+            if ((bool)chbGenres.IsEnabled) chbGenres.IsChecked = check && (b.Transfer_Genres || b.Book.Genres.Count == 0);
+            if ((bool)chbPublisher.IsEnabled) chbPublisher.IsChecked = check && (b.Transfer_Publisher || b.Book.Publisher == null);
+            if ((bool)chbSeries.IsEnabled) chbSeries.IsChecked = check && (b.Transfer_Series || b.Book.Series == null);
+            if ((bool)chbDate.IsEnabled) chbDate.IsChecked = check && (b.Transfer_Publish_Date || b.Book.PublishDate == null);
+            if ((bool)chbISBN_10.IsEnabled) chbISBN_10.IsChecked = check && (b.Transfer_ISBN || string.IsNullOrEmpty(b.Book.ISBN10));
+            if ((bool)chbISBN_13.IsEnabled) chbISBN_13.IsChecked = check && (b.Transfer_EAN13 || string.IsNullOrEmpty(b.Book.ISBN13));
+            if ((bool)chbPages.IsEnabled) chbPages.IsChecked = check && (b.Transfer_Pages || b.Book.Pages == 0);
+            if ((bool)chbEdition.IsEnabled) chbEdition.IsChecked = check && b.Transfer_Edition;
             // Front and back covers count as wanted when the stored path is non-blank but the file
             // does not exist.
-            if ((bool)chbFront.IsEnabled) chbFront.IsChecked = check && (Settings.Default.Transfer_Cover_Front || b.FrontCover != null && !string.IsNullOrWhiteSpace(b.FrontCover) && !File.Exists(b.FrontCover));
-            if ((bool)chbBack.IsEnabled) chbBack.IsChecked = check && (Settings.Default.Transfer_Cover_Back || b.BackCover != null && !string.IsNullOrWhiteSpace(b.BackCover) && !File.Exists(b.BackCover));
+            if ((bool)chbFront.IsEnabled) chbFront.IsChecked = check && (b.Transfer_Cover_Front || !string.IsNullOrWhiteSpace(b.Book.FrontCover) && !File.Exists(b.Book.FrontCoverLocation));
+            if ((bool)chbBack.IsEnabled) chbBack.IsChecked = check && (b.Transfer_Cover_Back || !string.IsNullOrWhiteSpace(b.Book.BackCover) && !File.Exists(b.Book.BackCoverLocation));
         }
 
         void ITransferOptionsView.Close() { Close(); }

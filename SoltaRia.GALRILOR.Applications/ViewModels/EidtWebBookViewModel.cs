@@ -1,0 +1,37 @@
+using System.ComponentModel.Composition;
+using System.Waf.Applications;
+using System.Windows.Input;
+using AmazonHelper;
+using SoltaRia.GALRILOR.Applications.Views;
+
+namespace SoltaRia.GALRILOR.Applications.ViewModels
+{
+    /// <summary>
+    /// A book found on the web, its title editable, and the check boxes of the fields that go into
+    /// the library book.
+    /// </summary>
+    [Export, PartCreationPolicy(CreationPolicy.NonShared)]
+    public class EidtWebBookViewModel : ViewModel<IWebBookView>
+    {
+        [ImportingConstructor]
+        public EidtWebBookViewModel(IWebBookView view) : base(view)
+        {
+            OkCommand = new DelegateCommand(() => { Accepted = true; ViewCore.Close(); });
+        }
+
+        public WebBook WebBook { get; set; }
+
+        public FieldChoice Fields { get; } = new FieldChoice();
+
+        public ICommand OkCommand { get; }
+
+        public bool Accepted { get; private set; }
+
+        public bool ShowDialog(object owner)
+        {
+            ViewCore.FocusFirstControl();
+            ViewCore.ShowDialog(owner);
+            return Accepted;
+        }
+    }
+}
