@@ -9,6 +9,8 @@ namespace SoltaRia.GALRILOR.Applications.Services
 
         void Save();
 
+        ViewMode SelectedViewMode { get; set; }
+
         string WebSearchService { get; }
 
         bool IsAmazonLargeImage { get; }
