@@ -30,6 +30,10 @@ namespace Enterprise.Tests
         public bool IsGetSubjects { get; set; }
 
         public bool IsGetTags { get; set; }
+
+        public string EbookFolder { get; set; }
+
+        public bool IsOPDSSaveCover { get; set; }
     }
 
     internal class TestQuestions : IQuestionService

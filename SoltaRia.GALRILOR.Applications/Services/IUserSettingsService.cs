@@ -18,5 +18,9 @@ namespace SoltaRia.GALRILOR.Applications.Services
         bool IsGetSubjects { get; }
 
         bool IsGetTags { get; }
+
+        string EbookFolder { get; }
+
+        bool IsOPDSSaveCover { get; set; }
     }
 }

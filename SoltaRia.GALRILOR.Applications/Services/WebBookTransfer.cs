@@ -126,8 +126,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
         }
 
         /// <summary>
-        /// Makes the file the book's front or back cover, on the library's drive of the file's
-        /// root (a new drive when the library has none there).
+        /// Makes the file the book's front or back cover, on the library's drive of its root.
         /// </summary>
         public void SetCover(Book book, string path, bool front)
         {
@@ -135,9 +134,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
             {
                 return;
             }
-            var root = Path.GetPathRoot(path);
-            var drive = entityService.Entities.Drives.Local.Concat(entityService.Entities.Drives).FirstOrDefault(d => d.Letter == root)
-                ?? entityService.Entities.Drives.Add(new Drive { Letter = root, Name = root });
+            var drive = DriveOf(path);
             if (front)
             {
                 book.SetFrontCoverLocation(drive, path);
@@ -146,6 +143,16 @@ namespace SoltaRia.GALRILOR.Applications.Services
             {
                 book.SetBackCoverLocation(drive, path);
             }
+        }
+
+        /// <summary>
+        /// The library's drive of the file's root, made new when the library has none there.
+        /// </summary>
+        public Drive DriveOf(string path)
+        {
+            var root = Path.GetPathRoot(path);
+            return entityService.Entities.Drives.Local.Concat(entityService.Entities.Drives).FirstOrDefault(d => d.Letter == root)
+                ?? entityService.Entities.Drives.Add(new Drive { Letter = root, Name = root });
         }
 
         private static double? Number(string text)

@@ -28,7 +28,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views.OPDS
 
         public void ShowDialog(object owner)
         {
-
+            Owner = (Window)owner;
+            ShowDialog();
         }
 
         #region IOPDSClientView Members    
