@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
@@ -22,6 +23,40 @@ namespace Enterprise.Tests
         }
 
         public ViewMode SelectedViewMode { get; set; } = ViewMode.Wrap;
+
+        public string HTMLExportFolder { get; set; }
+
+        public bool HTMLIsViewResult { get; set; }
+
+        public bool HTMLIsDetailed { get; set; }
+
+        public int HTMLBooksCount { get; set; } = 5;
+
+        public string HTMLIndex { get; set; } = "index.html";
+
+        public bool HTMLIsPagedbyPage { get; set; }
+
+        public StringCollection RenamingFilesTemplates { get; set; } = new StringCollection();
+
+        public StringCollection Extension { get; set; } = new StringCollection();
+
+        public StringCollection ExtensionChecked { get; set; } = new StringCollection();
+
+        public bool IsGroupScanBooks { get; set; }
+
+        public string BookWindowPosition { get; set; }
+
+        public bool IsAutoUpdate { get; set; }
+
+        public string Custom1 { get; set; }
+
+        public string Custom2 { get; set; }
+
+        public string Custom3 { get; set; }
+
+        public string Custom4 { get; set; }
+
+        public string Custom5 { get; set; }
 
         public string WebSearchService { get; set; }
 
@@ -50,6 +85,70 @@ namespace Enterprise.Tests
         public string OpenSDFFile(string title)
         {
             return FileToOpen;
+        }
+
+        public List<string> Messages { get; } = new List<string>();
+
+        public string FolderToSelect { get; set; }
+
+        public bool Answer { get; set; } = true;
+
+        public void ShowMessage(string message)
+        {
+            Messages.Add(message);
+        }
+
+        public bool ShowYesNoQuestion(string message)
+        {
+            return Answer;
+        }
+
+        public string[] SelectFiles(string filepath, string title)
+        {
+            return new[] { FileToOpen };
+        }
+
+        public string SelectImageFile(string filename)
+        {
+            return FileToOpen;
+        }
+
+        public string SaveCSVFile(string title)
+        {
+            return FileToOpen;
+        }
+
+        public string OpenTXTCSVFile()
+        {
+            return FileToOpen;
+        }
+
+        public string SelectXMLFile()
+        {
+            return FileToOpen;
+        }
+
+        public string SelectFolder(string dir)
+        {
+            return FolderToSelect;
+        }
+
+        public string CopyMoveFile(bool isCopy, string file, object owner)
+        {
+            return FolderToSelect;
+        }
+
+        public bool CopyFile(string source, string destination, object owner)
+        {
+            return false;
+        }
+
+        public void ShowSplashMessage(string mess)
+        {
+        }
+
+        public void SplashEndDisplay()
+        {
         }
     }
 

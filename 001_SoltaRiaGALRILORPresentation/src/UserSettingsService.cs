@@ -464,9 +464,9 @@ public  bool ExtractISBNFileContent
 /// </summary>
 public  bool ExtractThumb
 {
-    get {  return true; }
+    get { return Settings.Default.ScanWindows_chbCreatePreview; }
 
-    set {  }
+    set { Settings.Default.ScanWindows_chbCreatePreview = value; }
 }
 
 /// <summary>
@@ -659,10 +659,8 @@ public  string RenamingFilesTemplatesDefault
 /// </summary>
 public StringCollection RenamingFilesTemplates
 {
-    // Null, not an empty collection, so enumerating the renaming templates without a null check
-    // throws NullReferenceException.
-    get {  return null; }
-    set {  }
+    get { return Settings.Default.RenamingFilesTemplates; }
+    set { Settings.Default.RenamingFilesTemplates = value; }
 }
 
 /// <summary>
@@ -1236,5 +1234,9 @@ public string GetTextQualifier()
 {
     return null;
 }
+/// <summary>
+/// Where the book editor was last closed.
+/// </summary>
+public string BookWindowPosition { get { return Settings.Default.BookWindowPosition; } set { Settings.Default.BookWindowPosition = value; } }
 }
 }

@@ -4,6 +4,7 @@ using SoltaRia.GALRILOR.Applications.Services;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.ViewModels.BookPresenter;
 using SoltaRia.GALRILOR.Applications.Views;
+using BookViewModel = SoltaRia.GALRILOR.Applications.ViewModels.BookPresenter.BookViewModel;
 
 namespace SoltaRia.GALRILOR.Applications.Controllers
 {

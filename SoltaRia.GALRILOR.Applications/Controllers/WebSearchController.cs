@@ -76,18 +76,26 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
         {
             var commands = shellService.Commands;
             commands["SearchWeb"] = new DelegateCommand(() => SearchWeb(null, null));
-            commands["SearchTitle"] = new DelegateCommand(p => SearchWeb(p as Book, (p as Book)?.Title));
-            commands["SearchSubtitle"] = new DelegateCommand(p => SearchWeb(p as Book, (p as Book)?.SubTitle));
-            commands["SearchISBN10"] = new DelegateCommand(p => SearchWeb(p as Book, (p as Book)?.ISBN10));
-            commands["SearchISBN13"] = new DelegateCommand(p => SearchWeb(p as Book, (p as Book)?.ISBN13));
-            commands["GetBookFromWeb"] = new DelegateCommand(p => GetBookFromWeb(p as Book));
-            commands["ImageSearchFront"] = new DelegateCommand(async p => await SearchCoverAsync(p as Book, true));
-            commands["ImageSearchBack"] = new DelegateCommand(async p => await SearchCoverAsync(p as Book, false));
+            commands["SearchTitle"] = new DelegateCommand(p => SearchWeb(BookOf(p), BookOf(p)?.Title));
+            commands["SearchSubtitle"] = new DelegateCommand(p => SearchWeb(BookOf(p), BookOf(p)?.SubTitle));
+            commands["SearchISBN10"] = new DelegateCommand(p => SearchWeb(BookOf(p), BookOf(p)?.ISBN10));
+            commands["SearchISBN13"] = new DelegateCommand(p => SearchWeb(BookOf(p), BookOf(p)?.ISBN13));
+            commands["GetBookFromWeb"] = new DelegateCommand(p => GetBookFromWeb(BookOf(p)));
+            commands["ImageSearchFront"] = new DelegateCommand(async p => await SearchCoverAsync(BookOf(p), true, p as BookViewModel));
+            commands["ImageSearchBack"] = new DelegateCommand(async p => await SearchCoverAsync(BookOf(p), false, p as BookViewModel));
             commands["UpdateFromWeb"] = new DelegateCommand(UpdateFromWeb);
         }
 
         public void Shutdown()
         {
+        }
+
+        /// <summary>
+        /// The book a command is for: the book given, or the book editor's book.
+        /// </summary>
+        private static Book BookOf(object parameter)
+        {
+            return parameter as Book ?? (parameter as BookViewModel)?.Book;
         }
 
         /// <summary>
@@ -228,9 +236,9 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
 
         /// <summary>
         /// Searches the web's pictures for the book's title and first author, and makes the first
-        /// one found its front cover, or its back cover.
+        /// one found its front cover, or its back cover; the book editor downloads it its own way.
         /// </summary>
-        public async Task SearchCoverAsync(Book book, bool front)
+        public async Task SearchCoverAsync(Book book, bool front, BookViewModel editor = null)
         {
             if (book == null)
             {
@@ -245,6 +253,11 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
             catch (Exception ex)
             {
                 questionService.ShowError(ex.Message);
+                return;
+            }
+            if (editor != null && pictures.Count > 0)
+            {
+                editor.DownloadCover(pictures[0], !front);
                 return;
             }
             var path = pictures.Select(p => transfer.Download(p, null, book.BookId + (front ? "-front" : "-back"))).FirstOrDefault(p => p != null);

@@ -5,7 +5,6 @@ using System.Waf.Foundation;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
 using SoltaRia.GALRILOR.Resources;
-using EventAgg = System.Waf.Foundation.EventAggregator;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Shell;
