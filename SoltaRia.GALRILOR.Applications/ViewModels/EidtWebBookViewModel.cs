@@ -11,7 +11,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// the library book.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class EidtWebBookViewModel : ViewModel<IWebBookView>
+    public class EidtWebBookViewModel : ModalDialogViewModel<IWebBookView>
     {
         [ImportingConstructor]
         public EidtWebBookViewModel(IWebBookView view) : base(view)
@@ -27,10 +27,9 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
 
         public bool Accepted { get; private set; }
 
-        public bool ShowDialog(object owner)
+        public new bool ShowDialog(object owner)
         {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
+            base.ShowDialog(owner);
             return Accepted;
         }
     }

@@ -13,7 +13,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// Merge takes the fields the transfer options choose.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class MergeWebBookViewModel : ViewModel<IMergeWebBookView>
+    public class MergeWebBookViewModel : ModalDialogViewModel<IMergeWebBookView>
     {
         [ImportingConstructor]
         public MergeWebBookViewModel(IMergeWebBookView view) : base(view)
@@ -41,9 +41,9 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
 
         public bool Accepted { get; private set; }
 
-        public bool ShowDialog(object owner)
+        public new bool ShowDialog(object owner)
         {
-            ViewCore.ShowDialog(owner);
+            base.ShowDialog(owner);
             return Accepted;
         }
     }

@@ -13,7 +13,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// The OPDS client window: the catalogs' view and the view of the feed or book opened.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class OPDSClientViewModel : ViewModel<IOPDSClientView>
+    public class OPDSClientViewModel : ModalDialogViewModel<IOPDSClientView>
     {
         private object feedView;
 
@@ -35,10 +35,6 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         /// </summary>
         public bool SaveCover { get; set; }
 
-        public void ShowDialog(object owner)
-        {
-            ViewCore.ShowDialog(owner);
-        }
     }
 
     /// <summary>
@@ -93,7 +89,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// One catalog's title and address, edited.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class CatalogViewModel : ViewModel<ICatalogView>
+    public class CatalogViewModel : ModalDialogViewModel<ICatalogView>
     {
         [ImportingConstructor]
         public CatalogViewModel(ICatalogView view) : base(view)
@@ -107,10 +103,9 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
 
         public bool Accepted { get; private set; }
 
-        public bool ShowDialog(object owner)
+        public new bool ShowDialog(object owner)
         {
-            ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
+            base.ShowDialog(owner);
             return Accepted;
         }
     }
@@ -122,6 +117,8 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
     public class NavigationFeedViewModel : ViewModel<INavigationFeedView>
     {
+        private MeltaDex.OPDS.ViewModels.NavigationFeedViewModel page;
+
         [ImportingConstructor]
         public NavigationFeedViewModel(INavigationFeedView view) : base(view)
         {
@@ -132,7 +129,11 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         /// <summary>
         /// The feed, as the OPDS client reads it.
         /// </summary>
-        public MeltaDex.OPDS.ViewModels.NavigationFeedViewModel Page { get; set; }
+        public MeltaDex.OPDS.ViewModels.NavigationFeedViewModel Page
+        {
+            get { return page; }
+            set { SetProperty(ref page, value); }
+        }
 
         public string SearchText { get; set; }
 
@@ -151,13 +152,19 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
     public class AcquisitionViewModel : ViewModel<IAcquisitionView>
     {
+        private AcquisitionItemViewModel item;
+
         [ImportingConstructor]
         public AcquisitionViewModel(IAcquisitionView view) : base(view)
         {
             DownloadCommand = new DelegateCommand(link => Download?.Invoke(Item, (AcquisitionLinkViewModel)link), link => link is AcquisitionLinkViewModel);
         }
 
-        public AcquisitionItemViewModel Item { get; set; }
+        public AcquisitionItemViewModel Item
+        {
+            get { return item; }
+            set { SetProperty(ref item, value); }
+        }
 
         public ICommand DownloadCommand { get; }
 

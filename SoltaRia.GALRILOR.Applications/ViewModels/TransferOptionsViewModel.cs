@@ -14,7 +14,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// front covers are saved into, one a line; Book is the library book the choice is for.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class TransferOptionsViewModel : ViewModel<ITransferOptionsView>
+    public class TransferOptionsViewModel : ModalDialogViewModel<ITransferOptionsView>
     {
         [ImportingConstructor]
         public TransferOptionsViewModel(ITransferOptionsView view) : base(view)
@@ -63,9 +63,9 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
             set { FrontCoverFolders = string.Join(Environment.NewLine, value); }
         }
 
-        public bool ShowDialog(object owner)
+        public new bool ShowDialog(object owner)
         {
-            ViewCore.ShowDialog(owner);
+            base.ShowDialog(owner);
             return Accepted;
         }
     }

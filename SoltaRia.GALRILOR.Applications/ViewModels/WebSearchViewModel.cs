@@ -15,7 +15,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// taken (into the book the search was opened for, or into a new book).
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class WebSearchViewModel : ViewModel<IWebSearchView>
+    public class WebSearchViewModel : ModalDialogViewModel<IWebSearchView>
     {
         private string searchText;
         private IPluginBase selectedPlugin;
@@ -66,10 +66,10 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         /// </summary>
         public Action<WebBook> Take { get; set; }
 
-        public void ShowDialog(object owner)
+        public override void ShowDialog(object owner)
         {
             SelectedPlugin = SelectedPlugin ?? (Plugins.Count > 0 ? Plugins[0] : null);
-            ViewCore.ShowDialog(owner);
+            base.ShowDialog(owner);
         }
 
         public void Close()

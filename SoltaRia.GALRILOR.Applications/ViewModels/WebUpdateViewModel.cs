@@ -19,7 +19,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     /// that the transfer options choose.
     /// </summary>
     [Export, PartCreationPolicy(CreationPolicy.NonShared)]
-    public class WebUpdateViewModel : ViewModel<IWebUpdateView>
+    public class WebUpdateViewModel : ModalDialogViewModel<IWebUpdateView>
     {
         private IPluginBase selectedPlugin;
 
@@ -55,10 +55,10 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
 
         public Action<WebUpdateViewModel> Update { get; set; }
 
-        public void ShowDialog(object owner)
+        public override void ShowDialog(object owner)
         {
             ViewCore.FocusFirstControl();
-            ViewCore.ShowDialog(owner);
+            base.ShowDialog(owner);
         }
 
         public void Close()

@@ -1,12 +1,8 @@
-using System.Waf.Applications;
-
 namespace SoltaRia.GALRILOR.Applications.Views
 {
-    public interface IMergeWebBookView : IView
+    public interface IMergeWebBookView : IShowDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }

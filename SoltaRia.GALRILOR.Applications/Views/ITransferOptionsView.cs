@@ -1,12 +1,8 @@
-using System.Waf.Applications;
-
 namespace SoltaRia.GALRILOR.Applications.Views
 {
-    public interface ITransferOptionsView : IView
+    public interface ITransferOptionsView : IShowDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }

@@ -1,14 +1,10 @@
-using System.Waf.Applications;
-
 namespace SoltaRia.GALRILOR.Applications.Views
 {
-    public interface IWebSearchView : IView
+    public interface IWebSearchView : IShowDialogView
     {
         void FocusFirstControl();
 
         void SelectFirstItem();
-
-        void ShowDialog(object owner);
 
         void Close();
     }

@@ -1,12 +1,8 @@
-using System.Waf.Applications;
-
 namespace SoltaRia.GALRILOR.Applications.Views
 {
-    public interface IWebUpdateView : IView
+    public interface IWebUpdateView : IShowDialogView
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
 
         void Close();
     }

@@ -6,23 +6,19 @@ namespace SoltaRia.GALRILOR.Applications.Views
     /// <summary>
     /// The OPDS client window: the catalogs beside the feed or book opened from them.
     /// </summary>
-    public interface IOPDSClientView : IView, IWindow
+    public interface IOPDSClientView : IShowDialogView, IWindow
     {
         event RoutedEventHandler Loaded;
 
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
     }
 
     /// <summary>
     /// The dialog that edits one catalog's title and address.
     /// </summary>
-    public interface ICatalogView : IView, IWindow
+    public interface ICatalogView : IShowDialogView, IWindow
     {
         void FocusFirstControl();
-
-        void ShowDialog(object owner);
     }
 
     public interface ICatalogsView : IView
