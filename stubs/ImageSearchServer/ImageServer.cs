@@ -8,24 +8,20 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Xml.Linq;
+using ProductAdvertisingServer;
 
 namespace ImageSearchServer
 {
-    public sealed class ImageServer : IDisposable
+    public sealed class ImageServer : LocalHttpServer
     {
-        private readonly HttpListener listener = new HttpListener();
         private readonly string dataFolder;
         private readonly List<XElement> pictures;
 
-        public ImageServer(string dataFolder, int port)
+        public ImageServer(string dataFolder, int port) : base(port)
         {
             this.dataFolder = dataFolder;
             pictures = XDocument.Load(Path.Combine(dataFolder, "pictures.xml")).Root.Elements("picture").ToList();
-            Address = "http://127.0.0.1:" + port + "/";
-            listener.Prefixes.Add(Address);
         }
-
-        public string Address { get; }
 
         /// <summary>
         /// The address of the search, as the cover search's setting names it.
@@ -44,54 +40,23 @@ namespace ImageSearchServer
             }
         }
 
-        public void Start()
+        protected override void Answer(HttpListenerRequest request, HttpListenerResponse response)
         {
-            listener.Start();
-            listener.BeginGetContext(OnContext, null);
-        }
-
-        public void Dispose()
-        {
-            listener.Close();
-        }
-
-        private void OnContext(IAsyncResult result)
-        {
-            HttpListenerContext context;
-            try
+            var path = request.Url.AbsolutePath;
+            var picture = pictures.FirstOrDefault(p => path == "/pictures/" + (string)p.Attribute("id") + ".png"
+                || path == "/thumbs/" + (string)p.Attribute("id") + ".png");
+            if (path == "/images")
             {
-                context = listener.EndGetContext(result);
-                listener.BeginGetContext(OnContext, null);
+                Write(response, "text/html; charset=utf-8", Encoding.UTF8.GetBytes(ResultsPage(request.QueryString)));
             }
-            catch (Exception ex) when (ex is HttpListenerException || ex is ObjectDisposedException)
+            else if (picture != null)
             {
-                return;
+                Write(response, "image/png", File.ReadAllBytes(Path.Combine(dataFolder, (string)picture.Attribute("file"))));
             }
-            using (var response = context.Response)
+            else
             {
-                var path = context.Request.Url.AbsolutePath;
-                var picture = pictures.FirstOrDefault(p => path == "/pictures/" + (string)p.Attribute("id") + ".png"
-                    || path == "/thumbs/" + (string)p.Attribute("id") + ".png");
-                if (path == "/images")
-                {
-                    Write(response, "text/html; charset=utf-8", Encoding.UTF8.GetBytes(ResultsPage(context.Request.QueryString)));
-                }
-                else if (picture != null)
-                {
-                    Write(response, "image/png", File.ReadAllBytes(Path.Combine(dataFolder, (string)picture.Attribute("file"))));
-                }
-                else
-                {
-                    response.StatusCode = 404;
-                }
+                response.StatusCode = 404;
             }
-        }
-
-        private static void Write(HttpListenerResponse response, string contentType, byte[] body)
-        {
-            response.ContentType = contentType;
-            response.ContentLength64 = body.Length;
-            response.OutputStream.Write(body, 0, body.Length);
         }
 
         /// <summary>

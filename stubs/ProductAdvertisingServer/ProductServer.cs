@@ -12,14 +12,13 @@ using System.Xml.Linq;
 
 namespace ProductAdvertisingServer
 {
-    public sealed class ProductServer : IDisposable
+    public sealed class ProductServer : LocalHttpServer
     {
         public const int PageSize = 10;
         private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace Ns = "http://webservices.amazon.com/AWSECommerceService/2011-08-01";
         private static readonly XNamespace Security = "http://security.amazonaws.com/doc/2007-01-01/";
 
-        private readonly HttpListener listener = new HttpListener();
         private readonly string dataFolder;
         private readonly List<XElement> books;
 
@@ -27,15 +26,11 @@ namespace ProductAdvertisingServer
         /// Serves the catalogue.xml of dataFolder, and the pictures beside it, at
         /// http://127.0.0.1:port/.
         /// </summary>
-        public ProductServer(string dataFolder, int port)
+        public ProductServer(string dataFolder, int port) : base(port)
         {
             this.dataFolder = dataFolder;
             books = XDocument.Load(Path.Combine(dataFolder, "catalogue.xml")).Root.Elements("book").ToList();
-            Address = "http://127.0.0.1:" + port + "/";
-            listener.Prefixes.Add(Address);
         }
-
-        public string Address { get; }
 
         /// <summary>
         /// The address of the SOAP service, as the plugin's setting names it.
@@ -54,44 +49,7 @@ namespace ProductAdvertisingServer
             }
         }
 
-        public void Start()
-        {
-            listener.Start();
-            listener.BeginGetContext(OnContext, null);
-        }
-
-        public void Dispose()
-        {
-            listener.Close();
-        }
-
-        private void OnContext(IAsyncResult result)
-        {
-            HttpListenerContext context;
-            try
-            {
-                context = listener.EndGetContext(result);
-                listener.BeginGetContext(OnContext, null);
-            }
-            catch (Exception ex) when (ex is HttpListenerException || ex is ObjectDisposedException)
-            {
-                return;
-            }
-            using (var response = context.Response)
-            {
-                try
-                {
-                    Answer(context.Request, response);
-                }
-                catch (Exception ex)
-                {
-                    response.StatusCode = 500;
-                    Write(response, "text/plain", Encoding.UTF8.GetBytes(ex.Message));
-                }
-            }
-        }
-
-        private void Answer(HttpListenerRequest request, HttpListenerResponse response)
+        protected override void Answer(HttpListenerRequest request, HttpListenerResponse response)
         {
             var path = request.Url.AbsolutePath;
             if (request.HttpMethod == "POST" && path == "/onca/soap")
@@ -120,13 +78,6 @@ namespace ProductAdvertisingServer
             {
                 response.StatusCode = 404;
             }
-        }
-
-        private static void Write(HttpListenerResponse response, string contentType, byte[] body)
-        {
-            response.ContentType = contentType;
-            response.ContentLength64 = body.Length;
-            response.OutputStream.Write(body, 0, body.Length);
         }
 
         private XElement Find(string id)
