@@ -59,6 +59,18 @@ namespace Enterprise.Tests
         public string Custom4 { get; set; }
 
         public string Custom5 { get; set; }
+
+        public string WebSearchService { get; set; }
+
+        public bool IsAmazonLargeImage { get; set; }
+
+        public bool IsGetSubjects { get; set; }
+
+        public bool IsGetTags { get; set; }
+
+        public string EbookFolder { get; set; }
+
+        public bool IsOPDSSaveCover { get; set; }
     }
 
     internal class TestQuestions : IQuestionService

@@ -51,5 +51,17 @@ namespace SoltaRia.GALRILOR.Applications.Services
         /// The number of the facet pane shown last (from 1); 0 when none was kept.
         /// </summary>
         int PaneActivated { get; set; }
+
+        string WebSearchService { get; }
+
+        bool IsAmazonLargeImage { get; }
+
+        bool IsGetSubjects { get; }
+
+        bool IsGetTags { get; }
+
+        string EbookFolder { get; }
+
+        bool IsOPDSSaveCover { get; set; }
     }
 }
