@@ -174,9 +174,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
         {
             if (!path.StartsWith(file.Drive.Letter, StringComparison.OrdinalIgnoreCase))
             {
-                string root = Path.GetPathRoot(path);
-                file.Drive = entities.Drives.Local.FirstOrDefault(d => string.Equals(d.Letter, root, StringComparison.OrdinalIgnoreCase))
-                    ?? entities.Drives.Add(new Drive { Letter = root, Name = root });
+                file.Drive = entities.DriveAt(path);
             }
             file.SetPath(path);
         }

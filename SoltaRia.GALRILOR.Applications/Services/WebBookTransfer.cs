@@ -150,9 +150,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
         /// </summary>
         public Drive DriveOf(string path)
         {
-            var root = Path.GetPathRoot(path);
-            return entityService.Entities.Drives.Local.Concat(entityService.Entities.Drives).FirstOrDefault(d => d.Letter == root)
-                ?? entityService.Entities.Drives.Add(new Drive { Letter = root, Name = root });
+            return entityService.Entities.DriveAt(path);
         }
 
         private static double? Number(string text)
