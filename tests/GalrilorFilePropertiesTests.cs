@@ -65,18 +65,7 @@ namespace Enterprise.Tests
         private GalrilorTestHost Start(string fileName, Action<string> write, out BookFile bookFile)
         {
             var host = new GalrilorTestHost();
-            var views = host.Container;
-            views.ComposeExportedValue<IPDFPropertiesView>(window);
-            views.ComposeExportedValue<IEpubPropertiesView>(window);
-            views.ComposeExportedValue<IFB2PropertiesView>(window);
-            views.ComposeExportedValue<IMobiPropertiesView>(window);
-            views.ComposeExportedValue<IPersonView>(person);
-            views.ComposeExportedValue<IAuthorTypeView>(authorType);
-            views.ComposeExportedValue<ISubjectView>(new TestMetadataView());
-            views.ComposeExportedValue<IGenreTypeView>(new TestMetadataView());
-            views.ComposeExportedValue<IIdentifierView>(new TestMetadataView());
-            views.ComposeExportedValue<ISequenceTypeView>(sequence);
-            views.ComposeExportedValue<IFileTOCView>(contents);
+            ComposeViews(host);
 
             var book = new Book { Title = "Library Title", BookFull = new BookFull() };
             book.Authors.Add(new Author { FirstName = "Jane", LastName = "Doe" });
@@ -92,6 +81,22 @@ namespace Enterprise.Tests
             host.Entities.SaveChanges();
             host.Get<FilePropertiesController>().Run();
             return host;
+        }
+
+        private void ComposeViews(GalrilorTestHost host)
+        {
+            var views = host.Container;
+            views.ComposeExportedValue<IPDFPropertiesView>(window);
+            views.ComposeExportedValue<IEpubPropertiesView>(window);
+            views.ComposeExportedValue<IFB2PropertiesView>(window);
+            views.ComposeExportedValue<IMobiPropertiesView>(window);
+            views.ComposeExportedValue<IPersonView>(person);
+            views.ComposeExportedValue<IAuthorTypeView>(authorType);
+            views.ComposeExportedValue<ISubjectView>(new TestMetadataView());
+            views.ComposeExportedValue<IGenreTypeView>(new TestMetadataView());
+            views.ComposeExportedValue<IIdentifierView>(new TestMetadataView());
+            views.ComposeExportedValue<ISequenceTypeView>(sequence);
+            views.ComposeExportedValue<IFileTOCView>(contents);
         }
 
         private static bool ShowProperties(GalrilorTestHost host, BookFile bookFile)
@@ -130,6 +135,38 @@ namespace Enterprise.Tests
                 Assert.Equal(new[] { "Library Title", "Jane Doe", "Science fiction", "space, robots", "Scanner" },
                     new[] { read.Title, read.Author, read.Subject, read.Keywords, read.Creator });
                 Assert.Equal(2, window.Shown);
+            }
+        }
+
+        [Fact]
+        public void AtTheNextStartTheBookIsEditedAndItsFileFoundWithItsProperties()
+        {
+            TestSettings settings;
+            using (var first = Start("book.pdf", WritePdf, out BookFile _))
+            {
+                settings = first.Settings;
+            }
+
+            using (var host = new GalrilorTestHost(settings: settings))
+            {
+                ComposeViews(host);
+                host.Container.ComposeExportedValue<IBookView>(new TestDialog { OnShow = dc =>
+                {
+                    var editor = (BookViewModel)dc;
+                    editor.Book.Title = "Edited";
+                    editor.OkCommand.Execute(null);
+                } });
+                Book book = host.Entities.Books.Single();
+
+                Assert.True(host.Get<BookController>().EditBook(book));
+
+                BookFile bookFile = book.BookFiles.Single();
+                Assert.Equal(Path.Combine(host.Folder, "book.pdf"), bookFile.BookLocation);
+                string title = null;
+                Act<PDFPropertiesViewModel>(window, pdf => title = pdf.Metadata.Title);
+                Assert.False(ShowProperties(host, bookFile));
+                Assert.Equal("Old title", title);
+                Assert.Empty(host.Questions.Errors);
             }
         }
 

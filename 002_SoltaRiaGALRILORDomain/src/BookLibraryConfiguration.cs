@@ -1,5 +1,4 @@
 using System.Data.Entity;
-using System.Data.Entity.Infrastructure;
 using System.Data.Entity.SqlServerCompact;
 
 namespace SoltaRia.GALRILOR.Domain
@@ -14,7 +13,7 @@ namespace SoltaRia.GALRILOR.Domain
         {
             SetProviderFactory(SqlCeProviderServices.ProviderInvariantName, SqlCeProviderServices.ProviderFactory);;
             SetProviderServices(SqlCeProviderServices.ProviderInvariantName, SqlCeProviderServices.Instance);
-            SetDefaultConnectionFactory(new SqlCeConnectionFactory(SqlCeProviderServices.ProviderInvariantName));
+            SetDefaultConnectionFactory(new SqlCeSQLiteConnectionFactory());
         }
     }
 }

@@ -59,6 +59,9 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         {
             Item = item;
             Saved = false;
+            // The author's window is shown only when it has its view model, which the view gets
+            // after this turn when the editor was made in it.
+            ViewCore.DataContext = this;
             ViewCore.ShowDialog(owner);
             Revert();
             return Saved;

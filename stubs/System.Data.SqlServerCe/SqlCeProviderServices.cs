@@ -5,6 +5,7 @@ using System.Data.Common;
 using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Common.CommandTrees;
 using System.Data.Entity.Core.Metadata.Edm;
+using System.Data.Entity.Infrastructure;
 using System.Data.SQLite;
 using System.Data.SQLite.EF6;
 using System.IO;
@@ -45,6 +46,18 @@ namespace System.Data.Entity.SqlServerCompact
         protected override bool DbDatabaseExists(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
         {
             return sqlite.DatabaseExists(connection, commandTimeout, storeItemCollection);
+        }
+    }
+
+    /// <summary>
+    /// The connection to a library, made from its SQL Server Compact connection string: SQLite's,
+    /// keeping Guids as text, as Entity Framework writes a Guid key into its SQL.
+    /// </summary>
+    public sealed class SqlCeSQLiteConnectionFactory : IDbConnectionFactory
+    {
+        public DbConnection CreateConnection(string nameOrConnectionString)
+        {
+            return new SQLiteConnection(nameOrConnectionString + ";BinaryGUID=False");
         }
     }
 

@@ -68,6 +68,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         private void Book3DControlLoaded(Object sender, RoutedEventArgs e)
         {
             SetupCamera();
+            LoadModel();
         }
 
         /// <summary>
@@ -94,6 +95,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         public void LoadModel()
         {
+            // The view model shows its first book as it is made, before this view has it; that
+            // book is loaded with the view.
+            if (DataContext == null)
+            {
+                return;
+            }
             Book3DViewModel model3D = viewModel.Value;
             Book book = model3D.Book;
             if (book == null)

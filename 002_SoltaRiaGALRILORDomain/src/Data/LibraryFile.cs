@@ -24,9 +24,8 @@ namespace SoltaRia.GALRILOR.Domain.Data
         public static void Create(string path)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-            using (DbConnection connection = SqlCeProviderServices.ProviderFactory.CreateConnection())
+            using (DbConnection connection = new SqlCeSQLiteConnectionFactory().CreateConnection("Data Source=" + path))
             {
-                connection.ConnectionString = "Data Source=" + path;
                 connection.Open();
                 using (DbCommand command = connection.CreateCommand())
                 {

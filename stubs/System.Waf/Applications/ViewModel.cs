@@ -1,5 +1,7 @@
 // Stand-in for WAF's System.Waf.Applications.ViewModel: a view model that sets itself as the
-// DataContext of its view.
+// DataContext of its view. On WPF's UI thread that is deferred to the dispatcher's queue, so the
+// derived view model has made its commands and values before the view first binds to it.
+using System.Threading;
 using System.Waf.Foundation;
 
 namespace System.Waf.Applications
@@ -11,7 +13,15 @@ namespace System.Waf.Applications
         protected ViewModel(IView view)
         {
             this.view = view ?? throw new ArgumentNullException(nameof(view));
-            view.DataContext = this;
+            SynchronizationContext context = SynchronizationContext.Current;
+            if (context?.GetType().FullName == "System.Windows.Threading.DispatcherSynchronizationContext")
+            {
+                context.Post(_ => view.DataContext = this, null);
+            }
+            else
+            {
+                view.DataContext = this;
+            }
         }
 
         public object View => view;
