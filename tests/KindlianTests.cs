@@ -162,5 +162,27 @@ namespace Enterprise.Tests
             reloadedUnit.Shutdown();
             Assert.Equal(new[] { files[0], read }, windows.Shown.Cast<BookReaderViewModel>().Select(r => r.FilePath));
         }
+
+        [Fact]
+        public async Task ShellAddsADownloadedPdfWithoutAReaderAndOpensOneForADownloadedEpub()
+        {
+            var container = new SimpleContainer();
+            container.PerRequest<BookReaderViewModel>();
+            IoC.GetInstance = container.GetInstance;
+            var events = new EventAggregator();
+            var windows = new WindowRecorder();
+            new ShellViewModel(events, windows, repository, new ScanService(repository), new DeviceService(repository), null);
+            var pdf = WriteFile("Downloads/emma.pdf", 3);
+            var epub = WriteFile("Downloads/dune.epub", 4);
+
+            await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.DownloadedBook, pdf));
+            await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.DownloadedBook, epub));
+
+            var books = Reload(out var reloadedUnit).Books.OrderBy(b => b.Title).ToList();
+            Assert.Equal(new[] { "dune", "emma" }, books.Select(b => b.Title));
+            Assert.All(books, b => Assert.True(b.IsDownloaded));
+            reloadedUnit.Shutdown();
+            Assert.Equal(new[] { epub }, windows.Shown.Cast<BookReaderViewModel>().Select(r => r.FilePath));
+        }
     }
 }

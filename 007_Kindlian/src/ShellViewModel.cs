@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Caliburn.Micro;
@@ -8,6 +9,7 @@ using Kindlian.Services;
 using MeltaDex.OPDS.Core;
 using MeltaDex.Reader.Common;
 using MeltaDex.OPDS.ViewModels;
+using MeltaDex.ReaderService.Models;
 
 namespace Kindlian
 {
@@ -103,6 +105,8 @@ namespace Kindlian
 
         private void OpenReader(string path)
         {
+            // A PDF, MOBI, TXT ... stays in the library only: the reader opens what it can read.
+            if (!Directory.Exists(path) && !BookFactory.IsReadableBook(Path.GetExtension(path).ToLowerInvariant())) return;
             var reader = IoC.Get<BookReaderViewModel>();
             reader.FilePath = path;
             windowManager.ShowWindow(reader);

@@ -477,6 +477,11 @@ namespace MeltaDex.Reader.ViewModels
 		/// </summary>
 		public void Rotate(ImageRotation rotation)
 		{
+			// The provider decodes the pages turned: its cache is cleared and the pages are made again.
+			ImageProvider.Settings.Rotation = rotation;
+			DisposeImageProvider();
+			CreatePages();
+			NotifyOfPropertyChange(() => Pages);
 		}
 		/// <summary>
 		/// Sets next angle
