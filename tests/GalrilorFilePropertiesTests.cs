@@ -319,7 +319,7 @@ namespace Enterprise.Tests
             }
         }
 
-        private static void WriteEpub(string path)
+        internal static void WriteEpub(string path)
         {
             using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
             {

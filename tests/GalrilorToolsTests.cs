@@ -70,9 +70,9 @@ namespace Enterprise.Tests
             return book;
         }
 
-        private static void AddFile(GalrilorTestHost host, Book book, Drive drive, string path)
+        private static void AddFile(GalrilorTestHost host, Book book, Drive drive, string path, Action<string> write = null)
         {
-            File.WriteAllText(path, book.Title);
+            (write ?? (p => File.WriteAllText(p, book.Title)))(path);
             var file = new BookFile { Drive = drive };
             file.SetPath(path);
             book.BookFiles.Add(file);
@@ -170,20 +170,24 @@ namespace Enterprise.Tests
             {
                 var drive = new Drive { Letter = host.Folder + Path.DirectorySeparatorChar, Name = "test" };
                 Book emma = AddBook(host, "Emma", null, 1815, "Novel");
-                AddFile(host, emma, drive, Path.Combine(host.Folder, "emma.epub"));
+                AddFile(host, emma, drive, Path.Combine(host.Folder, "emma.epub"), GalrilorFilePropertiesTests.WriteEpub);
                 AddFile(host, emma, drive, Path.Combine(host.Folder, "emma.pdf"));
+                AddFile(host, emma, drive, Path.Combine(host.Folder, "notes.epub"));
                 var selection = host.Get<SelectionService>();
                 selection.Reload();
                 selection.SelectedBooks.Add(selection.Books.Single());
 
                 var viewModel = host.Get<BooksFormatConverterViewModel>();
                 viewModel.Converter.ConverterPath = Path.Combine(AppContext.BaseDirectory, OperatingSystem.IsWindows() ? "kindlegen.exe" : "kindlegen");
-                Assert.Equal("emma.epub", viewModel.Files.Single().FileName);
+                Assert.Equal(new[] { "emma.epub", "notes.epub" }, viewModel.Files.Select(f => f.FileName));
                 viewModel.ConvertAsync().Wait();
 
-                Assert.Contains("emma.epub was not converted", viewModel.Log);
+                Assert.Contains("notes.epub was not converted", viewModel.Log);
                 Assert.Contains(SoltaRia.GALRILOR.Applications.Properties.Resources.ConvertFailed, viewModel.Log);
-                Assert.Equal(2, emma.BookFiles.Count);
+                Assert.Equal(new[] { "emma.epub", "emma.pdf", "notes.epub", "emma.mobi" }, emma.BookFiles.Select(f => f.FileName));
+                FileMetadata read = new MobiMetadataFormat().Read(Path.Combine(host.Folder, "emma.mobi"));
+                Assert.Equal("Old title", read.Title);
+                Assert.Equal("Old author", read.Persons.Single().Name);
             }
         }
 
