@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
 using System.Data.Entity;
+using System.Threading;
 using System.Threading.Tasks;
 using MeltaDex.OPDS.Models;
 using SoltaRia.GALRILOR.Applications.Controllers;
@@ -32,7 +33,9 @@ namespace Enterprise.Tests
             controller.OPDSPath = Path.Combine(host.Folder, "opds.xml");
             controller.Initialize();
             server.Feed("/root.xml", "<entry><id>n</id><title>New books</title><updated>2020-01-01T00:00:00Z</updated>"
-                + "<link rel='subsection' type='application/atom+xml;profile=opds-catalog;kind=acquisition' href='books.xml'/></entry>", "Root");
+                + "<link rel='subsection' type='application/atom+xml;profile=opds-catalog;kind=acquisition' href='books.xml'/></entry>", "Root",
+                "<link rel='search' type='application/atom+xml' href='/search?q={searchTerms}&amp;page={startPage?}'/>");
+            server.Feed("/search", string.Empty, "Results");
             server.Feed("/books.xml", "<entry><id>b</id><title>Salt Marsh Letters</title><updated>2020-01-01T00:00:00Z</updated>"
                 + "<author><name>Tomas Reyes</name></author><category term='letters' label='Letters'/><summary>A year on the coast.</summary>"
                 + "<link rel='http://opds-spec.org/acquisition/open-access' type='application/epub+zip' href='/files/marsh.epub'/></entry>", "Books");
@@ -69,6 +72,26 @@ namespace Enterprise.Tests
             Assert.Null(await controller.NavigateAsync(server.Root + "missing.xml"));
 
             Assert.Single(host.Questions.Errors);
+        }
+
+        [Fact]
+        public async Task AddressThatIsNoAddressIsToldAndNothingIsOpened()
+        {
+            Assert.Null(await controller.OpenCatalogAsync(new OPDSCatalog { Title = "Test", Url = "not a url" }));
+
+            Assert.Contains("not a url", host.Questions.Errors.Single());
+        }
+
+        [Fact]
+        public async Task EmptySearchCannotRunAndATypedOneReadsTheSearchPage()
+        {
+            var root = await controller.OpenCatalogAsync(new OPDSCatalog { Title = "Test", Url = server.Root + "root.xml" });
+            Assert.False(root.SearchCommand.CanExecute(null));
+
+            root.SearchText = "salt marsh";
+            root.SearchCommand.Execute(null);
+
+            Assert.True(SpinWait.SpinUntil(() => { lock (server.Requests) return server.Requests.Contains("/search?q=salt%20marsh&page="); }, 5000));
         }
 
         [Fact]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
-using System.ServiceModel.Syndication;
 using System.Threading;
 using System.Threading.Tasks;
 using AmazonHelper;
@@ -169,25 +168,20 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
 
         /// <summary>
         /// Reads the feed at the address and shows its entries; null when it can't be read (the
-        /// client's code reports why).
+        /// client's code reports why) or the address is no address (told here).
         /// </summary>
         public async Task<NavigationFeedViewModel> NavigateAsync(string url)
         {
-            SyndicationFeed feed;
-            try
+            if (!Uri.TryCreate(url, UriKind.Absolute, out var uri))
             {
-                feed = await RetrieveFeedHelper.RetrieveFeedAsync(url, catalog, CancellationToken.None);
-            }
-            catch (UriFormatException e)
-            {
-                questionService.ShowError(e.Message);
+                questionService.ShowError(string.Format(Properties.Resources.NotFeedAddress, url));
                 return null;
             }
+            var feed = await RetrieveFeedHelper.RetrieveFeedAsync(url, catalog, CancellationToken.None);
             if (feed == null)
             {
                 return null;
             }
-            var uri = new Uri(url);
             var items = feed.Items.Select(i => ViewModelFactory.CreateItemViewModel(i, uri, i.Title?.Text)).ToList();
             var links = feed.Links.Select(l => ViewModelFactory.CreateLinkViewModel(l, uri, null)).ToList();
             var page = feedFactory.CreateExport().Value;

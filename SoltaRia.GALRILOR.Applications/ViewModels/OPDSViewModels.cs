@@ -123,7 +123,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         public NavigationFeedViewModel(INavigationFeedView view) : base(view)
         {
             OpenCommand = new DelegateCommand(item => Open?.Invoke((INavigationItemViewModel)item), item => item is INavigationItemViewModel);
-            SearchCommand = new DelegateCommand(() => Search?.Invoke(Page.GetSearchUri(SearchText)), () => Page != null && Page.CanSearch);
+            SearchCommand = new DelegateCommand(() => Search?.Invoke(Page.GetSearchUri(SearchText)), () => Page != null && Page.CanSearch && !string.IsNullOrWhiteSpace(SearchText));
         }
 
         /// <summary>
@@ -135,7 +135,13 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
             set { SetProperty(ref page, value); }
         }
 
-        public string SearchText { get; set; }
+        private string searchText;
+
+        public string SearchText
+        {
+            get { return searchText; }
+            set { if (SetProperty(ref searchText, value)) ((DelegateCommand)SearchCommand).RaiseCanExecuteChanged(); }
+        }
 
         public ICommand OpenCommand { get; }
 
