@@ -71,6 +71,16 @@ namespace Enterprise.Tests
         public string EbookFolder { get; set; }
 
         public bool IsOPDSSaveCover { get; set; }
+
+        private readonly Dictionary<string, bool> transferOptions = new Dictionary<string, bool>();
+
+        public bool this[string transferOption]
+        {
+            get { return !transferOptions.TryGetValue(transferOption, out var on) || on; }
+            set { transferOptions[transferOption] = value; }
+        }
+
+        public string[] TransferFrontCoverFolder { get; set; } = new string[0];
     }
 
     internal class TestQuestions : IQuestionService

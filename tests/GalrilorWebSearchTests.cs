@@ -250,6 +250,57 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void TransferOptionsChosenOnceAreWhereTheNextDialogsStart()
+        {
+            var dialogs = new Dictionary<Type, Action<object>>();
+            using (var host = Host(dialogs))
+            {
+                var controller = host.Get<WebSearchController>();
+                var fronts = Path.Combine(host.Folder, "Fronts");
+                dialogs[typeof(TransferOptionsViewModel)] = vm =>
+                {
+                    var options = (TransferOptionsViewModel)vm;
+                    options.Transfer_ratetitle = options.Transfer_Series = false;
+                    options.FrontCoverFolders = fronts;
+                    options.OkCommand.Execute(null);
+                };
+                controller.EditOptions(null, new FieldChoice());
+
+                TransferOptionsViewModel next = null;
+                dialogs[typeof(TransferOptionsViewModel)] = vm => next = (TransferOptionsViewModel)vm;
+                dialogs[typeof(MergeWebBookViewModel)] = vm =>
+                {
+                    var merge = (MergeWebBookViewModel)vm;
+                    merge.OptionsCommand.Execute(null);
+                    merge.MergeCommand.Execute(null);
+                };
+                var book = new Book { Title = "My copy", ISBN13 = "9780306406157" };
+                controller.GetBookFromWeb(book);
+
+                Assert.False(next.Transfer_ratetitle || next.Transfer_Series);
+                Assert.True(next.Transfer_Authors);
+                Assert.Equal(fronts, next.FrontCoverFolders);
+                Assert.Equal("My copy", book.Title);
+                Assert.True(File.Exists(Path.Combine(fronts, book.BookId + "-front.png")));
+            }
+        }
+
+        [Fact]
+        public void SplitTitleFillsTitleAndSubTitle()
+        {
+            var dialogs = new Dictionary<Type, Action<object>> { [typeof(EidtWebBookViewModel)] = vm => ((EidtWebBookViewModel)vm).OkCommand.Execute(null) };
+            using (var host = Host(dialogs))
+            {
+                var book = new Book();
+
+                host.Get<WebSearchController>().TakeWebBook(book, new WebBook { Title = "Quiet Machines: A Field Guide" });
+
+                Assert.Equal("Quiet Machines", book.Title);
+                Assert.Equal("A Field Guide", book.SubTitle);
+            }
+        }
+
+        [Fact]
         public void BookNotFoundOnTheWebIsReported()
         {
             using (var host = Host(new Dictionary<Type, Action<object>>()))

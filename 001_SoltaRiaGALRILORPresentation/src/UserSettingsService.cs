@@ -1240,5 +1240,19 @@ public string GetTextQualifier()
 /// Where the book editor was last closed.
 /// </summary>
 public string BookWindowPosition { get { return Settings.Default.BookWindowPosition; } set { Settings.Default.BookWindowPosition = value; } }
+
+/// <summary>
+/// A transfer option of the web dialogs by its name (Transfer_*).
+/// </summary>
+public bool this[string transferOption] { get { return (bool)Settings.Default[transferOption]; } set { Settings.Default[transferOption] = value; } }
+
+/// <summary>
+/// The folders front covers from the web are saved into, kept one a line.
+/// </summary>
+public string[] TransferFrontCoverFolder
+{
+    get { return Settings.Default.TransferFrontCoverFolder.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries); }
+    set { Settings.Default.TransferFrontCoverFolder = string.Join(Environment.NewLine, value); }
+}
 }
 }

@@ -130,12 +130,13 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
             {
                 var edit = export.Value;
                 edit.WebBook = web;
+                edit.Fields = new FieldChoice(settings);
                 if (!edit.ShowDialog(Owner))
                 {
                     return false;
                 }
                 var target = book ?? new Book { BookFull = new BookFull(), DateAdd = DateTime.Now };
-                transfer.Transfer(web, target, edit.Fields.Chosen);
+                transfer.Transfer(web, target, edit.Fields.Chosen, settings.TransferFrontCoverFolder.FirstOrDefault());
                 if (book == null)
                 {
                     entityService.Entities.Books.Add(target);
@@ -171,7 +172,8 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
                 merge.Book = book;
                 merge.WebBook = web;
                 merge.Site = plugin.Site;
-                string[] folders = null;
+                merge.Fields = new FieldChoice(settings);
+                var folders = settings.TransferFrontCoverFolder;
                 merge.EditOptions = m => folders = EditOptions(m.Book, m.Fields) ?? folders;
                 if (merge.ShowDialog(Owner))
                 {
@@ -181,8 +183,9 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
         }
 
         /// <summary>
-        /// Shows the transfer options for the book; on OK the fields chosen there replace the
-        /// choice and the cover folders are returned, else null.
+        /// Shows the transfer options for the book, started from those the settings keep; on OK
+        /// they are kept, the fields chosen there replace the choice and the cover folders are
+        /// returned, else null.
         /// </summary>
         public string[] EditOptions(Book book, FieldChoice fields)
         {
@@ -190,11 +193,19 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
             {
                 var options = export.Value;
                 options.Book = book;
-                options.Fields.Chosen.IntersectWith(fields.Chosen);
+                options.Fields = new FieldChoice(settings);
+                options.Transfer_ratecontents = settings["Transfer_ratecontents"];
+                options.Transfer_Series = settings["Transfer_Series"];
+                options.TransferFrontCoverFolder = settings.TransferFrontCoverFolder;
                 if (!options.ShowDialog(Owner))
                 {
                     return null;
                 }
+                options.Fields.Keep(settings);
+                settings["Transfer_ratecontents"] = options.Transfer_ratecontents;
+                settings["Transfer_Series"] = options.Transfer_Series;
+                settings.TransferFrontCoverFolder = options.TransferFrontCoverFolder;
+                settings.Save();
                 fields.Chosen.Clear();
                 fields.Chosen.UnionWith(options.Fields.Chosen);
                 return options.TransferFrontCoverFolder;
@@ -211,6 +222,8 @@ namespace SoltaRia.GALRILOR.Applications.Controllers
                 var update = export.Value;
                 update.Plugins = Plugins;
                 update.SelectedPlugin = Plugins[0];
+                update.Fields = new FieldChoice(settings);
+                update.CoverFolders = settings.TransferFrontCoverFolder;
                 foreach (var book in selectionService.SelectedBooks)
                 {
                     update.Items.Add(new WebUpdateItem { Book = book });

@@ -63,5 +63,15 @@ namespace SoltaRia.GALRILOR.Applications.Services
         string EbookFolder { get; }
 
         bool IsOPDSSaveCover { get; set; }
+
+        /// <summary>
+        /// A transfer option of the web dialogs by its name (Transfer_ratetitle, Transfer_Split ...).
+        /// </summary>
+        bool this[string transferOption] { get; set; }
+
+        /// <summary>
+        /// The folders front covers from the web are saved into.
+        /// </summary>
+        string[] TransferFrontCoverFolder { get; set; }
     }
 }

@@ -20,9 +20,10 @@ namespace SoltaRia.GALRILOR.Applications.Services
     }
 
     /// <summary>
-    /// Copies the chosen fields of a book found on the web into a library book: texts as they are,
-    /// numbers parsed, authors, genres, tags and the publisher matched by name among the open
-    /// library's or made new, covers downloaded into the covers folder.
+    /// Copies the chosen fields of a book found on the web into a library book: texts as they are
+    /// (with SubTitle, a title "Title: Subtitle" split in two), numbers parsed, authors, genres,
+    /// tags and the publisher matched by name among the open library's or made new, covers
+    /// downloaded into the covers folder.
     /// </summary>
     [Export]
     public class WebBookTransfer
@@ -47,6 +48,12 @@ namespace SoltaRia.GALRILOR.Applications.Services
         {
             Func<WebField, string, bool> take = (field, value) => fields.Contains(field) && !string.IsNullOrWhiteSpace(value);
             if (take(WebField.Title, web.Title)) book.Title = web.Title;
+            var parts = web.Title?.Split(new[] { ':' }, 2);
+            if (take(WebField.SubTitle, web.Title) && parts.Length == 2)
+            {
+                book.Title = parts[0].Trim();
+                book.SubTitle = parts[1].Trim();
+            }
             if (take(WebField.ISBN10, web.ISBN10)) book.ISBN10 = web.ISBN10;
             if (take(WebField.ISBN13, web.ISBN13)) book.ISBN13 = web.ISBN13;
             if (take(WebField.Pages, web.NumberOfPagesString) && int.TryParse(web.NumberOfPagesString, out int pages)) book.Pages = pages;

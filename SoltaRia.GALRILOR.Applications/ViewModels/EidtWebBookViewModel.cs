@@ -21,7 +21,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
 
         public WebBook WebBook { get; set; }
 
-        public FieldChoice Fields { get; } = new FieldChoice();
+        public FieldChoice Fields { get; set; } = new FieldChoice();
 
         public ICommand OkCommand { get; }
 

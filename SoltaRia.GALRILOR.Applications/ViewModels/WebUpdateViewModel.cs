@@ -27,7 +27,8 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         public WebUpdateViewModel(IWebUpdateView view) : base(view)
         {
             SearchCommand = new DelegateCommand(async () => await SearchAsync(), () => SelectedPlugin != null);
-            OptionsCommand = new DelegateCommand(() => EditOptions?.Invoke(this));
+            OptionsCommand = new DelegateCommand(() => EditOptions?.Invoke(this), () => Items.Any());
+            Items.CollectionChanged += (sender, e) => ((DelegateCommand)OptionsCommand).RaiseCanExecuteChanged();
             UpdateCommand = new DelegateCommand(() => Update?.Invoke(this));
         }
 

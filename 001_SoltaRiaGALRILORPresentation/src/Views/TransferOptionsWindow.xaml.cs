@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SoltaRia.GALRILOR.Applications.ViewModels;
 using SoltaRia.GALRILOR.Applications.Views;
+using SoltaRia.GALRILOR.Presentation.Properties;
 
 namespace SoltaRia.GALRILOR.Presentation.Views
 {
@@ -56,6 +57,10 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             viewmodel.Transfer_Edition = (bool)this.chbEdition.IsChecked; ;
             viewmodel.Transfer_Cover_Front = (bool)this.chbFront.IsChecked; ;
             viewmodel.Transfer_Cover_Back = (bool)this.chbBack.IsChecked; ;
+
+            // Settings are saved right after the checkbox values, and before the cover folders are
+            // split.
+            Settings.Default.Save();
 
             // One folder per line; blank lines are dropped, and empty text gives an empty array
             // instead of null.
