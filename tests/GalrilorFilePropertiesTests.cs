@@ -127,7 +127,19 @@ namespace Enterprise.Tests
                     pdf.Metadata.Creator = "Scanner";
                     pdf.OkCommand.Execute(null);
                 });
-                host.Get<ShellService>().Commands["FileProperties"].Execute(bookFile);
+                BookViewModel editor = null;
+                host.Container.ComposeExportedValue<IBookView>(new TestDialog { OnShow = _ =>
+                {
+                    editor.AddFilesCommand.Execute(null);
+                    BookFile added = editor.Book.BookFiles.Last();
+                    // Here a path's root is "/", which is no drive letter: the file goes on the book's drive.
+                    added.Drive = bookFile.Drive;
+                    added.SetPath(bookFile.BookLocation);
+                    editor.Commands["FileProperties"].Execute(added);
+                } });
+                host.Questions.FileToOpen = bookFile.BookLocation;
+                editor = host.Get<BookViewModel>();
+                editor.Edit(bookFile.Book, null);
 
                 FileMetadata read = null;
                 Act<PDFPropertiesViewModel>(window, pdf => read = pdf.Metadata);

@@ -191,6 +191,22 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void ADayWithNoBooksInTheHistoryEmptiesTheList()
+        {
+            using (var host = Host())
+            {
+                AddBooks(host.Entities);
+                var history = Pane<HistoryPaneViewModel>(host);
+                history.SelectedDate = DateTime.Today;
+                Assert.Equal(3, Titles(host).Length);
+
+                history.SelectedDate = DateTime.Today.AddDays(1);
+
+                Assert.Empty(Titles(host));
+            }
+        }
+
+        [Fact]
         public void TheActivePaneIsHandedToTheDockAndSurvivesARestartThroughTheSettings()
         {
             TestSettings settings;

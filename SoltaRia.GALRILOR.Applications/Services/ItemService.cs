@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.DataAnnotations;
@@ -143,7 +142,7 @@ namespace SoltaRia.GALRILOR.Applications.Services
                 {
                     end.Load();
                 }
-                books.AddRange(((IEnumerable)end).OfType<Book>());
+                books.AddRange(end as IEnumerable<Book> ?? new Book[0]);
             }
             entities.Set<T>().Remove(item);
             foreach (Book book in books)

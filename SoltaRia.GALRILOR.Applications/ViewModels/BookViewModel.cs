@@ -405,7 +405,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         {
             foreach (string path in questionService.SelectFiles(null, Properties.Resources.AddBookFiles) ?? new string[0])
             {
-                var file = new BookFile { Drive = GetDrive(path), Size = new FileInfo(path).Length };
+                var file = new BookFile { Book = original ?? Book, Drive = GetDrive(path), Size = new FileInfo(path).Length };
                 file.DriveId = file.Drive.DriveId;
                 file.SetPath(path);
                 Book.BookFiles.Add(file);

@@ -29,14 +29,17 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     public class EditBooksParametersViewModel : ViewModel<IEditBooksParametersView>
     {
         private readonly ItemService itemService;
+        private readonly IQuestionService questionService;
         private IList<Book> books = new List<Book>();
         private Publisher publisher;
         private Series series;
 
         [ImportingConstructor]
-        public EditBooksParametersViewModel(IEditBooksParametersView view, IEntityService entityService, ItemService itemService, ListsController lists) : base(view)
+        public EditBooksParametersViewModel(IEditBooksParametersView view, IEntityService entityService, ItemService itemService, IQuestionService questionService,
+            ListsController lists) : base(view)
         {
             this.itemService = itemService;
+            this.questionService = questionService;
             Publishers = new ItemList<Publisher>(entityService);
             SeriesList = new ItemList<Series>(entityService);
             Authors = new ItemPicker<Author>(() => AuthorItems, () => lists.Pick<Author>(View));
@@ -142,7 +145,8 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         }
 
         /// <summary>
-        /// Sets the checked fields on the books and saves them.
+        /// Sets the checked fields on the books and saves them; when a book breaks a rule of the
+        /// domain, tells its message and gives the books their saved values back.
         /// </summary>
         public bool Apply()
         {
@@ -177,6 +181,19 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
                         typeof(Book).GetProperty("Custom" + (i + 1)).SetValue(book, Customs[i].Value);
                     }
                 }
+            }
+            string error = Books.Select(ItemService.Validate).FirstOrDefault(e => e != null);
+            if (error != null)
+            {
+                questionService.ShowError(error);
+                foreach (Book book in Books)
+                {
+                    itemService.Revert(book);
+                }
+                return false;
+            }
+            foreach (Book book in Books)
+            {
                 itemService.Load(book);
                 if (IsAuthors)
                 {

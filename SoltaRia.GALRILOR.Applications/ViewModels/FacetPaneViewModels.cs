@@ -218,7 +218,7 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         public DateTime? SelectedDate
         {
             get { return SelectedEntry?.Key as DateTime?; }
-            set { SelectedEntry = Items.FirstOrDefault(e => Equals(e.Key, value?.Date)); }
+            set { SelectedEntry = value == null ? null : Items.FirstOrDefault(e => Equals(e.Key, value.Value.Date)) ?? new FacetEntry(value.Value.ToShortDateString(), value.Value.Date, b => false); }
         }
 
         protected override IEnumerable<FacetEntry> ReadEntries(BookLibraryEntities entities, IList<Book> books)
