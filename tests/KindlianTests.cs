@@ -140,15 +140,24 @@ namespace Enterprise.Tests
             reloadedUnit.Shutdown();
         }
 
-        [Fact]
-        public async Task ShellAddsTheBooksItIsGivenAndOpensTheReaderForABook()
+        /// <summary>
+        /// Kindlian's shell on the test's library, with the reader made as the bootstrapper makes it.
+        /// </summary>
+        private WindowRecorder StartShell(out EventAggregator events)
         {
             var container = new SimpleContainer();
             container.PerRequest<BookReaderViewModel>();
             IoC.GetInstance = container.GetInstance;
-            var events = new EventAggregator();
+            events = new EventAggregator();
             var windows = new WindowRecorder();
             new ShellViewModel(events, windows, repository, new ScanService(repository), new DeviceService(repository), null);
+            return windows;
+        }
+
+        [Fact]
+        public async Task ShellAddsTheBooksItIsGivenAndOpensTheReaderForABook()
+        {
+            var windows = StartShell(out var events);
             var files = new List<string> { WriteFile("In/emma.epub", 3), WriteFile("In/dune.txt", 4) };
 
             await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.AddBooks, files));
@@ -166,12 +175,7 @@ namespace Enterprise.Tests
         [Fact]
         public async Task ShellAddsADownloadedPdfWithoutAReaderAndOpensOneForADownloadedEpub()
         {
-            var container = new SimpleContainer();
-            container.PerRequest<BookReaderViewModel>();
-            IoC.GetInstance = container.GetInstance;
-            var events = new EventAggregator();
-            var windows = new WindowRecorder();
-            new ShellViewModel(events, windows, repository, new ScanService(repository), new DeviceService(repository), null);
+            var windows = StartShell(out var events);
             var pdf = WriteFile("Downloads/emma.pdf", 3);
             var epub = WriteFile("Downloads/dune.epub", 4);
 
