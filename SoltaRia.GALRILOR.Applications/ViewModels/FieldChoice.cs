@@ -13,8 +13,8 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
     public class FieldChoice : Model
     {
         /// <summary>
-        /// The fields of each transfer option of the settings, as TransferOptionsViewModel's
-        /// properties of the option's name set them.
+        /// The fields of each transfer option (the settings' and TransferOptionsViewModel's
+        /// properties of the option's name).
         /// </summary>
         private static readonly Dictionary<string, string[]> options = new Dictionary<string, string[]>
         {
@@ -33,12 +33,9 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
 
         public FieldChoice(IUserSettingsService settings)
         {
-            foreach (var option in options)
+            foreach (string option in options.Keys)
             {
-                foreach (var field in option.Value)
-                {
-                    this[field] = settings[option.Key];
-                }
+                SetOption(option, settings[option]);
             }
         }
 
@@ -62,9 +59,25 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
         /// </summary>
         public void Keep(IUserSettingsService settings)
         {
-            foreach (var option in options)
+            foreach (string option in options.Keys)
             {
-                settings[option.Key] = this[option.Value[0]];
+                settings[option] = Option(option);
+            }
+        }
+
+        /// <summary>
+        /// A transfer option (Transfer_*) is on when its fields are chosen.
+        /// </summary>
+        public bool Option(string option)
+        {
+            return this[options[option][0]];
+        }
+
+        public void SetOption(string option, bool value)
+        {
+            foreach (string field in options[option])
+            {
+                this[field] = value;
             }
         }
     }

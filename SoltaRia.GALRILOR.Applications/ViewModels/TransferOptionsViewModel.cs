@@ -30,27 +30,27 @@ namespace SoltaRia.GALRILOR.Applications.ViewModels
 
         public bool Accepted { get; private set; }
 
-        public bool Transfer_ratetitle { get { return Fields["Title"]; } set { Fields["Title"] = value; } }
-        public bool Transfer_Split { get { return Fields["SubTitle"]; } set { Fields["SubTitle"] = value; } }
-        public bool Transfer_Binding { get { return Fields["Binding"]; } set { Fields["Binding"] = value; } }
-        public bool Transfer_Weight { get { return Fields["Weight"]; } set { Fields["Weight"] = value; } }
-        public bool Transfer_Price { get { return Fields["Price"]; } set { Fields["Price"] = value; } }
-        public bool Transfer_Size { get { return Fields["Height"]; } set { Fields["Height"] = Fields["Width"] = Fields["Length"] = value; } }
-        public bool Transfer_Snapshot { get { return Fields["Description"]; } set { Fields["Description"] = value; } }
+        public bool Transfer_ratetitle { get { return Fields.Option(nameof(Transfer_ratetitle)); } set { Fields.SetOption(nameof(Transfer_ratetitle), value); } }
+        public bool Transfer_Split { get { return Fields.Option(nameof(Transfer_Split)); } set { Fields.SetOption(nameof(Transfer_Split), value); } }
+        public bool Transfer_Binding { get { return Fields.Option(nameof(Transfer_Binding)); } set { Fields.SetOption(nameof(Transfer_Binding), value); } }
+        public bool Transfer_Weight { get { return Fields.Option(nameof(Transfer_Weight)); } set { Fields.SetOption(nameof(Transfer_Weight), value); } }
+        public bool Transfer_Price { get { return Fields.Option(nameof(Transfer_Price)); } set { Fields.SetOption(nameof(Transfer_Price), value); } }
+        public bool Transfer_Size { get { return Fields.Option(nameof(Transfer_Size)); } set { Fields.SetOption(nameof(Transfer_Size), value); } }
+        public bool Transfer_Snapshot { get { return Fields.Option(nameof(Transfer_Snapshot)); } set { Fields.SetOption(nameof(Transfer_Snapshot), value); } }
         public bool Transfer_ratecontents { get; set; } = true;
-        public bool Transfer_WebLinks { get { return Fields["Link"]; } set { Fields["Link"] = value; } }
-        public bool Transfer_Thumbs { get { return Fields["Thumb"]; } set { Fields["Thumb"] = value; } }
-        public bool Transfer_Authors { get { return Fields["Authors"]; } set { Fields["Authors"] = value; } }
-        public bool Transfer_Genres { get { return Fields["Genres"]; } set { Fields["Genres"] = value; } }
-        public bool Transfer_Publisher { get { return Fields["Publisher"]; } set { Fields["Publisher"] = value; } }
+        public bool Transfer_WebLinks { get { return Fields.Option(nameof(Transfer_WebLinks)); } set { Fields.SetOption(nameof(Transfer_WebLinks), value); } }
+        public bool Transfer_Thumbs { get { return Fields.Option(nameof(Transfer_Thumbs)); } set { Fields.SetOption(nameof(Transfer_Thumbs), value); } }
+        public bool Transfer_Authors { get { return Fields.Option(nameof(Transfer_Authors)); } set { Fields.SetOption(nameof(Transfer_Authors), value); } }
+        public bool Transfer_Genres { get { return Fields.Option(nameof(Transfer_Genres)); } set { Fields.SetOption(nameof(Transfer_Genres), value); } }
+        public bool Transfer_Publisher { get { return Fields.Option(nameof(Transfer_Publisher)); } set { Fields.SetOption(nameof(Transfer_Publisher), value); } }
         public bool Transfer_Series { get; set; } = true;
-        public bool Transfer_Publish_Date { get { return Fields["Date"]; } set { Fields["Date"] = value; } }
-        public bool Transfer_ISBN { get { return Fields["ISBN10"]; } set { Fields["ISBN10"] = value; } }
-        public bool Transfer_EAN13 { get { return Fields["ISBN13"]; } set { Fields["ISBN13"] = value; } }
-        public bool Transfer_Pages { get { return Fields["Pages"]; } set { Fields["Pages"] = value; } }
-        public bool Transfer_Edition { get { return Fields["Edition"]; } set { Fields["Edition"] = value; } }
-        public bool Transfer_Cover_Front { get { return Fields["FrontCover"]; } set { Fields["FrontCover"] = value; } }
-        public bool Transfer_Cover_Back { get { return Fields["BackCover"]; } set { Fields["BackCover"] = value; } }
+        public bool Transfer_Publish_Date { get { return Fields.Option(nameof(Transfer_Publish_Date)); } set { Fields.SetOption(nameof(Transfer_Publish_Date), value); } }
+        public bool Transfer_ISBN { get { return Fields.Option(nameof(Transfer_ISBN)); } set { Fields.SetOption(nameof(Transfer_ISBN), value); } }
+        public bool Transfer_EAN13 { get { return Fields.Option(nameof(Transfer_EAN13)); } set { Fields.SetOption(nameof(Transfer_EAN13), value); } }
+        public bool Transfer_Pages { get { return Fields.Option(nameof(Transfer_Pages)); } set { Fields.SetOption(nameof(Transfer_Pages), value); } }
+        public bool Transfer_Edition { get { return Fields.Option(nameof(Transfer_Edition)); } set { Fields.SetOption(nameof(Transfer_Edition), value); } }
+        public bool Transfer_Cover_Front { get { return Fields.Option(nameof(Transfer_Cover_Front)); } set { Fields.SetOption(nameof(Transfer_Cover_Front), value); } }
+        public bool Transfer_Cover_Back { get { return Fields.Option(nameof(Transfer_Cover_Back)); } set { Fields.SetOption(nameof(Transfer_Cover_Back), value); } }
 
         /// <summary>
         /// The folders of txtFrontCoverFolder, one a line.
