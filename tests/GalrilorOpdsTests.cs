@@ -24,10 +24,11 @@ namespace Enterprise.Tests
         private readonly OpdsServer server = new OpdsServer();
         private readonly GalrilorTestHost host = new GalrilorTestHost();
         private readonly OPDSController controller;
+        private readonly TestOpdsView feedView = new TestOpdsView();
 
         public GalrilorOpdsTests()
         {
-            host.Container.ComposeExportedValue<INavigationFeedView>(new TestOpdsView());
+            host.Container.ComposeExportedValue<INavigationFeedView>(feedView);
             host.Container.ComposeExportedValue<IAcquisitionView>(new TestOpdsView());
             controller = host.Get<OPDSController>();
             controller.OPDSPath = Path.Combine(host.Folder, "opds.xml");
@@ -91,7 +92,9 @@ namespace Enterprise.Tests
             root.SearchText = "salt marsh";
             root.SearchCommand.Execute(null);
 
-            Assert.True(SpinWait.SpinUntil(() => { lock (server.Requests) return server.Requests.Contains("/search?q=salt%20marsh&page="); }, 5000));
+            // The search runs on after Execute: the test waits for the results page it shows.
+            Assert.True(SpinWait.SpinUntil(() => (feedView.DataContext as NavigationFeedViewModel)?.Page?.DisplayName == "Results", 5000));
+            lock (server.Requests) Assert.Contains("/search?q=salt%20marsh&page=", server.Requests);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using MeltaDex.Reader.Common;
@@ -13,6 +14,7 @@ using Kindlian.Helpers;
 using Kindlian.Services;
 using Kindlian.USB;
 using MeltaDex.OPDS.Core;
+using MeltaDex.OPDS.Models;
 using MeltaDex.OPDS.ViewModels;
 using SchwabenCode.QuickIO;
 using Xunit;
@@ -141,23 +143,27 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// Kindlian's shell on the test's library, with the reader made as the bootstrapper makes it.
+        /// Kindlian's shell on the test's library, with the OPDS client and the reader made as the
+        /// bootstrapper makes them.
         /// </summary>
-        private WindowRecorder StartShell(out EventAggregator events)
+        private ShellViewModel StartShell(out EventAggregator events, out WindowRecorder windows)
         {
             var container = new SimpleContainer();
+            events = new EventAggregator();
+            container.Instance<IEventAggregator>(events);
+            container.Singleton<IOPDSSettings, OPDSSettings>();
+            container.Singleton<OPDSClientViewModel>();
+            container.Singleton<CatalogsViewModel>();
             container.PerRequest<BookReaderViewModel>();
             IoC.GetInstance = container.GetInstance;
-            events = new EventAggregator();
-            var windows = new WindowRecorder();
-            new ShellViewModel(events, windows, repository, new ScanService(repository), new DeviceService(repository), null);
-            return windows;
+            windows = new WindowRecorder();
+            return new ShellViewModel(events, windows, repository, new ScanService(repository), new DeviceService(repository), container.GetInstance<OPDSClientViewModel>());
         }
 
         [Fact]
         public async Task ShellAddsTheBooksItIsGivenAndOpensTheReaderForABook()
         {
-            var windows = StartShell(out var events);
+            StartShell(out var events, out var windows);
             var files = new List<string> { WriteFile("In/emma.epub", 3), WriteFile("In/dune.txt", 4) };
 
             await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.AddBooks, files));
@@ -175,18 +181,44 @@ namespace Enterprise.Tests
         [Fact]
         public async Task ShellAddsADownloadedPdfWithoutAReaderAndOpensOneForADownloadedEpub()
         {
-            var windows = StartShell(out var events);
+            StartShell(out var events, out var windows);
             var pdf = WriteFile("Downloads/emma.pdf", 3);
             var epub = WriteFile("Downloads/dune.epub", 4);
 
             await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.DownloadedBook, pdf));
             await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.DownloadedBook, epub));
+            Assert.Null(IoC.Get<OPDSClientViewModel>().Error);
+            await events.PublishOnUIThreadAsync(new FileMessage(OPDSMessages.ViewBook, pdf));
 
             var books = Reload(out var reloadedUnit).Books.OrderBy(b => b.Title).ToList();
             Assert.Equal(new[] { "dune", "emma" }, books.Select(b => b.Title));
             Assert.All(books, b => Assert.True(b.IsDownloaded));
             reloadedUnit.Shutdown();
             Assert.Equal(new[] { epub }, windows.Shown.Cast<BookReaderViewModel>().Select(r => r.FilePath));
+            Assert.Contains("emma.pdf", IoC.Get<OPDSClientViewModel>().Error);
+        }
+
+        [Fact]
+        public async Task BookDownloadedOnANewInstallIsInTheBooksFolderAndTheLibrary()
+        {
+            using (var server = new OpdsServer())
+            {
+                server.Feed("/books.xml", "<entry><id>b</id><title>Emma</title><updated>2020-01-01T00:00:00Z</updated>"
+                    + "<link rel='http://opds-spec.org/acquisition/open-access' type='application/epub+zip' href='/files/emma.epub'/></entry>");
+                server.Files["/files/emma.epub"] = ("application/epub+zip", new byte[] { 80, 75, 3, 4 });
+                var shell = StartShell(out var events, out _);
+                await ((IActivate)shell).ActivateAsync(CancellationToken.None);
+
+                await events.PublishOnUIThreadAsync(new OPDSCatalogMessage(OPDSMessages.OpenCatalog, new CatalogViewModel(new OPDSCatalog { Title = "Local", Url = server.Root + "books.xml" })));
+                var client = (OPDSClientViewModel)shell.ActiveItem;
+                var link = ((AcquisitionItemViewModel)((NavigationFeedViewModel)client.ActiveItem).Items.Single()).AcquisitionLinks.Single();
+
+                Assert.True(await link.DownloadAsync(), client.Error);
+                var path = Path.Combine(dir, "Books", "Emma.epub");
+                Assert.Equal(4, new FileInfo(path).Length);
+                Assert.True(Reload(out var reloadedUnit).GetBookByPath(path).IsDownloaded);
+                reloadedUnit.Shutdown();
+            }
         }
     }
 }

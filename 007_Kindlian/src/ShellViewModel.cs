@@ -19,6 +19,7 @@ namespace Kindlian
     /// </summary>
     public class ShellViewModel : Conductor<IScreen>, IShell, IHandle<FileMessage>, IHandle<BookMessage>
     {
+        private readonly IEventAggregator events;
         private readonly IWindowManager windowManager;
         private readonly IKindlianRepository repository;
         private readonly IScanService scanService;
@@ -28,6 +29,7 @@ namespace Kindlian
         public ShellViewModel(IEventAggregator events, IWindowManager windowManager, IKindlianRepository repository,
             IScanService scanService, IDeviceService deviceService, OPDSClientViewModel opdsClient)
         {
+            this.events = events;
             this.windowManager = windowManager;
             this.repository = repository;
             this.scanService = scanService;
@@ -65,7 +67,7 @@ namespace Kindlian
                 case OPDSMessages.DownloadedBook:
                     AddToLibrary(message.FilePath, true);
                     repository.Save();
-                    OpenReader(message.FilePath);
+                    OpenReader(message.FilePath, true);
                     break;
                 case OPDSMessages.AddBooks:
                     foreach (var path in message.FilePaths ?? new List<string> { message.FilePath })
@@ -103,10 +105,16 @@ namespace Kindlian
             repository.AddBook(book);
         }
 
-        private void OpenReader(string path)
+        private void OpenReader(string path, bool isDownloaded = false)
         {
-            // A PDF, MOBI, TXT ... stays in the library only: the reader opens what it can read.
-            if (!Directory.Exists(path) && !BookFactory.IsReadableBook(Path.GetExtension(path).ToLowerInvariant())) return;
+            // A PDF, MOBI, TXT ... stays in the library only: the reader opens what it can read;
+            // asked to view another, the OPDS client shows the error.
+            if (!Directory.Exists(path) && !BookFactory.IsReadableBook(Path.GetExtension(path).ToLowerInvariant()))
+            {
+                if (!isDownloaded)
+                    events.PublishOnUIThread(new MeltaDex.Core.ErrorMessage(MeltaDex.Core.Messages.ViewReader, string.Format(Strings.Strings.CantReadBook, Path.GetFileName(path))));
+                return;
+            }
             var reader = IoC.Get<BookReaderViewModel>();
             reader.FilePath = path;
             windowManager.ShowWindow(reader);

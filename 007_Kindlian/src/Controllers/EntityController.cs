@@ -42,6 +42,7 @@ namespace Kindlian.Controllers
         public void Initialize()
         {
             var path = IOHelper.DatabasePath;
+            Directory.CreateDirectory(IOHelper.KindlianBookDirectory);
             if (!File.Exists(path))
                 CreateDatabase(path);
             KindlianContext = new KindlianContext(new SQLiteConnection($"Data Source={path};Foreign Keys=True;BinaryGUID=False"), true);

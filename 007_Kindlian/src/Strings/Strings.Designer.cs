@@ -131,6 +131,15 @@ namespace Kindlian.Strings {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The reader cannot open {0}.
+        /// </summary>
+        public static string CantReadBook {
+            get {
+                return ResourceManager.GetString("CantReadBook", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Cannot scan device.
         /// </summary>
         public static string CantScanDevice {
