@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading.Tasks;
 using ImageSearchServer;
 using SoltaRia.GALRILOR.Presentation.GPictureSearch;
@@ -53,6 +54,23 @@ namespace Enterprise.Tests
             Assert.Equal(new[] { "voyage-lantern-front.png", "voyage-lantern-back.png", "lantern-keepers.png" }, pictures.Select(p => p.Title));
             Assert.Equal(server.Address + "pictures/voyage-lantern-back.png", pictures[1].PictureURL);
             Assert.Equal(server.Address + "thumbs/lantern-keepers.png", pictures[2].ThumbPictureURL);
+        }
+
+        [Fact]
+        public async Task APageWithFewerOrEmptyThumbnailTablesKeepsEveryPicture()
+        {
+            using (var page = new OpdsServer())
+            {
+                page.Files["/search"] = ("text/html", Encoding.UTF8.GetBytes("<html><body>" +
+                    "<a class=\"rg_l\" href=\"/imgres?imgurl=http%3A%2F%2F127.0.0.1%2Fa.png\"></a><a class=\"rg_l\" href=\"/imgres?imgurl=http%3A%2F%2F127.0.0.1%2Fb.png\"></a>" +
+                    "<table><tr><td>Results</td></tr></table></body></html>"));
+
+                var e = await Search(page.Root + "search", "lantern").WaitAsync(TimeSpan.FromSeconds(30));
+
+                Assert.Equal(SoltaRia.GALRILOR.GPictureSearch.SearchStatus.Completed, e.Status);
+                Assert.Equal(new[] { "a.png", "b.png" }, e.Result.ResultPictures.Select(p => p.Title));
+                Assert.All(e.Result.ResultPictures, p => Assert.Null(p.ThumbPictureURL));
+            }
         }
 
         [Fact]

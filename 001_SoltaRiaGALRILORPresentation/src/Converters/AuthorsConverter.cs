@@ -11,12 +11,11 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
         public object Convert(object value, Type targetType, 
           object parameter, System.Globalization.CultureInfo culture)
         {
-            // Anything that is not a BookViewModel, including null, makes the next line throw.
             var bookView = value as BookViewModel;
             
-            // Authors are joined with commas and no space. An empty or null list gives an empty
-            // string.
-            return (bookView.BooksAuthors == null || bookView.BooksAuthors.Count == 0) ? "" :
+            // Authors are joined with commas and no space. Anything that is not a BookViewModel,
+            // including null, and an empty or null list give an empty string.
+            return (bookView?.BooksAuthors == null || bookView.BooksAuthors.Count == 0) ? "" :
                    string.Join(",", bookView.BooksAuthors.Select(ba=>ba.Author.Name));
         }
 

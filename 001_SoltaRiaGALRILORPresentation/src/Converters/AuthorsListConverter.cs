@@ -12,9 +12,9 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
         public object Convert(object value, Type targetType, 
           object parameter, System.Globalization.CultureInfo culture)
         {
-            // value must be an IList of BooksAuthors. Anything else gives null, and the foreach
-            // throws.
-            var booksAuthors = value as IList<BooksAuthors>;
+            // value must be an IList of BooksAuthors. Anything else, like null, counts as no
+            // authors.
+            var booksAuthors = value as IList<BooksAuthors> ?? new List<BooksAuthors>();
             string authorsList="";
             foreach (var item in booksAuthors)
             {

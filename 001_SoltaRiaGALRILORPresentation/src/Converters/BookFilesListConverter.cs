@@ -12,8 +12,9 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
         public object Convert(object value, Type targetType, 
           object parameter, System.Globalization.CultureInfo culture)
         {
-            // value must be an IList of BookFile. Null entries in the list throw on ToString.
-            var booksFiles = value as IList<BookFile>;
+            // value must be an IList of BookFile; anything else, like null, counts as no files.
+            // Null entries in the list throw on ToString.
+            var booksFiles = value as IList<BookFile> ?? new List<BookFile>();
             string bookFilesList="";
             foreach (var item in booksFiles)
             {

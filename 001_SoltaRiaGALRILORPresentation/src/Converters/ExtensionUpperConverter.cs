@@ -10,9 +10,9 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
         public object Convert(object value, Type targetType, 
           object parameter, System.Globalization.CultureInfo culture)
         {
-            // A null value, or one that is not a string, makes ToUpper throw.
+            // A null value, or one that is not a string, gives null.
             string extension = value as string;
-            return extension.ToUpper();
+            return extension?.ToUpper();
         }
 
         public object ConvertBack(object value, Type targetType, 

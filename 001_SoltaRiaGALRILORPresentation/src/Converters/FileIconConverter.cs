@@ -30,20 +30,26 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
     // The value must be a Book; any other type throws on this cast.
     Book book = (Book)value;
     if (book == null) return null;
-    // The file check uses the location code joined under the book folder, not the default file's
-    // own name.
+    // The check uses the location code joined under the book folder, not the default file's
+    // own name; the location is a folder.
     string fileName = MyFileManagement.BookPath + "\\" + book.Location.Code;
-    if (File.Exists(fileName))
+    if (Directory.Exists(fileName) || File.Exists(fileName))
     {
-      // Find returns null when no file is marked default, and reading FileName then throws.
-      var handle = NativeMethods.GetIconHandle("C://"+book.BookFiles.Find(m=>m.IsDefualt==true).FileName);
+      // With no default file, the first file is used.
+      var handle = NativeMethods.GetIconHandle("C://"+(book.BookFiles.Find(m=>m.IsDefualt==true) ?? book.BookFiles[0]).FileName);
       System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(handle);
+      System.Drawing.Bitmap bitmap = icon.ToBitmap();
       // GetHbitmap creates a GDI bitmap handle that is passed on to WPF below.
-      IntPtr handlBmo = icon.ToBitmap().GetHbitmap();
+      IntPtr handlBmo = bitmap.GetHbitmap();
 
       // view icon image
       BitmapSource bitmapFrameImage = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(handlBmo, IntPtr.Zero,
                           Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+
+      // WPF holds its own copy: the GDI bitmap, the temporary bitmap and the icon are released.
+      NativeMethods.DeleteObject(handlBmo);
+      bitmap.Dispose();
+      NativeMethods.DestroyIcon(handle);
 
 
       // set result

@@ -12,9 +12,8 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
         public object Convert(object value, Type targetType, 
           object parameter, System.Globalization.CultureInfo culture)
         {
-            // value must be an IList of Category. Anything else gives null, and the foreach
-            // throws.
-            var genres = value as IList<Category>;
+            // value must be an IList of Category. Anything else, like null, counts as no genres.
+            var genres = value as IList<Category> ?? new List<Category>();
             string authorsList="";
             foreach (var item in genres)
             {

@@ -24,8 +24,9 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
         str = book.Title;
       else
       {
-        // Each later title is put in front, so the order comes out reversed.
-        str = "،" + book.Title + str;
+        // Each later title is put in front, so the order comes out reversed, with a separator
+        // between each title and the one after it.
+        str = book.Title + "،" + str;
       }
       if (i == 3) break;
     }

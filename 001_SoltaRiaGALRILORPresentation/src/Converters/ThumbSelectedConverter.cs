@@ -23,8 +23,9 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
       else
         return Properties.Resources.SelectedKey;
 
-    // The second value must be a Guid when not selected.
-    System.Guid bookid = (System.Guid)values[1];
+    // When not selected, a second value that is not a Guid leaves the property unset.
+    if (!(values[1] is System.Guid bookid))
+      return DependencyProperty.UnsetValue;
     Book book = BookEngin.GetAllBooks().Find(b => b.Guid == bookid);
     if (book == null)
       return DependencyProperty.UnsetValue;

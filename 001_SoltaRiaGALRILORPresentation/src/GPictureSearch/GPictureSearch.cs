@@ -139,18 +139,19 @@ namespace SoltaRia.GALRILOR.Presentation.GPictureSearch
 
             foreach (var node in resultNodes)
             {
+               // A table with no picture gives no thumbnail and keeps its place.
                var imgDiv=node.Descendants().Where(s=>s.Name=="img").FirstOrDefault();
-               thumbList.Add(imgDiv.Attributes["src"].Value);
+               thumbList.Add(imgDiv?.Attributes["src"]?.Value);
             }
             
-            // Link and table results are matched by position. thumbList needs at least as many
-            // entries as there are links.
+            // Link and table results are matched by position; a link past the last table has no
+            // thumbnail.
             for (int i = 0; i < resultImageNodes.Count; i++)
             {
                 GPictureSearchEngineResult item = new GPictureSearchEngineResult();
                 item.PictureURL = picList[i];
                 item.Title = titleList[i];
-                item.ThumbPictureURL = thumbList[i];
+                item.ThumbPictureURL = i < thumbList.Count ? thumbList[i] : null;
 
                _data.Add(item);
             }

@@ -6,18 +6,18 @@ namespace SoltaRia.GALRILOR.Presentation.Helpers
     {
 
         /// <summary>
-        /// Assumes every row is as tall as Children[index] and scrolls to the row above index;
-        /// height 20 and index 5 give offset 81. Index 0 or below does nothing. ScrollOwner must be
-        /// set.
+        /// Assumes every row is as tall as the first realized one and scrolls to the row above
+        /// index; height 20 and index 5 give offset 81. Index 0 or below does nothing. ScrollOwner
+        /// must be set.
         /// </summary>
         public void BringIntoView(int index)
         {
-            // Children holds only realized containers, so any index at or past the last one
-            // scrolls to the end.
-            if (index >= Children.Count - 1) {
+            // Children holds only realized containers, so the index is checked against the items:
+            // the last item scrolls to the end.
+            if (index >= ItemsControl.GetItemsOwner(this).Items.Count - 1) {
                 SetVerticalOffset(ScrollOwner.ExtentHeight);
             } else if (index > 0) {
-                SetVerticalOffset((index - 1) * Children[index].DesiredSize.Height + 1);
+                SetVerticalOffset((index - 1) * Children[0].DesiredSize.Height + 1);
             }
         } 
 	}

@@ -170,6 +170,9 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                     ScrollViewer scrollviewer = GetScrollViewer(sender as DependencyObject) as ScrollViewer;
                     if (scrollviewer != null)
                     {
+                        // The element's speed is given to its ScrollViewer, where the wheel
+                        // handler reads it.
+                        SetScrollSpeed(scrollviewer, GetScrollSpeed(sender as DependencyObject));
                         // Removing before adding keeps one handler even when Loaded fires more
                         // than once.
                         scrollviewer.PreviewMouseWheel -= OnPreviewMouseWheelScrolled;

@@ -50,12 +50,13 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        /// Lets the user drag the window by clicking anywhere on it. DragMove throws unless the
-        /// left button is down, so a right-click here raises an exception.
+        /// Lets the user drag the window by clicking anywhere on it with the left button; DragMove
+        /// throws for any other button.
         /// </summary>
         private void Window_OnMouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
 
         void IStartRootView.Close()
