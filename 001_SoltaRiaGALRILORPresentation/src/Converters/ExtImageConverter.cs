@@ -26,8 +26,8 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
     // A path that does not exist on disk gets the text-file icon, whatever its extension.
     if (File.Exists(fileName))
     {
-      string exStr = Path.GetExtension(fileName);
-      // The comparison is case-sensitive, so ".PDF" falls through to the text-file icon.
+      // The extension is compared in lower case, so ".PDF" gets the PDF icon too.
+      string exStr = Path.GetExtension(fileName).ToLowerInvariant();
       if (exStr.Equals(".pdf"))
         return new BitmapImage(new Uri(@"..\"+parameter.ToString() + "PDF-72.png",UriKind.RelativeOrAbsolute));
       else if (exStr.Equals(".jpg"))

@@ -373,6 +373,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
             openFileDialog.Filter = "xml, isf,.ibf,.ict file (*.xml, *.ict, *.ibf, *.isf)|*.xml;*.isf;*.ict;*.ibf;";
             openFileDialog.Multiselect = false;
             openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn file " + filename);
+            openFileDialog.InitialDirectory = folder;
             if (openFileDialog.ShowDialog().Value)
             {
                 return openFileDialog.FileName;

@@ -85,8 +85,10 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                             }
 
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            if (LogHelper.Log.IsErrorEnabled)
+                                LogHelper.Log.Error(ex);
                         }
                     }
 
@@ -100,7 +102,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }
@@ -124,7 +126,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }
@@ -138,7 +140,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }

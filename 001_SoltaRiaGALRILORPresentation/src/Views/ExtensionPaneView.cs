@@ -37,9 +37,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                // Errors are logged only when debug logging is on; otherwise they are swallowed
-                // and the item keeps its default acceptance.
-                if (LogHelper.Log.IsDebugEnabled)
+                // Errors are logged and swallowed, and the item keeps its default acceptance.
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }
@@ -54,7 +53,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }
@@ -67,7 +66,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }

@@ -72,7 +72,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }
@@ -93,7 +93,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }

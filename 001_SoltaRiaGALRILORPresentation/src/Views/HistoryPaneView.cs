@@ -40,7 +40,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
 
@@ -53,7 +53,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }
@@ -67,7 +67,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }
@@ -80,7 +80,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }

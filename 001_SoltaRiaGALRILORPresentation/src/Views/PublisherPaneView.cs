@@ -47,7 +47,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }
@@ -60,7 +60,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }
@@ -74,7 +74,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             }
             catch (Exception ex)
             {
-                if (LogHelper.Log.IsDebugEnabled)
+                if (LogHelper.Log.IsErrorEnabled)
                     LogHelper.Log.Error(ex);
             }
         }

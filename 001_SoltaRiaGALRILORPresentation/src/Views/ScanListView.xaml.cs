@@ -69,7 +69,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                 {
                     // Only when the owner is itself a ScanListView does the retry wait briefly and
                     // reactivate that owner, and only then is the thread STA.
-                    var isBook = Owner.GetType() == typeof(ScanListView);
+                    var isBook = Owner is ScanListView;
                     var t = Threading.ThreadManager.CreateThread(delegate
                     {
                         if (isBook) System.Threading.Thread.Sleep(20);

@@ -63,6 +63,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         private void SaveTemplate()
         {
+            // "None" and a pattern already in the list are not saved again.
+            if (cmbPattern.Items.Contains(cmbPattern.Text)) return;
             cmbPattern.Items.RemoveAt(cmbPattern.Items.Count - 1);
             cmbPattern.Items.Add(cmbPattern.Text);
             cmbPattern.SelectedItem = cmbPattern.Text;

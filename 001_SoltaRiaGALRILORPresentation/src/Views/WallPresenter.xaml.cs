@@ -180,14 +180,13 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                 }
             }
             pb.Value = 90;
+            UpdateSort();
             // Setting Maximum can coerce Value and raise ValueChanged. The flag makes
             // slideImages_ValueChanged return early during that change.
             this.LOCK_SETMAX = true;
-            // max here is the value the last UpdateSort computed. UpdateSort below recomputes it
-            // only after the slider has been set.
+            // max here is the value UpdateSort has just computed from the rebuilt panel.
             this.slideImages.Maximum = this.max;
             this.LOCK_SETMAX = false;
-            UpdateSort();
             // The right-hand columns are added before the left-hand ones, and both run after
             // UpdateSort, so the sort values come from the rebuilt panel alone.
             CreateRightColumn();

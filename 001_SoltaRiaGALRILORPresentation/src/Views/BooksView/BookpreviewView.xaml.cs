@@ -238,7 +238,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views.BooksView
 					("ItemContainerGenerator in VirtualizingWrapPanel.cs should not be null at this point");
 
 			// The panel receives its own generator's status changes and handles them in its own
-			// Generator_StatusChanged.
+			// Generator_StatusChanged. Removed first, so that a panel loaded again gets it once.
+			vpanel.ItemContainerGenerator.StatusChanged -= vpanel.Generator_StatusChanged;
 			vpanel.ItemContainerGenerator.StatusChanged += vpanel.Generator_StatusChanged;
 		}
 
