@@ -64,6 +64,8 @@ namespace Enterprise.Tests
             Assert.Equal(server.Address + "images/blank.png", book.BackImage);
             Assert.NotNull(book.ThumbBytes);
             Assert.Equal("4,5", book.Rating);
+            book.RatingUI = 3.5;
+            Assert.Equal(3.5, book.RatingUI);
             Assert.Equal("Books||Subjects||Literature & Fiction||Adventure", book.Genres.Single());
             Assert.Equal(new[] { "sea", "voyage" }, book.Tags);
             Assert.Null(book.Exception);

@@ -31,7 +31,8 @@ namespace SoltaRia.GALRILOR.Domain
 			{
 				// With true, a database that has no model metadata throws NotSupportedException
 				// instead of returning false. That path makes a backup and then falls through to
-				// migration, because IsCompatible is still false.
+				// migration, because IsCompatible is still false; a backup that fails stops the
+				// opening before anything is migrated.
 				this.IsCompatible = this.Database.CompatibleWithModel(true);
 			}
 			catch (NotSupportedException)
@@ -46,6 +47,7 @@ namespace SoltaRia.GALRILOR.Domain
 				catch (Exception e)
 				{
 					string s = e.Message;
+					throw;
 				}
 			}
 			if (!this.IsCompatible)

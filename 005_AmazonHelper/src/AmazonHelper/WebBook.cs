@@ -84,9 +84,9 @@ namespace AmazonHelper
             }
             set
             {
-                // Stores value * 2 as text, so 3.5 becomes "7". A null value stores an empty
-                // string.
-                Rating = (((value / 5) * 10)).ToString();
+                // Stores value * 10 as text, so 3.5 becomes "35", which the getter reads back as
+                // 3.5. A null value stores an empty string.
+                Rating = ((value * 10)).ToString();
             }
         }
     }

@@ -86,15 +86,15 @@ namespace MobiIndexReading
                         found = true;
 
                         // The bounds never step past the ends, so index 0 and the last index are
-                        // rechecked: a key at or before entry 0 maps to 0, a key past the last
-                        // entry maps to IndexEntryCount.
+                        // rechecked, both when the entries are one or two: a key at or before
+                        // entry 0 maps to 0, a key past the last entry maps to IndexEntryCount.
                         if (low == 0)
                         {
                             comparison = CompareKeyAt(key, low, encoding);
                             if (comparison <= 0)
                                 return 0;
                         }
-                        else if (high == IndexEntryCount - 1)
+                        if (high == IndexEntryCount - 1)
                         {
                             comparison = CompareKeyAt(key, high, encoding);
                             if (comparison > 0)

@@ -163,9 +163,9 @@ namespace App.Threading.Conditions
 			{
 				throw new mH54fUmapYOXlEXaKj.NotLockHeldException();
 			}
-			// Ticks are 100 ns, so dividing by 10000 gives milliseconds; these are compared
-			// against milliseconds since the epoch, so the deadline must be on the same scale.
-			long deadlineMillis = deadline.Ticks / 10000L;
+			// The deadline is compared against milliseconds since the epoch, so it is put on the
+			// same scale.
+			long deadlineMillis = new System.DateTimeOffset(deadline).ToUnixTimeMilliseconds();
 			bool signalled = false;
 			try
 			{
