@@ -165,6 +165,20 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public async Task UnreadableCatalogFileIsReportedAndNotSavedOver()
+        {
+            var text = "<opdscatalog xmlns='opds:shared'><Catalogs><OPDSCatalog><Title>Local";
+            File.WriteAllText(Path.Combine(dir, "opds.xml"), text);
+
+            var catalogs = await LoadCatalogs();
+            Assert.Empty(catalogs.Catalogs);
+            Assert.Equal(Messages.ViewReader, Assert.Single(recorder.Errors).Messages);
+
+            catalogs.AddCatalog(new CatalogViewModel(new OPDSCatalog { Title = "New", Url = server.Root + "root.xml" }));
+            Assert.Equal(text, File.ReadAllText(Path.Combine(dir, "opds.xml")));
+        }
+
+        [Fact]
         public async Task ClientOpensACatalogAndFollowsAnEntryToItsBooks()
         {
             var client = new OPDSClientViewModel(await LoadCatalogs());
@@ -190,6 +204,22 @@ namespace Enterprise.Tests
             client.Back();
             Assert.Same(client.Catalogs, client.ActiveItem);
             Assert.False(client.CanBack);
+        }
+
+        [Fact]
+        public async Task DetailsPageOpensItsRelatedLinkInTheClient()
+        {
+            server.Feed("/one.xml", string.Format(Entry, "b3", "Third", "<link rel='http://opds-spec.org/acquisition' type='application/epub+zip' href='/files/first.epub'/>"
+                + "<link rel='related' type='application/atom+xml' href='books.xml'/>"));
+            var client = new OPDSClientViewModel(await LoadCatalogs());
+            await client.Navigate(server.Root + "one.xml");
+            await events.PublishOnUIThreadAsync(new OPDSCatalogMessage(OPDSMessages.Navigate, (AcquisitionItemViewModel)((NavigationFeedViewModel)client.ActiveItem).Items[0]));
+            var details = Assert.IsType<AcquisitionViewModel>(client.ActiveItem);
+
+            details.OpenRelatedLink.Execute(Assert.Single(details.RelatedLinks));
+            await Task.Run(async () => { while (client.IsBusy) await Task.Delay(20); }).WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.Equal("Books", Assert.IsType<AcquisitionFeedViewModel>(client.ActiveItem).DisplayName);
         }
 
         [Fact]

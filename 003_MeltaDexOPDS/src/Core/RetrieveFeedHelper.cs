@@ -25,12 +25,13 @@ namespace MeltaDex.OPDS.Core
         {
             try
             {
-                // Any exception, including an invalid URI string, comes back as null; no error
-                // message is published from this overload.
+                // Any exception, including an invalid URI string, comes back as null after an
+                // error message is published, as the Uri overload does.
                 return await RetrieveFeedAsync(new Uri(uri), catalog, token);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                IoC.Get<IEventAggregator>().PublishOnUIThread(new ErrorMessage(Messages.FeedLoadingError, e.Message));
             }
 
             return null;
@@ -44,7 +45,7 @@ namespace MeltaDex.OPDS.Core
         {
             try
             {
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
                 if (catalog?.Credential != null)
                 {
                     // Basic authentication sends "user:password" UTF-8 bytes in Base64, so a null
@@ -52,7 +53,7 @@ namespace MeltaDex.OPDS.Core
                     byte[] authBytes = Encoding.UTF8.GetBytes(catalog.Credential.UserName + ":" + catalog.Credential.Password);
                     client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(authBytes));
                 }
-                HttpResponseMessage response = await client.GetAsync(uri, token);
+                using HttpResponseMessage response = await client.GetAsync(uri, token);
                 // Non-2xx status throws here, so only successful bodies are parsed.
                 response.EnsureSuccessStatusCode();
                 using (Stream stream = await response.Content.ReadAsStreamAsync())

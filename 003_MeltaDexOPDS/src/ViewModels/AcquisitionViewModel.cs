@@ -74,8 +74,9 @@ using Caliburn.Micro;
                 {
                     var uri = link.Uri;
                     // Related links stay inside the client and are loaded as another catalog page
-                    // rather than opened in a browser.
-                    clientViewModel.Navigate(uri.ToString());
+                    // rather than opened in a browser; a link without an address opens nothing.
+                    if (uri != null)
+                        clientViewModel.Navigate(uri.ToString());
                     return;
                 }
 

@@ -34,6 +34,7 @@ namespace MeltaDex.OPDS.ViewModels
         }
 
         private CatalogViewModel selectedCatalog;
+        private string readError;
         private ContinuousCollection<CatalogViewModel> catalogs;
 
         protected override void OnViewLoaded(object view)
@@ -51,8 +52,8 @@ namespace MeltaDex.OPDS.ViewModels
         private void LoadCatalogs()
         {
             Catalogs.Clear();
-            // Deserialize returns null when reading fails, so an unreadable file just gives an
-            // empty list.
+            // Deserialize returns null when reading fails, so an unreadable file gives an empty
+            // list; its error is reported and the file is not saved over (see Serialize).
             foreach (var c in Deserialize() ?? new List<OPDSCatalog>())
             {
                 Catalogs.Add(new CatalogViewModel(c));
@@ -214,8 +215,8 @@ namespace MeltaDex.OPDS.ViewModels
             }
             catch (Exception e)
             {
-
-                var s = e.Message;
+                readError = e.Message;
+                IoC.Get<IEventAggregator>().PublishOnUIThread(new ErrorMessage(Messages.ViewReader, e.Message));
             }
             return null;
         }
@@ -224,6 +225,9 @@ namespace MeltaDex.OPDS.ViewModels
         {
             try
             {
+                // A file that could not be read is kept, so the catalogs it holds are not lost.
+                if (readError != null)
+                    throw new IOException(readError);
                 var catalogs = new OPDSCatalogs(opdsCatalogs.ToList());
                 // The XML is built in memory first, so a serialization error leaves the existing
                 // file untouched; only the write itself can damage it.
