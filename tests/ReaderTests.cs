@@ -181,6 +181,25 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void Html5PageCommandsFollowThePageWithinTheFirstAndLastChapter()
+        {
+            SettingsController.IsHtml5 = true;
+            var reader = Open(Epub(false));
+            reader.GotoPosition();
+            var script = new MeltaDex.Reader.Helpers.ScriptingHelper(reader);
+            script.SetPages(3, 5);
+            Assert.True(reader.CanPreviousPage);
+            script.SetPages(1, 5);
+            Assert.False(reader.CanPreviousPage);
+
+            reader.GotoIndex(2, false);
+            script.SetPages(1, 3);
+            Assert.True(reader.CanNextPage);
+            script.SetPages(3, 3);
+            Assert.False(reader.CanNextPage);
+        }
+
+        [Fact]
         public void OptionsRewriteTheChapterAndKeepItsPage()
         {
             SettingsController.IsHtml5 = true;

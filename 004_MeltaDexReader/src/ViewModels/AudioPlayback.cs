@@ -81,10 +81,12 @@ namespace MeltaDex.Reader.ViewModels
 		/// <param name="fileName">Name of the file to open for playback</param>
 		public void Load(string fileName)
 		{
-			// The old file is stopped and closed before the new one opens. The device is created
-			// once and then reused.
+			// The old file is stopped and closed before the new one opens. The old device is
+			// released too, because Init on a used device opens another output without closing it.
 			Stop();
 			CloseFile();
+			this.PlaybackDevice?.Dispose();
+			this.PlaybackDevice = null;
 			EnsureDeviceCreated();
 			OpenFile(fileName);
 		}
@@ -242,6 +244,8 @@ namespace MeltaDex.Reader.ViewModels
 			CloseFile();
 			this.PlaybackDevice?.Dispose();
 			this.PlaybackDevice = null;
+			this.speedControl?.Dispose();
+			this.speedControl = null;
 		}
 	}
 }

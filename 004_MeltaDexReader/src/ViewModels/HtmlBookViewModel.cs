@@ -173,6 +173,7 @@ namespace MeltaDex.Reader.ViewModels
             {
                 currentPage = value;
                 NotifyOfPropertyChange(() => CurrentPage);
+                UpdateStateButton();
                 // CurrentChapterTitle includes the page progress, so page and total changes also
                 // re-notify it.
                 NotifyOfPropertyChange(() => CurrentChapterTitle);
@@ -188,6 +189,7 @@ namespace MeltaDex.Reader.ViewModels
             {
                 totaltPages = value;
                 NotifyOfPropertyChange(() => TotalPages);
+                UpdateStateButton();
                 NotifyOfPropertyChange(() => CurrentChapterTitle);
             }
         }
@@ -232,13 +234,15 @@ namespace MeltaDex.Reader.ViewModels
 
         }
         /// <summary>
-        /// Both page commands are enabled by chapter position, not by the page within the chapter.
+        /// The page script turns past a chapter's first or last page into the chapter before or
+        /// after, so both page commands are enabled by the page within the chapter or by its position.
         /// </summary>
         public override bool CanPreviousPage
         {
             get
             {
-                return !IsDownloading && CurrentSegmentIndex > 0;
+                int page;
+                return !IsDownloading && (CurrentSegmentIndex > 0 || int.TryParse(CurrentPage, out page) && page > 1);
             }
         }
         public override void NextPage()
@@ -251,8 +255,10 @@ namespace MeltaDex.Reader.ViewModels
         {
             get
             {
-                // With 5 contents, indexes 0 to 3 can advance and index 4 cannot.
-                return !IsDownloading && CurrentSegmentIndex < NumberOfContents - 1;
+                // With 5 contents, indexes 0 to 3 can advance and index 4 only before its last page.
+                int page, total;
+                return !IsDownloading && (CurrentSegmentIndex < NumberOfContents - 1
+                    || int.TryParse(CurrentPage, out page) && int.TryParse(TotalPages, out total) && page < total);
             }
         }
         public override void LastPage()

@@ -64,9 +64,9 @@ namespace MeltaDex.Reader.ViewModels
 		{
 			get
 			{
-				// While a load is running, an empty bitmap is returned so that repeated binding
-				// reads don't start another load.
-				if (isProccesing)
+				// While a load is running, or after it failed, an empty bitmap is returned so that
+				// repeated binding reads don't start another load.
+				if (isProccesing || IsFailed)
 					return new BitmapImage();
 				if (ImagePanelViewModel?.ImageProvider?.ContainsInCache(imagePage.Index.ToString()) == true)
 				{

@@ -40,15 +40,13 @@ namespace MeltaDex.Reader.Views
         }
 
         /// <summary>
-        /// Detaches handlers and drops the timer so a pending tick cannot run after unload.
+        /// Stops the timer so a pending tick cannot run after unload. The size handler and the
+        /// timer stay, so a view loaded again still fits its zoom on resize.
         /// </summary>
         private void ImageBookView_Unloaded(object sender, RoutedEventArgs e)
         {
             this.Loaded -= ImageBookView_Loaded;
-            this.Unloaded -= ImageBookView_Unloaded;
-            this.SizeChanged -= ImageBookViewSizeChanged;
             resizeTimer.Stop();
-            resizeTimer = null;
         }
 
         /// <summary>
