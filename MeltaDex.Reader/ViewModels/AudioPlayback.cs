@@ -22,7 +22,7 @@ namespace MeltaDex.Reader.ViewModels
 		/// <summary>
 		/// Used as the device's DesiredLatency in milliseconds.
 		/// </summary>
-		const int repeatThreshold = 200;
+		const int desiredLatency = 200;
 
 		readonly int fftDataSize = (int)FFTDataSize.FFT2048;
 
@@ -124,20 +124,20 @@ namespace MeltaDex.Reader.ViewModels
 			}
 		}
 
-		public void InitPlayBack(WaveChannel32 inputStream2)
+		public void InitPlayBack(WaveChannel32 inputStream)
 		{
 			// The speed setting is read only here, so switching speed control on or off takes
 			// effect on the next Load.
 			if (!SettingsController.IsSpeedControl)
 			{
-				PlaybackDevice.Init(inputStream2);
+				PlaybackDevice.Init(inputStream);
 			}
 			else
 			{
 				// The previous varispeed provider is disposed before being replaced.
 				speedControl?.Dispose();
 
-				speedControl = new VarispeedSampleProvider(inputStream2.ToSampleProvider(), 100, new SoundTouchProfile(false, false));
+				speedControl = new VarispeedSampleProvider(inputStream.ToSampleProvider(), 100, new SoundTouchProfile(false, false));
 				speedControl.PlaybackRate = SettingsController.Speed;
 
 				PlaybackDevice.Init(speedControl);
@@ -165,7 +165,7 @@ namespace MeltaDex.Reader.ViewModels
 
 		void CreateDevice()
 		{
-			this.PlaybackDevice = new WaveOut { DesiredLatency = repeatThreshold };
+			this.PlaybackDevice = new WaveOut { DesiredLatency = desiredLatency };
 			this.PlaybackDevice.PlaybackStopped += PlaybackDevicePlaybackStopped;
 		}
 

@@ -54,9 +54,9 @@ namespace MeltaDex.Reader.Views
             if (spectrumAnalyzer == null)
             {
                 spectrumAnalyzer = new SpectrumAnalyzer();
-                var Style = FindResource("SpectrumAnalyzerStyle") as Style;
+                var style = FindResource("SpectrumAnalyzerStyle") as Style;
                 spectrumAnalyzer.BarCount = 32;
-                spectrumAnalyzer.Style = Style;
+                spectrumAnalyzer.Style = style;
             }
             // Re-registered on every load so it follows the current view model's playback.
             spectrumAnalyzer.RegisterSoundPlayer(viewModel.Value.Playback);
@@ -134,15 +134,15 @@ namespace MeltaDex.Reader.Views
             if (list == null || !list.Any())
                 return;
 
-            var listA = list
+            var audioFiles = list
                 .Select(file => new { file, ext = System.IO.Path.GetExtension(file) })
                 .Where(a => !string.IsNullOrEmpty(a.ext) && BookFactory.IsAudioBook(a.ext.ToLower())
                 )
                 .Select(a => a.file);
 
-            if (listA.Any())
+            if (audioFiles.Any())
             {
-                viewModel.Value.AddBooks(listA);
+                viewModel.Value.AddBooks(audioFiles);
             }
             else
             {
