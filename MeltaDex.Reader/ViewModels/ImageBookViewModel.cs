@@ -144,8 +144,7 @@ namespace MeltaDex.Reader.ViewModels
 		{
 			get
 			{
-				IViews.IImagePanelView result = ImagePanelViewModel?.InnerPanelView;
-				return result;
+				return ImagePanelViewModel?.InnerPanelView;
 			}
 		}
 

@@ -20,10 +20,10 @@ namespace MeltaDex.Reader.ViewModels
 
 		private readonly ImagePage imagePage;
 
-		public ImagePageViewModel(ImagePanelViewModel imageProvider, ImagePage page)
+		public ImagePageViewModel(ImagePanelViewModel imagePanelViewModel, ImagePage page)
 		{
 			imagePage = page;
-			ImagePanelViewModel = imageProvider;
+			ImagePanelViewModel = imagePanelViewModel;
 		}
 
 		bool isDownloaded = false;

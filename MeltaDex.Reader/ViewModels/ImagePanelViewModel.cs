@@ -47,8 +47,8 @@ namespace MeltaDex.Reader.ViewModels
 			for (int i = 0; i < NumberOfPages; i++)
 			{
 				var page = new ImagePage(i);
-				var imageControl = new ImagePageViewModel(this, page);
-				Pages.Add(imageControl);
+				var pageViewModel = new ImagePageViewModel(this, page);
+				Pages.Add(pageViewModel);
 			}
 		}
 
@@ -226,12 +226,11 @@ namespace MeltaDex.Reader.ViewModels
 		/// <param name="bookChapter"></param>
 		public override void GotoChapter(IBookChapter bookChapter)
 		{
-			var firstMatch = bookChapter.Source;
 			int page = 0;
 
 			// Only chapters whose Source parses as an integer are followed. That number is used
 			// directly as the 0-based page index.
-			if (int.TryParse(firstMatch, out page))
+			if (int.TryParse(bookChapter.Source, out page))
 			{
 				// The flag makes SetCurrentChapterTitle skip its lookup during the jump. Title and
 				// selection then come from the chosen chapter itself.
@@ -262,13 +261,13 @@ namespace MeltaDex.Reader.ViewModels
 					return false;
 				});
 
-				var bookChapterses = bookChapters as BookChapter[] ?? bookChapters.ToArray();
-				var bookChapter = bookChapterses.FirstOrDefault();
+				var matchingChapters = bookChapters as BookChapter[] ?? bookChapters.ToArray();
+				var bookChapter = matchingChapters.FirstOrDefault();
 				if (bookChapter != null) CurrentChapterTitle = bookChapter.Title;
 				{
-					foreach (BookChapter bookChapter1 in bookChapterses)
+					foreach (BookChapter chapter in matchingChapters)
 					{
-						EventAggregator.Publish(new ChapterMessage(Messages.SelectChapter, bookChapter1),
+						EventAggregator.Publish(new ChapterMessage(Messages.SelectChapter, chapter),
 							action => Task.Factory.StartNew(action));
 					}
 				}
@@ -407,12 +406,11 @@ namespace MeltaDex.Reader.ViewModels
 				// less, the fold is 10x10.
 				if (ImageBook.MaxImageHeight > 20 && ImageBook.MaxImageWidth > 20)
 				{
-					var size = new Size
+					return new Size
 					{
 						Height = ImageBook.MaxImageHeight / 6,
 						Width = ImageBook.MaxImageWidth / 6
 					};
-					return size;
 				}
 				return new Size(10, 10);
 			}

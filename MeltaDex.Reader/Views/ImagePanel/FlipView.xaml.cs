@@ -42,7 +42,7 @@ namespace MeltaDex.Reader.Views.ImagePanel
         /// <summary>
         /// Keeps the cached view model in step when the DataContext is replaced after load.
         /// </summary>
-        private void FlipPdfPanelcsDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        private void FlipView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             viewmodel = this.DataContext as ImagePanelViewModel;
         }
@@ -72,8 +72,8 @@ namespace MeltaDex.Reader.Views.ImagePanel
             viewmodel.CurrentZoom = zoomFactor;
             // Refreshes at most six pages starting two before the current page. At index 10 that
             // is pages 8–13. A negative Skip skips nothing, so index 0 gives pages 0–5.
-            var pageraterRange = viewmodel.Pages.Skip(viewmodel.CurrentPageIndex - 2).Take(6);
-            foreach (var page in pageraterRange)
+            var pagesToRefresh = viewmodel.Pages.Skip(viewmodel.CurrentPageIndex - 2).Take(6);
+            foreach (var page in pagesToRefresh)
             {
                  page.RefreshSize();
                  page.RefreshImage();
