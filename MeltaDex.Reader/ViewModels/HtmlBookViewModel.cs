@@ -27,7 +27,7 @@ namespace MeltaDex.Reader.ViewModels
         private string currentUri;
         private int currentSegmentIndex;
         private string currentPage;
-        private string totaltPages;
+        private string totalPages;
         private string currentChapterTitle;
 
         private bool isNexttoPrevchapter;
@@ -183,11 +183,11 @@ namespace MeltaDex.Reader.ViewModels
         {
             get
             {
-                return totaltPages;
+                return totalPages;
             }
             set
             {
-                totaltPages = value;
+                totalPages = value;
                 NotifyOfPropertyChange(() => TotalPages);
                 UpdateStateButton();
                 NotifyOfPropertyChange(() => CurrentChapterTitle);
@@ -454,15 +454,15 @@ namespace MeltaDex.Reader.ViewModels
         {
             if (SettingsController.IsHtml5)
             {
-                Html5KeyboardShortcutsViewModel ht5Options = new Html5KeyboardShortcutsViewModel(this);
+                Html5KeyboardShortcutsViewModel html5Shortcuts = new Html5KeyboardShortcutsViewModel(this);
 
-                IoC.Get<IWindowManager>().ShowPopup(ht5Options);
+                IoC.Get<IWindowManager>().ShowPopup(html5Shortcuts);
             }
             else
             {
-                KeyboardShortcutsViewModel ht5Options = new KeyboardShortcutsViewModel(this);
+                KeyboardShortcutsViewModel shortcuts = new KeyboardShortcutsViewModel(this);
 
-                IoC.Get<IWindowManager>().ShowPopup(ht5Options);
+                IoC.Get<IWindowManager>().ShowPopup(shortcuts);
             }
 
         }

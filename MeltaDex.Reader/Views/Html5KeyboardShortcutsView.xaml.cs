@@ -5,7 +5,7 @@ using System.Windows.Controls;
 namespace MeltaDex.Reader.Views
 {
     /// <summary>
-    /// Interaction logic for HtmlKeyboardShortcutsView.xaml
+    /// Interaction logic for Html5KeyboardShortcutsView.xaml
     /// </summary>
     public partial class Html5KeyboardShortcutsView : UserControl
     {

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 namespace MeltaDex.Reader.Views
 {
     /// <summary>
-    /// Interaction logic for HtmlOptionsView.xaml
+    /// Interaction logic for Html5OptionsView.xaml
     /// </summary>
     public partial class Html5OptionsView : UserControl
     {

@@ -413,7 +413,7 @@ namespace MeltaDex.Reader.Views
                     if (clientHeight == 0)
                     {
                         IHTMLElementCollection allElements = doc.getElementsByTagName("html");
-                        var height2 = allElements.item(null, 0);
+                        var htmlEl = allElements.item(null, 0);
                     }
                 }
             }
@@ -557,7 +557,7 @@ namespace MeltaDex.Reader.Views
             
 		    if(pEvtObj != null)
 		    {
-			    int wheelDelta = (int)pEvtObj.wheelDelta;
+			    int wheelDelta = pEvtObj.wheelDelta;
 			    // Only a single notch of exactly 120 is acted on. A negative delta means scrolling
 			    // down. The chapter changes only once the page edge was already reached.
 			    if(Math.Abs(wheelDelta) == 120)
@@ -646,13 +646,11 @@ namespace MeltaDex.Reader.Views
         private void ShowNavPanel()
         {
             NavPanelColumn.MinWidth = NAVPANEL_WIDTH_MIN.Value;
-            var navPanelWidth = NavPanelWidth;
             // With no saved width, the panel opens at the 300 px default.
             if (NavPanelWidth.Value <= 0)
             {
                 NavPanelWidth = getDefaultNavPanelWidth();
             }
-            navPanelWidth = NavPanelWidth;
             NavPanelColumn.Width = NavPanelWidth;
             NavPanelSplitterColumn.Width = NAVPANELSPLITTER_WIDTH_DEFAULT;
         }
@@ -680,8 +678,7 @@ namespace MeltaDex.Reader.Views
 
         private GridLength getDefaultNavPanelWidth()
         {
-                double width = NAVPANEL_WIDTH_MIN.Value;
-            return new GridLength(width, GridUnitType.Pixel);
+            return new GridLength(NAVPANEL_WIDTH_MIN.Value, GridUnitType.Pixel);
         }
 
         private enum ExecCommands
