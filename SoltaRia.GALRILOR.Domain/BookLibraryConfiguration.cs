@@ -11,7 +11,7 @@ namespace SoltaRia.GALRILOR.Domain
     {
         public BookLibraryConfiguration()
         {
-            SetProviderFactory(SqlCeProviderServices.ProviderInvariantName, SqlCeProviderServices.ProviderFactory);;
+            SetProviderFactory(SqlCeProviderServices.ProviderInvariantName, SqlCeProviderServices.ProviderFactory);
             SetProviderServices(SqlCeProviderServices.ProviderInvariantName, SqlCeProviderServices.Instance);
             SetDefaultConnectionFactory(new SqlCeSQLiteConnectionFactory());
         }

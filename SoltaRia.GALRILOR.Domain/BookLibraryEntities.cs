@@ -6,7 +6,6 @@ using System.Data.Entity.Migrations;
 using System.Data.Entity.ModelConfiguration.Configuration;
 using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
 using SoltaRia.GALRILOR.Domain;
 using SoltaRia.GALRILOR.Domain.Data;
 using SoltaRia.GALRILOR.Domain.Migrations;
@@ -55,13 +54,11 @@ namespace SoltaRia.GALRILOR.Domain
 				Configuration configuration = new Configuration();
 				// This is the SQL Server Compact 4.0 provider name, so the migrator targets the
 				// same file as this context's connection.
-				DbConnectionInfo dbConnectionInfo = new DbConnectionInfo(connection, "System.Data.SqlServerCe.4.0");
-				configuration.TargetDatabase = dbConnectionInfo;
+				configuration.TargetDatabase = new DbConnectionInfo(connection, "System.Data.SqlServerCe.4.0");
 				new DbMigrator(configuration).Update();
 				// After migrating, this looks up any index on Author.Name. Result blocks until the
 				// query completes.
-				Task<string> task = this.Database.SqlQuery<string>("SELECT INDEX_NAME FROM INFORMATION_SCHEMA.INDEXES WHERE TABLE_NAME = 'Author' AND COLUMN_NAME='Name'", new object[0]).FirstOrDefaultAsync();
-				string result = task.Result;
+				string result = this.Database.SqlQuery<string>("SELECT INDEX_NAME FROM INFORMATION_SCHEMA.INDEXES WHERE TABLE_NAME = 'Author' AND COLUMN_NAME='Name'", new object[0]).FirstOrDefaultAsync().Result;
 				if (!string.IsNullOrEmpty(result))
 				{
 					// The constraint has to be dropped before the column can be altered. Any ']'
@@ -136,11 +133,11 @@ namespace SoltaRia.GALRILOR.Domain
 				// this call must come before the state queries.
 				base.ChangeTracker.DetectChanges();
 				var source = (from obj in this.ObjectContext.ObjectStateManager.GetObjectStateEntries(EntityState.Added)
-					      select obj).Cast<ObjectStateEntry>();
+					      select obj);
 				var source2 = (from obj in this.ObjectContext.ObjectStateManager.GetObjectStateEntries(EntityState.Modified)
-					       select obj).Cast<ObjectStateEntry>();
+					       select obj);
 				var source3 = (from obj in this.ObjectContext.ObjectStateManager.GetObjectStateEntries(EntityState.Deleted)
-					       select obj).Cast<ObjectStateEntry>();
+					       select obj);
 				// Only Added, Modified or Deleted entries count. Unchanged entries do not make
 				// this true.
 				return source.Any<ObjectStateEntry>() || source2.Any<ObjectStateEntry>() || source3.Any<ObjectStateEntry>();

@@ -88,7 +88,7 @@ namespace SoltaRia.GALRILOR.Domain
                 char[] array1 = isbn.ToCharArray();
                 // Weights 10 down to 2 apply to the first nine characters, and any non-digit among
                 // them fails. Example: 0306406152 sums to 130.
-                for (int num2 = 0; (num2 < (((int)array1.Length) - 1)); num2++)
+                for (int num2 = 0; (num2 < (array1.Length - 1)); num2++)
                 {
                     int value = 0;
                     if (!int.TryParse(array1[num2].ToString(), out value))
