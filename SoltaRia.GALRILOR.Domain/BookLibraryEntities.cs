@@ -132,15 +132,15 @@ namespace SoltaRia.GALRILOR.Domain
 				// Plain property edits show up as Modified entries only after DetectChanges, so
 				// this call must come before the state queries.
 				base.ChangeTracker.DetectChanges();
-				var source = (from obj in this.ObjectContext.ObjectStateManager.GetObjectStateEntries(EntityState.Added)
+				var added = (from obj in this.ObjectContext.ObjectStateManager.GetObjectStateEntries(EntityState.Added)
 					      select obj);
-				var source2 = (from obj in this.ObjectContext.ObjectStateManager.GetObjectStateEntries(EntityState.Modified)
+				var modified = (from obj in this.ObjectContext.ObjectStateManager.GetObjectStateEntries(EntityState.Modified)
 					       select obj);
-				var source3 = (from obj in this.ObjectContext.ObjectStateManager.GetObjectStateEntries(EntityState.Deleted)
+				var deleted = (from obj in this.ObjectContext.ObjectStateManager.GetObjectStateEntries(EntityState.Deleted)
 					       select obj);
 				// Only Added, Modified or Deleted entries count. Unchanged entries do not make
 				// this true.
-				return source.Any<ObjectStateEntry>() || source2.Any<ObjectStateEntry>() || source3.Any<ObjectStateEntry>();
+				return added.Any<ObjectStateEntry>() || modified.Any<ObjectStateEntry>() || deleted.Any<ObjectStateEntry>();
 			}
 		}
 

@@ -83,25 +83,25 @@ namespace SoltaRia.GALRILOR.Domain
                     return false;
 
 
-                int num1 = 0;
+                int sumDigits = 0;
                 int mult = 10;
-                char[] array1 = isbn.ToCharArray();
+                char[] isbnArray = isbn.ToCharArray();
                 // Weights 10 down to 2 apply to the first nine characters, and any non-digit among
                 // them fails. Example: 0306406152 sums to 130.
-                for (int num2 = 0; (num2 < (array1.Length - 1)); num2++)
+                for (int i = 0; (i < (isbnArray.Length - 1)); i++)
                 {
                     int value = 0;
-                    if (!int.TryParse(array1[num2].ToString(), out value))
+                    if (!int.TryParse(isbnArray[i].ToString(), out value))
                     {
                         return false;
                     }
-                    num1 += value * mult;
+                    sumDigits += value * mult;
                     mult--;
                 }
 
                 // 130 % 11 = 9, so CD = 2, which matches the last digit. CD runs from 1 to 11, and
                 // 10 stands for X.
-                int CD = 11 - (num1 % 11);
+                int CD = 11 - (sumDigits % 11);
                 int isbn_cd;
 
                 // Accepts the Latin X and the Cyrillic letter Х in either case.
@@ -273,23 +273,23 @@ namespace SoltaRia.GALRILOR.Domain
                     return string.Empty;
 
                 string isbn10 = isbn13.Substring(3, 9);
-                char[] array1 = isbn10.ToCharArray();
+                char[] isbnArray = isbn10.ToCharArray();
 
-                int num1 = 0;
+                int sumDigits = 0;
                 int mult = 10;
-                for (int num2 = 0; num2 < array1.Length; num2++)
+                for (int i = 0; i < isbnArray.Length; i++)
                 {
                     int value = 0;
-                    if (!int.TryParse(array1[num2].ToString(), out value))
+                    if (!int.TryParse(isbnArray[i].ToString(), out value))
                     {
                         return string.Empty;
                     }
-                    num1 += value * mult;
+                    sumDigits += value * mult;
                     mult--;
                 }
                 // Example: 9780306406157 keeps 030640615, sum 130, res 2, giving 0306406152. A res
                 // of 10 becomes X and 11 becomes 0.
-                int res = 11 - (num1 % 11);
+                int res = 11 - (sumDigits % 11);
                 switch (res)
                 {
                     case 10:
