@@ -3,7 +3,7 @@ namespace SoltaRia.GALRILOR.Resources
     /// <summary>
     /// The texts the question service shows: a message or title is shown as it is given.
     /// </summary>
-    public static class m_In
+    public static class QuestionTexts
     {
         public static string ShowQuestion(string text)
         {

@@ -27,7 +27,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
 {
     /// <summary>
     /// Exported through MEF. Captions default to the title of MainWindow's assembly. Message text
-    /// is passed through Resources.m_In.ShowQuestion before display.
+    /// is passed through Resources.QuestionTexts.ShowQuestion before display.
     /// </summary>
     [Export(typeof(IQuestionService))]
     public class QuestionService : IQuestionService
@@ -88,7 +88,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
            
              // Yes is the default button, and only Yes gives true. This runs on the calling
              // thread, which must be the UI thread.
-             if (System.Windows.MessageBox.Show(Resources.m_In.ShowQuestion(message),
+             if (System.Windows.MessageBox.Show(Resources.QuestionTexts.ShowQuestion(message),
                  Assembly.GetAssembly(typeof(MainWindow)).AssemblyTitle(),
              MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes, MessageBoxOptions) == MessageBoxResult.Yes)
              {
@@ -103,7 +103,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         public bool ShowYesNoQuestion(string message,string title)
         {
 
-            if (System.Windows.MessageBox.Show(Resources.m_In.ShowQuestion(message),
+            if (System.Windows.MessageBox.Show(Resources.QuestionTexts.ShowQuestion(message),
                 title,
             MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes, MessageBoxOptions) == MessageBoxResult.Yes)
             {
@@ -119,7 +119,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         /// </summary>
         public MessageBoxResult ShowYesNoCancelQuestion(string message)
         {
-            return MessageBox.Show(Resources.m_In.ShowQuestion(message), 
+            return MessageBox.Show(Resources.QuestionTexts.ShowQuestion(message), 
                 Assembly.GetAssembly(typeof(MainWindow)).AssemblyTitle(),
              MessageBoxButton.YesNoCancel, MessageBoxImage.Warning, MessageBoxResult.Yes, MessageBoxOptions);
         }
@@ -129,7 +129,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         /// </summary>
         public bool ShowExclamation(string message)
         {
-            return MessageBox.Show(Resources.m_In.ShowQuestion(message), 
+            return MessageBox.Show(Resources.QuestionTexts.ShowQuestion(message), 
                 Assembly.GetAssembly(typeof(MainWindow)).AssemblyTitle(),
                 MessageBoxButton.OKCancel, MessageBoxImage.Exclamation, MessageBoxResult.OK, MessageBoxOptions) == MessageBoxResult.OK;
         }
@@ -140,7 +140,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
             // closes, so worker threads may call this. Application.Current must exist.
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
-                MessageBox.Show(Resources.m_In.ShowQuestion(message),
+                MessageBox.Show(Resources.QuestionTexts.ShowQuestion(message),
                     Assembly.GetAssembly(typeof(MainWindow)).AssemblyTitle(),
                     MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK, MessageBoxOptions);
             });
@@ -150,7 +150,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
-                MessageBox.Show(Resources.m_In.ShowQuestion(message), 
+                MessageBox.Show(Resources.QuestionTexts.ShowQuestion(message), 
                     Assembly.GetAssembly(typeof(MainWindow)).AssemblyTitle(),
                     MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions);
             });
@@ -163,7 +163,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
-                MessageBox.Show(Resources.m_In.ShowQuestion(message),title,
+                MessageBox.Show(Resources.QuestionTexts.ShowQuestion(message),title,
                     MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions);
             });
         }
@@ -174,7 +174,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
-                MessageBox.Show(Resources.m_In.ShowQuestion(message),
+                MessageBox.Show(Resources.QuestionTexts.ShowQuestion(message),
                     Assembly.GetAssembly(typeof(MainWindow)).AssemblyTitle(), 
                     MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK, MessageBoxOptions);
             });
@@ -189,7 +189,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
                 openFileDialog.Filter = "JPG file (*.jpg,*.jpeg)|*.jpg;*.jpeg|GIF file (*.gif)|*.gif|PNG file (*.png)|*.png|All Files|*.*";
             }
             
-            openFileDialog.Title = Resources.m_In.ShowQuestion(title);
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion(title);
             // Restores the process current directory after the dialog closes.
             openFileDialog.RestoreDirectory = true;
             // A null filepath gives a null directory and Directory.Exists(null) is false, so the
@@ -214,7 +214,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "Lê file (*.db)|*.db";
-            openFileDialog.Title = Resources.m_In.ShowQuestion(title);
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion(title);
             openFileDialog.Multiselect = true;
             if (Directory.Exists(Path.GetDirectoryName(filepath)))
             {
@@ -232,7 +232,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "Lê file (*.iso)|*.iso";
-            openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn file cấu hình thiết bị");
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion("Chọn file cấu hình thiết bị");
             if (openFileDialog.ShowDialog().Value)
             {
                 return openFileDialog.FileName;
@@ -243,7 +243,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "Lê file (*.data)|*.data";
-            openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn file cấu hình thiết bị");
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion("Chọn file cấu hình thiết bị");
             if (openFileDialog.ShowDialog().Value)
             {
                 return openFileDialog.FileName;
@@ -254,7 +254,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "Bookcat file (*.data)|*.data";
-            openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn fire dữ liệu");
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion("Chọn fire dữ liệu");
             if (openFileDialog.ShowDialog().Value)
             {
                 return openFileDialog.FileName;
@@ -265,7 +265,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "Calibre database (*.db)|*.db";
-            openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn fire dữ liệu");
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion("Chọn fire dữ liệu");
             if (openFileDialog.ShowDialog().Value)
             {
                 return openFileDialog.FileName;
@@ -276,7 +276,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "Text file (*.txt)|*.txt";
-            openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn file dữ liệu thanh toán");
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion("Chọn file dữ liệu thanh toán");
             if (openFileDialog.ShowDialog().Value)
             {
                 return openFileDialog.FileName;
@@ -287,7 +287,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "XML file (*.xml)|*.xml";
-            openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn file dữ liệu thanh toán");
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion("Chọn file dữ liệu thanh toán");
             if (openFileDialog.ShowDialog().Value)
             {
                 return openFileDialog.FileName;
@@ -298,7 +298,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "Pdplanhdao file (*.xml)|*.xml";
-            openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn file chỉ đạo");
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion("Chọn file chỉ đạo");
             // Application here is the Windows Forms class from the alias above, so this starts in
             // the executable's folder.
             openFileDialog.InitialDirectory = Application.StartupPath;
@@ -312,7 +312,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "CSV file (*.csv)|*.csv";
-            openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn file dữ liệu");
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion("Chọn file dữ liệu");
             if (openFileDialog.ShowDialog().Value)
             {
                 return openFileDialog.FileName;
@@ -323,7 +323,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.Filter = "CSV file (*.csv)|*.csv";
-            saveFileDialog.Title = Resources.m_In.ShowQuestion(title);
+            saveFileDialog.Title = Resources.QuestionTexts.ShowQuestion(title);
             if (saveFileDialog.ShowDialog().Value)
             {
                 return saveFileDialog.FileName;
@@ -346,7 +346,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "CSV, TXT file (*.csv,*.txt)|*.csv;*.txt";
-            openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn file dữ liệu");
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion("Chọn file dữ liệu");
             if (openFileDialog.ShowDialog().Value)
             {
                 return openFileDialog.FileName;
@@ -360,7 +360,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
             openFileDialog.Multiselect = false;
             // The file name is joined before ShowQuestion, so the lookup receives the combined
             // text.
-            openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn ảnh cho " + filename);
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion("Chọn ảnh cho " + filename);
             if (openFileDialog.ShowDialog().Value)
             {
                 return openFileDialog.FileName;
@@ -372,7 +372,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "xml, isf,.ibf,.ict file (*.xml, *.ict, *.ibf, *.isf)|*.xml;*.isf;*.ict;*.ibf;";
             openFileDialog.Multiselect = false;
-            openFileDialog.Title = Resources.m_In.ShowQuestion("Chọn file " + filename);
+            openFileDialog.Title = Resources.QuestionTexts.ShowQuestion("Chọn file " + filename);
             openFileDialog.InitialDirectory = folder;
             if (openFileDialog.ShowDialog().Value)
             {
@@ -400,7 +400,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             // Cancel returns null.
             fbd = new FolderBrowserDialog();
-            fbd.Description = (isCopy ? Resources.m_In.CopyTo : Resources.m_In.MoveTo) + "?";
+            fbd.Description = (isCopy ? Resources.QuestionTexts.CopyTo : Resources.QuestionTexts.MoveTo) + "?";
             // Owner must be a WPF Window. Any other type throws InvalidCastException, and null
             // throws in WindowInteropHelper.
             System.Windows.Forms.IWin32Window iWind = new WindowWrapper((System.Windows.Window)owner);
@@ -433,7 +433,7 @@ namespace SoltaRia.GALRILOR.Presentation.Services
         {
             // No owner is passed here, unlike CopyMoveFile.
             FolderBrowserDialog dlg = new FolderBrowserDialog();
-            dlg.Description = Resources.m_In.SelectFolder;
+            dlg.Description = Resources.QuestionTexts.SelectFolder;
             dlg.SelectedPath = dir;
             if (dlg.ShowDialog() == DialogResult.OK)
             {
