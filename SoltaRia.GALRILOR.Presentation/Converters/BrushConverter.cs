@@ -8,7 +8,7 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
     /// Lightens a SolidColorBrush by moving each colour channel 70% of the way towards 255. Alpha
     /// stays as it is.
     /// </summary>
-    public class BrushConvertercs:System.Windows.Data.IValueConverter
+    public class BrushConverter:System.Windows.Data.IValueConverter
     {
 
         public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
