@@ -76,9 +76,7 @@ namespace SoltaRia.GALRILOR.Presentation
     {
         public static int IndexOf(this IEnumerable that, object value)
         {
-            int sum = 0;
-
-            return sum;
+            return 0;
 
         }
     }

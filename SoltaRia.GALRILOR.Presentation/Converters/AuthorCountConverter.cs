@@ -20,8 +20,7 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
           object parameter, System.Globalization.CultureInfo culture)
         {
         
-            string sValue = value.ToString();
-            return sValue;
+            return value.ToString();
         }
 
         

@@ -27,8 +27,7 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
         public object ConvertBack(object value, Type targetType, 
           object parameter, System.Globalization.CultureInfo culture)
         {
-            string sValue = value.ToString();
-            return sValue;
+            return value.ToString();
         }
     }
 }

@@ -25,8 +25,7 @@ namespace SoltaRia.GALRILOR.Presentation.Converters
    public object Convert(object[] values, Type targetType, object parameter,  CultureInfo culture)
   {
     // Example: 120.0 and 30.5 give 150.5; an int source value throws rather than widening.
-    double height = (double)values[0] + (double)values[1];
-    return height;
+    return (double)values[0] + (double)values[1];
   }
 
   /// <summary>
