@@ -1,4 +1,4 @@
-namespace Devices
+namespace Kindlian.Devices
 {
     /// <summary>
     /// Immutable after construction: every setter is private and only the constructor assigns, so a
