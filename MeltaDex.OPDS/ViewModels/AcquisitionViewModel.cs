@@ -26,7 +26,7 @@ using Caliburn.Micro;
             this.clientViewModel = clientViewModel;
             SaveBook = new DelegateCommand(o => SaveBookMethod());
             SaveAllBooks = new DelegateCommand(o => SaveAllBooksMethod());
-            OpenRelatedLink = new DelegateCommand(o => OpenRelatedLinkMetod(o as ILinkViewModel));
+            OpenRelatedLink = new DelegateCommand(o => OpenRelatedLinkMethod(o as ILinkViewModel));
 
             // Only fields that have values get a row, so an entry with no metadata shows an empty
             // list.
@@ -66,7 +66,7 @@ using Caliburn.Micro;
             }
         }
 
-       private void OpenRelatedLinkMetod(ILinkViewModel link)
+       private void OpenRelatedLinkMethod(ILinkViewModel link)
         {
             if (link != null)
             {
