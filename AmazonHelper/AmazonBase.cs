@@ -341,8 +341,7 @@ namespace AmazonHelper
 
             // Rewrites the URL-encoded "tag=ws" in the query string, so the detail link carries
             // this tag value.
-            var url = item.DetailPageURL.Replace("tag%3Dws", "tag%3DYOUR_ASSOCIATE_TAG");
-            res.DetailUrl = url;
+            res.DetailUrl = item.DetailPageURL.Replace("tag%3Dws", "tag%3DYOUR_ASSOCIATE_TAG");
 
             return res;
         }
@@ -400,8 +399,7 @@ namespace AmazonHelper
 
             foreach (Match match in regTags.Matches(contentTagsPage))
             {
-                var indexGener = match.Groups[1].Value;
-                res.Add(indexGener);
+                res.Add(match.Groups[1].Value);
             }
 
             return res.ToArray();
@@ -448,12 +446,11 @@ namespace AmazonHelper
         {
             var pageDetailBook = Downloader.Download(url, SiteEncoding);
 
-            var regRating2 = new Regex("http://.*?/ratings/stars-(\\d)-(\\d)\\.");
-            var matchRating = regRating2.Match(pageDetailBook);
+            var regRating = new Regex("http://.*?/ratings/stars-(\\d)-(\\d)\\.");
+            var matchRating = regRating.Match(pageDetailBook);
             if (matchRating.Success && matchRating.Groups.Count > 2)
             {
-                string rating = string.Format("{0},{1}", matchRating.Groups[1].Value, matchRating.Groups[2].Value);
-                res.Rating = rating;
+                res.Rating = string.Format("{0},{1}", matchRating.Groups[1].Value, matchRating.Groups[2].Value);
             }
 
             // IsJumbo chooses which URL map is searched; only one of the two is ever used.
