@@ -3,10 +3,8 @@ using System.IO;
 using Bits;
 using Collections;
 using com.amazon.foundation.util.Internal;
-using nD7ibWG7pGT4ErI9FJJ;
 using Xunit;
 using Zip;
-using zTbkJoGMAFRLRgqlF9D;
 
 namespace Enterprise.Tests
 {
@@ -22,7 +20,7 @@ namespace Enterprise.Tests
             buffer.WriteInt(-2);
             buffer.WriteLong(0x0102030405060708L);
             buffer.EndWrite(7);
-            buffer.AddField(new euqs86GgBLU9Hw7lAWk(9, new byte[] { 5 }));
+            buffer.AddField(new ExtraDataField(9, new byte[] { 5 }));
 
             Assert.True(buffer.FindBlock(7));
             Assert.Equal(14, buffer.BlockLength);
@@ -56,12 +54,12 @@ namespace Enterprise.Tests
         {
             var buffer = new ExtraDataBuffer(new byte[] { 1, 0, 1, 0, 0xAA, 2, 0, 9, 0, 0 });
 
-            Assert.Throws<n4sRZ8GeLTE8ZofysVt>(() => buffer.ReadShort());
+            Assert.Throws<ExtraDataException>(() => buffer.ReadShort());
             Assert.True(buffer.FindBlock(1));
-            Assert.Throws<n4sRZ8GeLTE8ZofysVt>(() => buffer.ReadShort());
+            Assert.Throws<ExtraDataException>(() => buffer.ReadShort());
             Assert.False(buffer.FindBlock(2));
             Assert.Throws<ArgumentOutOfRangeException>(() => buffer.SetBlock(65536, null));
-            Assert.Throws<n4sRZ8GeLTE8ZofysVt>(() => buffer.SetBlock(3, new byte[65535]));
+            Assert.Throws<ExtraDataException>(() => buffer.SetBlock(3, new byte[65535]));
             Assert.Throws<ArgumentNullException>(() => buffer.AddField(null));
         }
     }

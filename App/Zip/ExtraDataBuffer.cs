@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
-using nD7ibWG7pGT4ErI9FJJ;
-using zTbkJoGMAFRLRgqlF9D;
 
 namespace Zip {
     /// <summary>
@@ -37,7 +35,7 @@ namespace Zip {
             // A located block always follows a 4-byte header, so blockStart below 4 means no
             // lookup has happened yet.
             if (blockStart > data.Length || blockStart < 4) {
-                throw new n4sRZ8GeLTE8ZofysVt(
+                throw new ExtraDataException(
                     a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(132942));
             }
 
@@ -63,7 +61,7 @@ namespace Zip {
         public byte[] ToArray() {
             // The whole buffer must fit a 16-bit length, the same limit SetBlock enforces.
             if (Length > 65535) {
-                throw new n4sRZ8GeLTE8ZofysVt(
+                throw new ExtraDataException(
                     a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133042));
             }
 
@@ -122,13 +120,13 @@ namespace Zip {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AddField(euqs86GgBLU9Hw7lAWk field) {
+        public void AddField(ExtraDataField field) {
             if (field == null) {
                 throw new ArgumentNullException(
                     a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133100));
             }
 
-            SetBlock(field.b4H4qedOVSv(), field.qc64qNIC7rG());
+            SetBlock(field.GetId(), field.GetData());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -153,7 +151,7 @@ namespace Zip {
 
             // Checked before RemoveBlock, so a failure leaves data unchanged.
             if (newLength > 65535) {
-                throw new n4sRZ8GeLTE8ZofysVt(
+                throw new ExtraDataException(
                     a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133042));
             }
 
@@ -289,19 +287,19 @@ namespace Zip {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void EnsureAvailable(int count) {
             if (blockStart > data.Length || blockStart < 4) {
-                throw new n4sRZ8GeLTE8ZofysVt(
+                throw new ExtraDataException(
                     a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(132942));
             }
 
             // The read must end within the current block.
             if (position > blockStart + blockLength - count) {
-                throw new n4sRZ8GeLTE8ZofysVt(
+                throw new ExtraDataException(
                     a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133166));
             }
 
             // Rejects counts, such as a negative Skip, that would leave position before offset 4.
             if (position + count < 4) {
-                throw new n4sRZ8GeLTE8ZofysVt(
+                throw new ExtraDataException(
                     a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133204));
             }
         }
@@ -311,7 +309,7 @@ namespace Zip {
             // Bounded by the whole array rather than a block, because it reads headers while
             // scanning.
             if (position > data.Length - 2) {
-                throw new n4sRZ8GeLTE8ZofysVt(
+                throw new ExtraDataException(
                     a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133166));
             }
 
