@@ -1,4 +1,4 @@
-using YZ1kMYkF3ae7cqh5tqX; 
+using IteratorWrappers; 
 using com.amazon.foundation.util; 
 using com.amazon.foundation.util.Internal;
 

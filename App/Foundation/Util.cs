@@ -60,25 +60,25 @@ namespace com.amazon.foundation.util.Internal {
     }
 }
 
-namespace YZ1kMYkF3ae7cqh5tqX {
+namespace IteratorWrappers {
     using com.amazon.foundation.util;
 
     /// <summary>
     /// Passes iteration on to the wrapped iterator and hides any other member it has.
     /// </summary>
     internal class IteratorWrapper : Iterator {
-        protected readonly Iterator Gb0LakP7Ft;
+        protected readonly Iterator Wrapped;
 
         public IteratorWrapper(Iterator iterator) {
-            Gb0LakP7Ft = iterator;
+            Wrapped = iterator;
         }
 
         public virtual bool hasNext() {
-            return Gb0LakP7Ft.hasNext();
+            return Wrapped.hasNext();
         }
 
         public virtual object next() {
-            return Gb0LakP7Ft.next();
+            return Wrapped.next();
         }
     }
 }

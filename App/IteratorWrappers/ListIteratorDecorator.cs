@@ -1,4 +1,3 @@
-using YZ1kMYkF3ae7cqh5tqX; 
 using com.amazon.foundation.util; 
 using com.amazon.foundation.util.Internal;
 
@@ -25,22 +24,22 @@ namespace IteratorWrappers
         {
             // The base stores the iterator as Iterator; the cast is valid because the constructor
             // only takes a ListIterator.
-            return ((ListIterator)Gb0LakP7Ft).hasPrevious();
+            return ((ListIterator)Wrapped).hasPrevious();
         } 
 
         public virtual int nextIndex()
         {
-            return ((ListIterator)Gb0LakP7Ft).nextIndex();
+            return ((ListIterator)Wrapped).nextIndex();
         } 
 
         public virtual object previous()
         {
-            return ((ListIterator)Gb0LakP7Ft).previous();
+            return ((ListIterator)Wrapped).previous();
         } 
 
         public virtual int previousIndex()
         {
-            return ((ListIterator)Gb0LakP7Ft).previousIndex();
+            return ((ListIterator)Wrapped).previousIndex();
         } 
 
         public virtual void remove()
