@@ -22,7 +22,7 @@ namespace Collections {
             // The 128th push fails, so Depth never exceeds the array size of 127.
             if (Depth == 127) {
                 throw new System.OutOfMemoryException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(106014));
+                    Resources.ResourceStrings.GetString(106014));
             }
 
             var result = (sbyte)Depth;

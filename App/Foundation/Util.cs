@@ -96,13 +96,13 @@ namespace com.amazon.kcp.Internal.webservices {
     }
 }
 
-namespace a8eYCjIdMSD88s9lMjD {
+namespace Resources {
     /// <summary>
     /// The program's string table is not in these sources and is not rebuilt: a lookup answers
     /// with the number of the string asked for.
     /// </summary>
     internal static class ResourceStrings {
-        public static string V6HFoZ1JHCF(int id) {
+        public static string GetString(int id) {
             return "#" + id;
         }
     }

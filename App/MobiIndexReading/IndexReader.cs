@@ -2,7 +2,7 @@ using System;
 using System.Text; 
 
 using KUf7jXtAjPMcMWbEtB; 
-using a8eYCjIdMSD88s9lMjD; 
+using Resources; 
 using com.mobipocket.common.library.reader.book; 
 using com.mobipocket.common.log; 
 using com.mobipocket.common.parser; 
@@ -241,11 +241,11 @@ namespace MobiIndexReading
             }
             catch (System.IO.EndOfStreamException endOfStreamException) 
             {
-                Log.log(8, ResourceStrings.V6HFoZ1JHCF(35134), endOfStreamException);
+                Log.log(8, ResourceStrings.GetString(35134), endOfStreamException);
             }
             
             // Headers shorter than 56 bytes are only logged; parsing still goes on.
-            Log.log(4, HeaderLength < 56, ResourceStrings.V6HFoZ1JHCF(35158));
+            Log.log(4, HeaderLength < 56, ResourceStrings.GetString(35158));
 
 
             try
@@ -254,7 +254,7 @@ namespace MobiIndexReading
             }
             catch (System.IO.EndOfStreamException endOfStreamException) 
             {
-                Log.log(4, ResourceStrings.V6HFoZ1JHCF(35178), endOfStreamException);
+                Log.log(4, ResourceStrings.GetString(35178), endOfStreamException);
             }
 
             // Computed in long so a large entry count cannot overflow int and pass the bounds
@@ -292,11 +292,11 @@ namespace MobiIndexReading
             
             object[] parms = 
             { 
-                ResourceStrings.V6HFoZ1JHCF(35208), RecordCount,         
-                ResourceStrings.V6HFoZ1JHCF(35222), SecondaryCount,        
-                ResourceStrings.V6HFoZ1JHCF(35250), TertiaryValue,    
-                ResourceStrings.V6HFoZ1JHCF(35274), OffsetTableStart, 
-                ResourceStrings.V6HFoZ1JHCF(35298), IndexEntryCount 
+                ResourceStrings.GetString(35208), RecordCount,         
+                ResourceStrings.GetString(35222), SecondaryCount,        
+                ResourceStrings.GetString(35250), TertiaryValue,    
+                ResourceStrings.GetString(35274), OffsetTableStart, 
+                ResourceStrings.GetString(35298), IndexEntryCount 
             };
 
             Log.log(2, String.Concat(parms)); 

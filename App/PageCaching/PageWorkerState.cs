@@ -1,4 +1,4 @@
-using a8eYCjIdMSD88s9lMjD; 
+using Resources; 
 using com.amazon.foundation.util; 
 using com.amazon.foundation.util.Internal; 
 using com.amazon.kcp.reader.models.Internal; 
@@ -136,21 +136,21 @@ namespace PageCaching
 
         public override string ToString()
         {
-            string text = base.ToString() + ResourceStrings.V6HFoZ1JHCF(4662);
+            string text = base.ToString() + ResourceStrings.GetString(4662);
             if (previousPage.offscreen != null)
-                text = text + ResourceStrings.V6HFoZ1JHCF(80180);
+                text = text + ResourceStrings.GetString(80180);
             else
-                text = text + ResourceStrings.V6HFoZ1JHCF(10156);
+                text = text + ResourceStrings.GetString(10156);
             
             
             if (nextPage.offscreen != null)
-                text = text + ResourceStrings.V6HFoZ1JHCF(80180);
+                text = text + ResourceStrings.GetString(80180);
             else
-                text = text + ResourceStrings.V6HFoZ1JHCF(10156);
+                text = text + ResourceStrings.GetString(10156);
             
             if (currentPage.offscreen != null)
-                return text + ResourceStrings.V6HFoZ1JHCF(80180);
-            return text + ResourceStrings.V6HFoZ1JHCF(10156);
+                return text + ResourceStrings.GetString(80180);
+            return text + ResourceStrings.GetString(10156);
         }
 
 

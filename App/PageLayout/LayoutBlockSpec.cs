@@ -1,4 +1,4 @@
-using a8eYCjIdMSD88s9lMjD; 
+using Resources; 
 using N27Y9ckJ9XqADbE8nlF; 
 using iAZ4VWknxlhqZECZBmm; 
 using com.amazon.foundation.util.Internal; 
@@ -95,7 +95,7 @@ namespace PageLayout
         {
             if (!(spec is LayoutBlockSpec))
             {
-                Log.log(2, ResourceStrings.V6HFoZ1JHCF(58668));
+                Log.log(2, ResourceStrings.GetString(58668));
                 return false;
             }
 
@@ -103,62 +103,62 @@ namespace PageLayout
             
             if (!StyleKey.ctMbKmSClN(other.StyleKey))
             {
-                Log.log(2, ResourceStrings.V6HFoZ1JHCF(58776));
+                Log.log(2, ResourceStrings.GetString(58776));
                 return false;
             }
 
             if (BlockType != other.BlockType)
             {
-                Log.log(2, ResourceStrings.V6HFoZ1JHCF(58888));
+                Log.log(2, ResourceStrings.GetString(58888));
                 return false;
             }
 
             if (!Geometry.CCybzhVrIH(other.Geometry))
             {
-                Log.log(2, ResourceStrings.V6HFoZ1JHCF(58994));
+                Log.log(2, ResourceStrings.GetString(58994));
                 return false;
             }
             
             
             if (display != other.display)
             {
-                Log.log(2, ResourceStrings.V6HFoZ1JHCF(59132));
+                Log.log(2, ResourceStrings.GetString(59132));
                 return false;
             }
             
             if (PaddingValue != other.PaddingValue)
             {
-                Log.log(2, ResourceStrings.V6HFoZ1JHCF(59234));
+                Log.log(2, ResourceStrings.GetString(59234));
                 return false;
             }
 
             if (ContentOffset != other.ContentOffset)
             {
-                Log.log(2, ResourceStrings.V6HFoZ1JHCF(59334));
+                Log.log(2, ResourceStrings.GetString(59334));
                 return false;
             }
 
             if (topMargin != other.topMargin)
             {
-                Log.log(2, ResourceStrings.V6HFoZ1JHCF(59430));
+                Log.log(2, ResourceStrings.GetString(59430));
                 return false;
             }
 
             if (bottomMargin != other.bottomMargin)
             {
-                Log.log(2, ResourceStrings.V6HFoZ1JHCF(59538));
+                Log.log(2, ResourceStrings.GetString(59538));
                 return false;
             }
 
             if (left != other.left)
             {
-                Log.log(2, ResourceStrings.V6HFoZ1JHCF(59652));
+                Log.log(2, ResourceStrings.GetString(59652));
                 return false;
             }
 
             if (right != other.right)
             {
-                Log.log(2, ResourceStrings.V6HFoZ1JHCF(59762));
+                Log.log(2, ResourceStrings.GetString(59762));
                 return false;
             }
 

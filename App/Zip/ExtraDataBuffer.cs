@@ -36,7 +36,7 @@ namespace Zip {
             // lookup has happened yet.
             if (blockStart > data.Length || blockStart < 4) {
                 throw new ExtraDataException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(132942));
+                    Resources.ResourceStrings.GetString(132942));
             }
 
             return blockStart + blockLength - position;
@@ -62,7 +62,7 @@ namespace Zip {
             // The whole buffer must fit a 16-bit length, the same limit SetBlock enforces.
             if (Length > 65535) {
                 throw new ExtraDataException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133042));
+                    Resources.ResourceStrings.GetString(133042));
             }
 
             return (byte[])data.Clone();
@@ -123,7 +123,7 @@ namespace Zip {
         public void AddField(ExtraDataField field) {
             if (field == null) {
                 throw new ArgumentNullException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133100));
+                    Resources.ResourceStrings.GetString(133100));
             }
 
             SetBlock(field.GetId(), field.GetData());
@@ -133,13 +133,13 @@ namespace Zip {
         public void SetBlock(int id, byte[] block) {
             if (id > 65535 || id < 0) {
                 throw new ArgumentOutOfRangeException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133124));
+                    Resources.ResourceStrings.GetString(133124));
             }
 
             var size = block == null ? 0 : block.Length;
             if (size > 65535) {
                 throw new ArgumentOutOfRangeException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133144));
+                    Resources.ResourceStrings.GetString(133144));
             }
 
             // This is the length if the block is appended, less the old block when it is replaced.
@@ -152,7 +152,7 @@ namespace Zip {
             // Checked before RemoveBlock, so a failure leaves data unchanged.
             if (newLength > 65535) {
                 throw new ExtraDataException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133042));
+                    Resources.ResourceStrings.GetString(133042));
             }
 
             // A replaced block is re-added at the end, so block order changes.
@@ -194,7 +194,7 @@ namespace Zip {
         public void WriteBytes(byte[] bytes) {
             if (bytes == null) {
                 throw new ArgumentNullException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(132456));
+                    Resources.ResourceStrings.GetString(132456));
             }
 
             writeStream.Write(bytes, 0, bytes.Length);
@@ -288,19 +288,19 @@ namespace Zip {
         private void EnsureAvailable(int count) {
             if (blockStart > data.Length || blockStart < 4) {
                 throw new ExtraDataException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(132942));
+                    Resources.ResourceStrings.GetString(132942));
             }
 
             // The read must end within the current block.
             if (position > blockStart + blockLength - count) {
                 throw new ExtraDataException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133166));
+                    Resources.ResourceStrings.GetString(133166));
             }
 
             // Rejects counts, such as a negative Skip, that would leave position before offset 4.
             if (position + count < 4) {
                 throw new ExtraDataException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133204));
+                    Resources.ResourceStrings.GetString(133204));
             }
         }
 
@@ -310,7 +310,7 @@ namespace Zip {
             // scanning.
             if (position > data.Length - 2) {
                 throw new ExtraDataException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133166));
+                    Resources.ResourceStrings.GetString(133166));
             }
 
             var result = data[position] + (data[position + 1] << 8);
