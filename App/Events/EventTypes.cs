@@ -5,17 +5,17 @@ namespace LhuoGc8x6LQqbgDJUIY {
     }
 }
 
-namespace mywfLavIdsJUMGZU3Nt {
-    internal class RtL0YBvYnZKS6KCc4tD : EventArgs {
+namespace Events {
+    internal class ChangedEventArgs : EventArgs {
     }
 }
 
-namespace OWpMK0vPqyrfiJ8uswT {
-    internal class mPhlrHvOw3oJnI55qHx : EventArgs {
+namespace App.Notifications {
+    internal class ItemEventArgs : EventArgs {
     }
 }
 
-namespace UEsiLQvna0G16bWnPAq {
-    internal class Qgr9iWvjf6dwvETNkHM : EventArgs {
+namespace App.Callbacks {
+    internal class ResultEventArgs : EventArgs {
     }
 }

@@ -1,9 +1,7 @@
-using UEsiLQvna0G16bWnPAq;
-
 namespace App.Callbacks
 {
 	/// <summary>
 	/// Result callback; invoking it runs every attached handler in subscription order.
 	/// </summary>
-	internal delegate void ResultEventHandler(object sender, Qgr9iWvjf6dwvETNkHM e);
+	internal delegate void ResultEventHandler(object sender, ResultEventArgs e);
 }

@@ -1,9 +1,7 @@
-using OWpMK0vPqyrfiJ8uswT;
-
 namespace App.Notifications
 {
 	/// <summary>
 	/// Item callback; an event of this type stays null until subscribed.
 	/// </summary>
-	internal delegate void ItemEventHandler(object sender, mPhlrHvOw3oJnI55qHx e);
+	internal delegate void ItemEventHandler(object sender, ItemEventArgs e);
 }
