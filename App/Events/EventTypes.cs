@@ -1,7 +1,7 @@
 using System;
 
-namespace LhuoGc8x6LQqbgDJUIY {
-    internal enum KR8YiN8rVIFvibTYCMe {
+namespace Ranges {
+    internal enum RangeKind {
     }
 }
 

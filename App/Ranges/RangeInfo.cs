@@ -1,4 +1,4 @@
-namespace pfWUKq8musMnsnUTjNa {
+namespace Ranges {
     /// <summary>
     /// Mutable value type, so copies do not share changes. A default instance has Start and End 0
     /// and IsActive false.
@@ -10,7 +10,7 @@ namespace pfWUKq8musMnsnUTjNa {
 
         private bool isActive;
 
-        private LhuoGc8x6LQqbgDJUIY.KR8YiN8rVIFvibTYCMe kind;
+        private RangeKind kind;
 
         public long Start {
             get { return start; }
@@ -27,7 +27,7 @@ namespace pfWUKq8musMnsnUTjNa {
             set { isActive = value; }
         }
 
-        public LhuoGc8x6LQqbgDJUIY.KR8YiN8rVIFvibTYCMe Kind {
+        public RangeKind Kind {
             get { return kind; }
             set { kind = value; }
         }
