@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using com.selvano.common.parser.styles;
 using com.selvano.common.log;
-using DuMQTaXVLWN21saKmI;
 using com.selvano.common.parser;
 
 namespace App.Text.Layout
@@ -93,7 +92,7 @@ namespace App.Text.Layout
 			highlighted = highlight;
 			Log.log(4, BoxKind == 5 || BoxKind == 0 || BoxKind == 4, "Can'var");
 			// A spec of -1 keeps the current width; a resolved negative width is clamped to zero.
-			SetWidth((spec != -1) ? DuMQTaXVLWN21saKmI.LayoutBox.ResolveLength(spec, reference, GetTextProperties().getHeight()) : GetWidth());
+			SetWidth((spec != -1) ? LayoutBox.ResolveLength(spec, reference, GetTextProperties().getHeight()) : GetWidth());
 			if (GetWidth() < 0)
 			{
 				SetWidth(0);
@@ -107,7 +106,7 @@ namespace App.Text.Layout
 			// A spec of -1 leaves ExtraWidth unchanged.
 			if (spec != -1)
 			{
-				ExtraWidth = DuMQTaXVLWN21saKmI.LayoutBox.ResolveLength(spec, reference, GetTextProperties().getHeight());
+				ExtraWidth = LayoutBox.ResolveLength(spec, reference, GetTextProperties().getHeight());
 			}
 		}
 	}

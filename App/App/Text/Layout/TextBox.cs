@@ -2,9 +2,8 @@ using System.Runtime.CompilerServices;
 using com.amazon.system.drawing;
 using com.selvano.common.parser;
 using com.selvano.common.parser.styles;
-using DuMQTaXVLWN21saKmI;
 
-namespace jhDKHVTmSm2y0vVRng
+namespace App.Text.Layout
 {
 	/// <summary>
 	/// A run of text; its alignment value holds the measured advance of the text, and its width

@@ -4,7 +4,7 @@ using com.selvano.common.log;
 using com.selvano.common.parser.styles;
 using com.selvano.common.parser;
 
-namespace DuMQTaXVLWN21saKmI
+namespace App.Text.Layout
 {
 	/// <summary>
 	/// Base for measured layout boxes. The font and colour last sent to the Graphics are cached

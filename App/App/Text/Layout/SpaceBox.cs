@@ -1,9 +1,8 @@
 using System.Runtime.CompilerServices;
 using com.selvano.common.parser;
 using com.selvano.common.parser.styles;
-using jhDKHVTmSm2y0vVRng;
 
-namespace zwAmXvuGSRuZkUYp9X
+namespace App.Text.Layout
 {
 	/// <summary>
 	/// Space run measured like text but flagged as a space.
