@@ -16,8 +16,8 @@ namespace App.Text.Layout
 		internal static int CachedColor = 0;
 		private int offsetX = default(int);
 		private int offsetY = default(int);
-		private int alignment = default(int);
-		private int width = default(int);
+		private int advance = default(int);
+		private int height = default(int);
 		private StyleDescriptor style = default(StyleDescriptor);
 		private int descent = default(int);
 		private int baseline = default(int);
@@ -74,9 +74,9 @@ namespace App.Text.Layout
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public int GetWidth()
+		public int GetHeight()
 		{
-			return width;
+			return height;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -148,9 +148,9 @@ namespace App.Text.Layout
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public int GetAlignment()
+		public int GetAdvance()
 		{
-			return alignment;
+			return advance;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -214,14 +214,14 @@ namespace App.Text.Layout
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual void UpdateOffsets(int lineBaseline, int lineDescent, int lineWidth)
+		public virtual void UpdateOffsets(int lineBaseline, int lineDescent, int lineHeight)
 		{
 			Log.log(8, (descent > lineDescent && !IsHardBreak()), "dymAscent > ascent in renderer");
 			Log.log(8, (baseline > lineBaseline && !IsHardBreak()), "dymBaseline > baseline in renderer");
-			Log.log(8, (width > lineWidth && !IsHardBreak()), "dymBaseline > baseline in renderer");
-			// Only boxes narrower than the line are shifted down to align their baseline with the
+			Log.log(8, (height > lineHeight && !IsHardBreak()), "dymBaseline > baseline in renderer");
+			// Only boxes shorter than the line are shifted down to align their baseline with the
 			// line's.
-			if (width < lineWidth)
+			if (height < lineHeight)
 			{
 				offsetY += lineBaseline - baseline;
 			}
@@ -240,9 +240,9 @@ namespace App.Text.Layout
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void SetWidth(int value)
+		public void SetHeight(int value)
 		{
-			width = value;
+			height = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -277,9 +277,9 @@ namespace App.Text.Layout
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void SetAlignment(int value)
+		public void SetAdvance(int value)
 		{
-			alignment = value;
+			advance = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

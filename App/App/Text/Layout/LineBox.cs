@@ -11,21 +11,21 @@ namespace App.Text.Layout
 	internal class LineBox : LayoutBox
 	{
 		public int BoxKind = default(int);
-		internal int ExtraWidth = default(int);
+		internal int ExtraHeight = default(int);
 		private bool highlighted = default(bool);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public LineBox(int kind, StyleDescriptor style, int sequenceIndex) : 
 			this(kind, style, sequenceIndex, 0)
 		{
-			// Kind 0 takes the font's whitespace width as its alignment value; other kinds are set
+			// Kind 0 takes the font's whitespace width as its advance; other kinds are set
 			// to zero.
 			if (kind != 0)
 			{
-				SetAlignment(0);
+				SetAdvance(0);
 			}
 			else
 			{
-				SetAlignment(style._TextProperties.getFont().getWhitespaceWidth());
+				SetAdvance(style._TextProperties.getFont().getWhitespaceWidth());
 			}
 		}
 
@@ -37,27 +37,27 @@ namespace App.Text.Layout
 			Log.log(8, style == null, "Inlivar");
 			SetStyle(style);
 			// Only kinds 5 and 0 take line metrics from the style; all others start with zero
-			// width.
+			// height.
 			if (kind == 5 || kind == 0)
 			{
-				SetWidth(style._TextProperties.getHeight());
+				SetHeight(style._TextProperties.getHeight());
 				SetBaseline(style._TextProperties.getBaselinePosition());
 				SetDescent(style._TextProperties.getDescent());
 			}
 			else
 			{
-				SetWidth(0);
+				SetHeight(0);
 			}
-			// For kind 3 the size goes into ExtraWidth instead of the alignment value.
+			// For kind 3 the size goes into ExtraHeight instead of the advance.
 			if (kind == 3)
 			{
-				ExtraWidth = size;
-				SetAlignment(0);
+				ExtraHeight = size;
+				SetAdvance(0);
 			}
 			else
 			{
-				ExtraWidth = 0;
-				SetAlignment(size);
+				ExtraHeight = 0;
+				SetAdvance(size);
 			}
 		}
 
@@ -77,9 +77,9 @@ namespace App.Text.Layout
 		public bool IsCollapsible()
 		{
 			bool collapsible = false;
-			// Kinds 1, 2 and 3 always collapse; kind 0 collapses only when its alignment value is
+			// Kinds 1, 2 and 3 always collapse; kind 0 collapses only when its advance is
 			// zero.
-			if (BoxKind == 1 || BoxKind == 2 || BoxKind == 3 || (BoxKind == 0 && GetAlignment() == 0))
+			if (BoxKind == 1 || BoxKind == 2 || BoxKind == 3 || (BoxKind == 0 && GetAdvance() == 0))
 			{
 				collapsible = true;
 			}
@@ -87,26 +87,26 @@ namespace App.Text.Layout
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void ApplyHighlightAndWidth(int spec, int reference, bool highlight)
+		public void ApplyHighlightAndHeight(int spec, int reference, bool highlight)
 		{
 			highlighted = highlight;
 			Log.log(4, BoxKind == 5 || BoxKind == 0 || BoxKind == 4, "Can'var");
-			// A spec of -1 keeps the current width; a resolved negative width is clamped to zero.
-			SetWidth((spec != -1) ? LayoutBox.ResolveLength(spec, reference, GetTextProperties().getHeight()) : GetWidth());
-			if (GetWidth() < 0)
+			// A spec of -1 keeps the current height; a resolved negative height is clamped to zero.
+			SetHeight((spec != -1) ? LayoutBox.ResolveLength(spec, reference, GetTextProperties().getHeight()) : GetHeight());
+			if (GetHeight() < 0)
 			{
-				SetWidth(0);
+				SetHeight(0);
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void SetExtraWidth(int spec, int reference)
+		public void SetExtraHeight(int spec, int reference)
 		{
 			Log.log(4, !(BoxKind == 3), "Can modify bottom");
-			// A spec of -1 leaves ExtraWidth unchanged.
+			// A spec of -1 leaves ExtraHeight unchanged.
 			if (spec != -1)
 			{
-				ExtraWidth = LayoutBox.ResolveLength(spec, reference, GetTextProperties().getHeight());
+				ExtraHeight = LayoutBox.ResolveLength(spec, reference, GetTextProperties().getHeight());
 			}
 		}
 	}

@@ -6,8 +6,8 @@ using com.selvano.common.parser.styles;
 namespace App.Text.Layout
 {
 	/// <summary>
-	/// A run of text; its alignment value holds the measured advance of the text, and its width
-	/// holds the line height.
+	/// A run of text; its advance is the measured width of the text, and its height
+	/// is the line height.
 	/// </summary>
 	internal class TextBox : LayoutBox
 	{
@@ -18,8 +18,8 @@ namespace App.Text.Layout
 			Text = new StrDescriptor(text);
 			SetStyle(style);
 			TextProperties props = style._TextProperties;
-			SetAlignment(MeasureWidth(Text, props.getFont()));
-			SetWidth(props.getHeight());
+			SetAdvance(MeasureWidth(Text, props.getFont()));
+			SetHeight(props.getHeight());
 			SetBaseline(props.getBaselinePosition());
 			SetDescent(props.getDescent());
 			SetSequenceIndex(sequenceIndex);
@@ -36,8 +36,8 @@ namespace App.Text.Layout
 			Text = new StrDescriptor(spaces);
 			SetStyle(style);
 			TextProperties props = style._TextProperties;
-			SetAlignment(props.getFont().getWhitespaceWidth() * count);
-			SetWidth(props.getHeight());
+			SetAdvance(props.getFont().getWhitespaceWidth() * count);
+			SetHeight(props.getHeight());
 			SetBaseline(props.getBaselinePosition());
 			SetDescent(props.getDescent());
 			SetSequenceIndex(-1);
@@ -46,13 +46,13 @@ namespace App.Text.Layout
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public TextBox(TextBox source, int maxWidth)
 		{
-			// Splitting shortens the source text in place, so the source's alignment value is
+			// Splitting shortens the source text in place, so the source's advance is
 			// re-measured afterwards.
 			Text = SplitToFit(source.Text, maxWidth, source.GetTextProperties().getFont());
-			source.SetAlignment(MeasureWidth(source.Text, source.GetTextProperties().getFont()));
+			source.SetAdvance(MeasureWidth(source.Text, source.GetTextProperties().getFont()));
 			SetStyle(source.GetStyle());
-			SetAlignment(MeasureWidth(Text, GetTextProperties().getFont()));
-			SetWidth(source.GetWidth());
+			SetAdvance(MeasureWidth(Text, GetTextProperties().getFont()));
+			SetHeight(source.GetHeight());
 			SetBaseline(source.GetBaseline());
 			SetDescent(source.GetDescent());
 			SetSequenceIndex(source.GetSequenceNumber());
@@ -77,9 +77,8 @@ namespace App.Text.Layout
 		public override void draw(Graphics g, int x, int y)
 		{
 			ApplyFont(g);
-			// The alignment value, which holds the measured advance, is passed as the last drawing
-			// argument.
-			g.drawText(Text.content, Text.start, Text.length(), x + GetOffsetX(), y + GetOffsetY(), GetAlignment());
+			// The measured advance is passed as the last drawing argument.
+			g.drawText(Text.content, Text.start, Text.length(), x + GetOffsetX(), y + GetOffsetY(), GetAdvance());
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
