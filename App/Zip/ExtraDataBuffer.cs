@@ -209,10 +209,8 @@ namespace Zip {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteInt(int value) {
-            // The short cast sign-extends, but WriteShort keeps only the low 16 bits, so it has no
-            // effect.
-            WriteShort((short)value);
-            WriteShort((short)(value >> 16));
+            WriteShort(value);
+            WriteShort(value >> 16);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
