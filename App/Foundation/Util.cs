@@ -60,25 +60,25 @@ namespace com.amazon.foundation.util.Internal {
     }
 }
 
-namespace YZ1kMYkF3ae7cqh5tqX {
+namespace IteratorWrappers {
     using com.amazon.foundation.util;
 
     /// <summary>
     /// Passes iteration on to the wrapped iterator and hides any other member it has.
     /// </summary>
     internal class IteratorWrapper : Iterator {
-        protected readonly Iterator Gb0LakP7Ft;
+        protected readonly Iterator Wrapped;
 
         public IteratorWrapper(Iterator iterator) {
-            Gb0LakP7Ft = iterator;
+            Wrapped = iterator;
         }
 
         public virtual bool hasNext() {
-            return Gb0LakP7Ft.hasNext();
+            return Wrapped.hasNext();
         }
 
         public virtual object next() {
-            return Gb0LakP7Ft.next();
+            return Wrapped.next();
         }
     }
 }
@@ -96,13 +96,13 @@ namespace com.amazon.kcp.Internal.webservices {
     }
 }
 
-namespace a8eYCjIdMSD88s9lMjD {
+namespace Resources {
     /// <summary>
     /// The program's string table is not in these sources and is not rebuilt: a lookup answers
     /// with the number of the string asked for.
     /// </summary>
     internal static class ResourceStrings {
-        public static string V6HFoZ1JHCF(int id) {
+        public static string GetString(int id) {
             return "#" + id;
         }
     }

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
-using nD7ibWG7pGT4ErI9FJJ;
-using zTbkJoGMAFRLRgqlF9D;
 
 namespace Zip {
     /// <summary>
@@ -37,8 +35,8 @@ namespace Zip {
             // A located block always follows a 4-byte header, so blockStart below 4 means no
             // lookup has happened yet.
             if (blockStart > data.Length || blockStart < 4) {
-                throw new n4sRZ8GeLTE8ZofysVt(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(132942));
+                throw new ExtraDataException(
+                    Resources.ResourceStrings.GetString(132942));
             }
 
             return blockStart + blockLength - position;
@@ -63,8 +61,8 @@ namespace Zip {
         public byte[] ToArray() {
             // The whole buffer must fit a 16-bit length, the same limit SetBlock enforces.
             if (Length > 65535) {
-                throw new n4sRZ8GeLTE8ZofysVt(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133042));
+                throw new ExtraDataException(
+                    Resources.ResourceStrings.GetString(133042));
             }
 
             return (byte[])data.Clone();
@@ -122,26 +120,26 @@ namespace Zip {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AddField(euqs86GgBLU9Hw7lAWk field) {
+        public void AddField(ExtraDataField field) {
             if (field == null) {
                 throw new ArgumentNullException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133100));
+                    Resources.ResourceStrings.GetString(133100));
             }
 
-            SetBlock(field.b4H4qedOVSv(), field.qc64qNIC7rG());
+            SetBlock(field.GetId(), field.GetData());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetBlock(int id, byte[] block) {
             if (id > 65535 || id < 0) {
                 throw new ArgumentOutOfRangeException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133124));
+                    Resources.ResourceStrings.GetString(133124));
             }
 
             var size = block == null ? 0 : block.Length;
             if (size > 65535) {
                 throw new ArgumentOutOfRangeException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133144));
+                    Resources.ResourceStrings.GetString(133144));
             }
 
             // This is the length if the block is appended, less the old block when it is replaced.
@@ -153,8 +151,8 @@ namespace Zip {
 
             // Checked before RemoveBlock, so a failure leaves data unchanged.
             if (newLength > 65535) {
-                throw new n4sRZ8GeLTE8ZofysVt(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133042));
+                throw new ExtraDataException(
+                    Resources.ResourceStrings.GetString(133042));
             }
 
             // A replaced block is re-added at the end, so block order changes.
@@ -196,7 +194,7 @@ namespace Zip {
         public void WriteBytes(byte[] bytes) {
             if (bytes == null) {
                 throw new ArgumentNullException(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(132456));
+                    Resources.ResourceStrings.GetString(132456));
             }
 
             writeStream.Write(bytes, 0, bytes.Length);
@@ -211,10 +209,8 @@ namespace Zip {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteInt(int value) {
-            // The short cast sign-extends, but WriteShort keeps only the low 16 bits, so it has no
-            // effect.
-            WriteShort((short)value);
-            WriteShort((short)(value >> 16));
+            WriteShort(value);
+            WriteShort(value >> 16);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -289,20 +285,20 @@ namespace Zip {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void EnsureAvailable(int count) {
             if (blockStart > data.Length || blockStart < 4) {
-                throw new n4sRZ8GeLTE8ZofysVt(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(132942));
+                throw new ExtraDataException(
+                    Resources.ResourceStrings.GetString(132942));
             }
 
             // The read must end within the current block.
             if (position > blockStart + blockLength - count) {
-                throw new n4sRZ8GeLTE8ZofysVt(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133166));
+                throw new ExtraDataException(
+                    Resources.ResourceStrings.GetString(133166));
             }
 
             // Rejects counts, such as a negative Skip, that would leave position before offset 4.
             if (position + count < 4) {
-                throw new n4sRZ8GeLTE8ZofysVt(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133204));
+                throw new ExtraDataException(
+                    Resources.ResourceStrings.GetString(133204));
             }
         }
 
@@ -311,8 +307,8 @@ namespace Zip {
             // Bounded by the whole array rather than a block, because it reads headers while
             // scanning.
             if (position > data.Length - 2) {
-                throw new n4sRZ8GeLTE8ZofysVt(
-                    a8eYCjIdMSD88s9lMjD.ResourceStrings.V6HFoZ1JHCF(133166));
+                throw new ExtraDataException(
+                    Resources.ResourceStrings.GetString(133166));
             }
 
             var result = data[position] + (data[position + 1] << 8);
