@@ -38,25 +38,25 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             TransferOptionsViewModel viewmodel = this.DataContext as TransferOptionsViewModel;
             viewmodel.Transfer_ratetitle = (bool)this.chbTitle.IsChecked;
             viewmodel.Transfer_Split = (bool)this.chbSplit.IsChecked;
-            viewmodel.Transfer_Binding = (bool)this.chbBinding.IsChecked; ;
-            viewmodel.Transfer_Weight = (bool)this.chbWeight.IsChecked; ;
-            viewmodel.Transfer_Price = (bool)this.chbPrice.IsChecked; ;
-            viewmodel.Transfer_Size = (bool)this.chbDimension.IsChecked; ;
-            viewmodel.Transfer_Snapshot = (bool)this.chbSynopsis.IsChecked; ;
-            viewmodel.Transfer_ratecontents = (bool)this.chbTOC.IsChecked; ;
-            viewmodel.Transfer_WebLinks = (bool)this.chbWebLinks.IsChecked; ;
-            viewmodel.Transfer_Thumbs = (bool)this.chbThumbs.IsChecked; ;
-            viewmodel.Transfer_Authors = (bool)this.chbAuthors.IsChecked; ;
-            viewmodel.Transfer_Genres = (bool)this.chbGenres.IsChecked; ;
-            viewmodel.Transfer_Publisher = (bool)this.chbPublisher.IsChecked; ;
-            viewmodel.Transfer_Series = (bool)this.chbSeries.IsChecked; ;
-            viewmodel.Transfer_Publish_Date = (bool)this.chbDate.IsChecked; ;
-            viewmodel.Transfer_ISBN = (bool)this.chbISBN_10.IsChecked; ;
-            viewmodel.Transfer_EAN13 = (bool)this.chbISBN_13.IsChecked; ;
-            viewmodel.Transfer_Pages = (bool)this.chbPages.IsChecked; ;
-            viewmodel.Transfer_Edition = (bool)this.chbEdition.IsChecked; ;
-            viewmodel.Transfer_Cover_Front = (bool)this.chbFront.IsChecked; ;
-            viewmodel.Transfer_Cover_Back = (bool)this.chbBack.IsChecked; ;
+            viewmodel.Transfer_Binding = (bool)this.chbBinding.IsChecked;
+            viewmodel.Transfer_Weight = (bool)this.chbWeight.IsChecked;
+            viewmodel.Transfer_Price = (bool)this.chbPrice.IsChecked;
+            viewmodel.Transfer_Size = (bool)this.chbDimension.IsChecked;
+            viewmodel.Transfer_Snapshot = (bool)this.chbSynopsis.IsChecked;
+            viewmodel.Transfer_ratecontents = (bool)this.chbTOC.IsChecked;
+            viewmodel.Transfer_WebLinks = (bool)this.chbWebLinks.IsChecked;
+            viewmodel.Transfer_Thumbs = (bool)this.chbThumbs.IsChecked;
+            viewmodel.Transfer_Authors = (bool)this.chbAuthors.IsChecked;
+            viewmodel.Transfer_Genres = (bool)this.chbGenres.IsChecked;
+            viewmodel.Transfer_Publisher = (bool)this.chbPublisher.IsChecked;
+            viewmodel.Transfer_Series = (bool)this.chbSeries.IsChecked;
+            viewmodel.Transfer_Publish_Date = (bool)this.chbDate.IsChecked;
+            viewmodel.Transfer_ISBN = (bool)this.chbISBN_10.IsChecked;
+            viewmodel.Transfer_EAN13 = (bool)this.chbISBN_13.IsChecked;
+            viewmodel.Transfer_Pages = (bool)this.chbPages.IsChecked;
+            viewmodel.Transfer_Edition = (bool)this.chbEdition.IsChecked;
+            viewmodel.Transfer_Cover_Front = (bool)this.chbFront.IsChecked;
+            viewmodel.Transfer_Cover_Back = (bool)this.chbBack.IsChecked;
 
             // Settings are saved right after the checkbox values, and before the cover folders are
             // split.
@@ -90,15 +90,15 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             // Front and back covers and thumbnails only count toward checking when their checkbox
             // is enabled.
             CheckAllInetOptions(titlePress || splitPress || bindingPress || weightPress || pricePress || dimensionPress || snapshotPress || tocPress
-                || webLinksPress || thumbsPress && (bool)chbThumbs.IsEnabled || auhorsPress || genresPress || publisherPress || seriesPress || datePress || isbnPress
-                || eanPress || pagesPress || editionPress || frontPress && (bool)chbFront.IsEnabled || backPress && (bool)chbBack.IsEnabled);
+                || webLinksPress || thumbsPress && chbThumbs.IsEnabled || auhorsPress || genresPress || publisherPress || seriesPress || datePress || isbnPress
+                || eanPress || pagesPress || editionPress || frontPress && chbFront.IsEnabled || backPress && chbBack.IsEnabled);
 
 
             // The button stays enabled unless every field is already covered and no disabled
             // checkbox is both ticked and wanted.
             btnCheckAll.IsEnabled = !(titlePress && splitPress && bindingPress && weightPress && pricePress && dimensionPress && snapshotPress && tocPress && webLinksPress
                 && thumbsPress && auhorsPress && genresPress && publisherPress && seriesPress && datePress && isbnPress && eanPress && pagesPress && editionPress
-                && /*EACH Checkbox is enabled and shows True OR EACH Checkbox is disabled*/(frontPress || !((CheckBox)chbFront).IsEnabled) && (backPress || !((CheckBox)chbBack).IsEnabled)
+                && /*EACH Checkbox is enabled and shows True OR EACH Checkbox is disabled*/(frontPress || !chbFront.IsEnabled) && (backPress || !chbBack.IsEnabled)
                 && (chbTitle.IsEnabled || !((bool)chbTitle.IsChecked && titlePress)) && (chbSplit.IsEnabled || !((bool)chbSplit.IsChecked && splitPress)) && (chbBinding.IsEnabled || !((bool)chbBinding.IsChecked && bindingPress))
                 && (chbWeight.IsEnabled || !((bool)chbWeight.IsChecked && weightPress)) && (chbPrice.IsEnabled || !((bool)chbPrice.IsChecked && pricePress)) && (chbDimension.IsEnabled || !((bool)chbDimension.IsChecked && dimensionPress))
                 && (chbSynopsis.IsEnabled || !((bool)chbSynopsis.IsChecked && snapshotPress)) && (chbTOC.IsEnabled || !((bool)chbTOC.IsChecked && tocPress)) && (chbWebLinks.IsEnabled || !((bool)chbWebLinks.IsChecked && webLinksPress))
@@ -122,28 +122,28 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
             var b = DataContext as TransferOptionsViewModel;
             if (chbTitle.IsEnabled) chbTitle.IsChecked = check && (b.Transfer_ratetitle || string.IsNullOrEmpty(b.Book.Title));
-            if ((bool)chbSplit.IsEnabled) chbSplit.IsChecked = check && (b.Transfer_Split || string.IsNullOrEmpty(b.Book.SubTitle));
-            if ((bool)chbBinding.IsEnabled) chbBinding.IsChecked = check && (b.Transfer_Binding || string.IsNullOrEmpty(b.Book.Format));
-            if ((bool)chbWeight.IsEnabled) chbWeight.IsChecked = check && (b.Transfer_Weight || string.IsNullOrEmpty(b.Book.Weight));
-            if ((bool)chbPrice.IsEnabled) chbPrice.IsChecked = check && (b.Transfer_Price || string.IsNullOrEmpty(b.Book.Price));
-            if ((bool)chbDimension.IsEnabled) chbDimension.IsChecked = check && (b.Transfer_Size || b.Book.Height == null);
-            if ((bool)chbSynopsis.IsEnabled) chbSynopsis.IsChecked = check && (b.Transfer_Snapshot || string.IsNullOrEmpty(b.Book.Description));
-            if ((bool)chbTOC.IsEnabled) chbTOC.IsChecked = check && (b.Transfer_ratecontents || string.IsNullOrEmpty(b.Book.TOC));
-            if ((bool)chbWebLinks.IsEnabled) chbWebLinks.IsChecked = check && b.Transfer_WebLinks;
-            if ((bool)chbThumbs.IsEnabled) chbThumbs.IsChecked = check && (b.Transfer_Thumbs || b.Book.Thumb == null);
-            if ((bool)chbAuthors.IsEnabled) chbAuthors.IsChecked = check && (b.Transfer_Authors || b.Book.Authors.Count == 0);
-            if ((bool)chbGenres.IsEnabled) chbGenres.IsChecked = check && (b.Transfer_Genres || b.Book.Genres.Count == 0);
-            if ((bool)chbPublisher.IsEnabled) chbPublisher.IsChecked = check && (b.Transfer_Publisher || b.Book.Publisher == null);
-            if ((bool)chbSeries.IsEnabled) chbSeries.IsChecked = check && (b.Transfer_Series || b.Book.Series == null);
-            if ((bool)chbDate.IsEnabled) chbDate.IsChecked = check && (b.Transfer_Publish_Date || b.Book.PublishDate == null);
-            if ((bool)chbISBN_10.IsEnabled) chbISBN_10.IsChecked = check && (b.Transfer_ISBN || string.IsNullOrEmpty(b.Book.ISBN10));
-            if ((bool)chbISBN_13.IsEnabled) chbISBN_13.IsChecked = check && (b.Transfer_EAN13 || string.IsNullOrEmpty(b.Book.ISBN13));
-            if ((bool)chbPages.IsEnabled) chbPages.IsChecked = check && (b.Transfer_Pages || b.Book.Pages == 0);
-            if ((bool)chbEdition.IsEnabled) chbEdition.IsChecked = check && b.Transfer_Edition;
+            if (chbSplit.IsEnabled) chbSplit.IsChecked = check && (b.Transfer_Split || string.IsNullOrEmpty(b.Book.SubTitle));
+            if (chbBinding.IsEnabled) chbBinding.IsChecked = check && (b.Transfer_Binding || string.IsNullOrEmpty(b.Book.Format));
+            if (chbWeight.IsEnabled) chbWeight.IsChecked = check && (b.Transfer_Weight || string.IsNullOrEmpty(b.Book.Weight));
+            if (chbPrice.IsEnabled) chbPrice.IsChecked = check && (b.Transfer_Price || string.IsNullOrEmpty(b.Book.Price));
+            if (chbDimension.IsEnabled) chbDimension.IsChecked = check && (b.Transfer_Size || b.Book.Height == null);
+            if (chbSynopsis.IsEnabled) chbSynopsis.IsChecked = check && (b.Transfer_Snapshot || string.IsNullOrEmpty(b.Book.Description));
+            if (chbTOC.IsEnabled) chbTOC.IsChecked = check && (b.Transfer_ratecontents || string.IsNullOrEmpty(b.Book.TOC));
+            if (chbWebLinks.IsEnabled) chbWebLinks.IsChecked = check && b.Transfer_WebLinks;
+            if (chbThumbs.IsEnabled) chbThumbs.IsChecked = check && (b.Transfer_Thumbs || b.Book.Thumb == null);
+            if (chbAuthors.IsEnabled) chbAuthors.IsChecked = check && (b.Transfer_Authors || b.Book.Authors.Count == 0);
+            if (chbGenres.IsEnabled) chbGenres.IsChecked = check && (b.Transfer_Genres || b.Book.Genres.Count == 0);
+            if (chbPublisher.IsEnabled) chbPublisher.IsChecked = check && (b.Transfer_Publisher || b.Book.Publisher == null);
+            if (chbSeries.IsEnabled) chbSeries.IsChecked = check && (b.Transfer_Series || b.Book.Series == null);
+            if (chbDate.IsEnabled) chbDate.IsChecked = check && (b.Transfer_Publish_Date || b.Book.PublishDate == null);
+            if (chbISBN_10.IsEnabled) chbISBN_10.IsChecked = check && (b.Transfer_ISBN || string.IsNullOrEmpty(b.Book.ISBN10));
+            if (chbISBN_13.IsEnabled) chbISBN_13.IsChecked = check && (b.Transfer_EAN13 || string.IsNullOrEmpty(b.Book.ISBN13));
+            if (chbPages.IsEnabled) chbPages.IsChecked = check && (b.Transfer_Pages || b.Book.Pages == 0);
+            if (chbEdition.IsEnabled) chbEdition.IsChecked = check && b.Transfer_Edition;
             // Front and back covers count as wanted when the stored path is non-blank but the file
             // does not exist.
-            if ((bool)chbFront.IsEnabled) chbFront.IsChecked = check && (b.Transfer_Cover_Front || !string.IsNullOrWhiteSpace(b.Book.FrontCover) && !File.Exists(b.Book.FrontCoverLocation));
-            if ((bool)chbBack.IsEnabled) chbBack.IsChecked = check && (b.Transfer_Cover_Back || !string.IsNullOrWhiteSpace(b.Book.BackCover) && !File.Exists(b.Book.BackCoverLocation));
+            if (chbFront.IsEnabled) chbFront.IsChecked = check && (b.Transfer_Cover_Front || !string.IsNullOrWhiteSpace(b.Book.FrontCover) && !File.Exists(b.Book.FrontCoverLocation));
+            if (chbBack.IsEnabled) chbBack.IsChecked = check && (b.Transfer_Cover_Back || !string.IsNullOrWhiteSpace(b.Book.BackCover) && !File.Exists(b.Book.BackCoverLocation));
         }
 
         void ITransferOptionsView.Close() { Close(); }
