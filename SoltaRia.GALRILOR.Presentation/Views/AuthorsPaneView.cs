@@ -63,24 +63,23 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                 {
                     // Top-level entries (the letters, or the authors when they are not
                     // grouped) have no parent; only these become tree roots.
-                    List<FacetEntry> authors1 = this.viewModel.Value.Authors.Where(s => s.Parent == null).ToList();
+                    List<FacetEntry> roots = this.viewModel.Value.Authors.Where(s => s.Parent == null).ToList();
 
-                    foreach (FacetEntry author1 in authors1)
+                    foreach (FacetEntry root in roots)
                     {
                         try
                         {
-                            FacetEntry author = author1;
                             // Children are the authors whose parent is the root, in the view
                             // model's order. Contains keeps a repeated refresh from adding
                             // the same child twice.
-                            List<FacetEntry> authors2 = this.viewModel.Value.Authors.Where(s => s.Parent == author).ToList(); 
+                            List<FacetEntry> children = this.viewModel.Value.Authors.Where(s => s.Parent == root).ToList(); 
 
-                            if (authors2.Count > 0)
+                            if (children.Count > 0)
                             {
-                                foreach (FacetEntry author2 in authors2)
+                                foreach (FacetEntry child in children)
                                 {
-                                    if (!author.Children.Contains(author2))
-                                        author.Children.Add(author2);
+                                    if (!root.Children.Contains(child))
+                                        root.Children.Add(child);
                                 }
                             }
 
@@ -92,7 +91,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                         }
                     }
 
-                    this.tvAuthors.ItemsSource = authors1;
+                    this.tvAuthors.ItemsSource = roots;
                 }
                 else
                 {
@@ -175,8 +174,8 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                     {
                         // Enter shows the books of the selected author, and the key is consumed
                         // only when that is done.
-                        bool planDone = this.viewModel.Value.ShowBooks(selectedFacet);
-                        if (planDone)
+                        bool shown = this.viewModel.Value.ShowBooks(selectedFacet);
+                        if (shown)
                         {
                             e.Handled = true;
                         }
