@@ -176,7 +176,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                     modelPanel.Children.Add(CreateModel(row, col));
                     // The percentage is shifted down by 10, so the loop stays below the fixed 90
                     // set afterwards. For example, j = 50 of 100 shows 40.
-                    pb.Value = (int)((100 * j) / this.viewModel.Value.Books.Count - 10);
+                    pb.Value = (100 * j) / this.viewModel.Value.Books.Count - 10;
                 }
             }
             pb.Value = 90;
@@ -258,11 +258,11 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             // Rows 0 to 2 get control type 0 and also reset i_cb to 0. Lower rows get type 1.
             int i = row < 3 ? i_cb = 0 : 1;
             Image el = BookCovers.GetControl(i, null, 200, 300) as Image;
-            int i2 = el.WindowEventType();
+            int eventType = el.WindowEventType();
             System.Windows.Size size = new System.Windows.Size();
             el.Width = size.Width > 0 ? size.Width : 210;
             el.Height = size.Height > 0 ? size.Height : 310;
-            if (i2 > 0)
+            if (eventType > 0)
                 el.PreviewMouseRightButtonDown += new MouseButtonEventHandler(delegate (object sender2, MouseButtonEventArgs e2)
                 {
                     Book book = ((FrameworkElement)sender2).Tag as Book;
@@ -271,7 +271,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                     // "image_nopicture", and on the book that is already selected.
                     if (el.Source != null && el.Source.ToString().ToLower().IndexOf("image_nopicture") < 0 && this.CurrentSelectedBook_Id != bookid)
                     {
-                        if (i2 == 1)
+                        if (eventType == 1)
                         {
                             this.viewModel.Value.SelectedBook = this.viewModel.Value.Books.Where(b => b.BookId.Equals(bookid)).FirstOrDefault();
                             this.CurrentSelectedBook_Id = bookid;
@@ -281,14 +281,14 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                 });
 
             el.ApplyDefaultMask();
-            VisualBrush brush1 = new VisualBrush(el)
+            VisualBrush brush = new VisualBrush(el)
             {
                 ViewboxUnits = BrushMappingMode.RelativeToBoundingBox,
                 ViewportUnits = BrushMappingMode.RelativeToBoundingBox,
                 Viewport = new System.Windows.Rect(0, 0, 1, 1),
                 Viewbox = new System.Windows.Rect(0, 0, 1, 0.97),
             };
-            return brush1;
+            return brush;
         }
 
         private Border CreateBorder(int col, int row)
@@ -316,17 +316,17 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         /// </summary>
         private VisualBrush GetVisualBrushItem(BitmapImage image, int col, int row, Book aembook)
         {
-            Image image2 = new Image();
-            image2.Source = image;
-            int i2 = image2.WindowEventType();
+            Image cover = new Image();
+            cover.Source = image;
+            int eventType = cover.WindowEventType();
 
-            if (i2 > 0)
-                image2.PreviewMouseRightButtonDown += new MouseButtonEventHandler(delegate (object sender2, MouseButtonEventArgs e2)
+            if (eventType > 0)
+                cover.PreviewMouseRightButtonDown += new MouseButtonEventHandler(delegate (object sender2, MouseButtonEventArgs e2)
                 {
                     Guid bookid = aembook != null ? aembook.BookId : Guid.Empty;
-                    if (image2.Source != null && image2.Source.ToString().ToLower().IndexOf("image_nopicture") < 0 && this.CurrentSelectedBook_Id != bookid)
+                    if (cover.Source != null && cover.Source.ToString().ToLower().IndexOf("image_nopicture") < 0 && this.CurrentSelectedBook_Id != bookid)
                     {
-                        if (i2 == 1)
+                        if (eventType == 1)
                         {
                             this.viewModel.Value.SelectedBook = this.viewModel.Value.Books.Where(b => b.BookId.Equals(bookid)).FirstOrDefault();
                             this.CurrentSelectedBook_Id = bookid;
@@ -334,35 +334,35 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                         }
                     }
                 });
-            image2.ApplyDefaultMask();
+            cover.ApplyDefaultMask();
             DoubleAnimation myDoubleAnimation = new DoubleAnimation();
             myDoubleAnimation.From = 0.1; myDoubleAnimation.To = 1.0;
             myDoubleAnimation.Duration = new Duration(TimeSpan.FromSeconds(5));
             // Each cover fades in from 10% to full opacity over 5 seconds.
-            image2.BeginAnimation(OpacityProperty, myDoubleAnimation);
+            cover.BeginAnimation(OpacityProperty, myDoubleAnimation);
 
-            image2.Width = 210;
-            image2.Height = 310;
-            VisualBrush brush1 = new VisualBrush(image2)
+            cover.Width = 210;
+            cover.Height = 310;
+            VisualBrush brush = new VisualBrush(cover)
             {
                 ViewboxUnits = BrushMappingMode.RelativeToBoundingBox,
                 ViewportUnits = BrushMappingMode.RelativeToBoundingBox,
                 Viewport = new System.Windows.Rect(0, 0, 1, 1),
                 Viewbox = new System.Windows.Rect(0, 0, 1, 0.95),
             };
-            return brush1;
+            return brush;
         }
 
         private VisualBrush GetVisualBrushItemBack(BitmapImage image, int col, int row)
         {
-            VisualBrush brush1 = new VisualBrush(new Image() { Source = image })
+            VisualBrush brush = new VisualBrush(new Image() { Source = image })
             {
                 ViewboxUnits = BrushMappingMode.RelativeToBoundingBox,
                 ViewportUnits = BrushMappingMode.RelativeToBoundingBox,
                 Viewport = new System.Windows.Rect(0, 0, 1, 1),
                 Viewbox = new System.Windows.Rect(0, 0, 1, 0.95),
             };
-            return brush1;
+            return brush;
         }
 
         private Transform3DGroup CreateGroup(int row, int col)
@@ -564,7 +564,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                 // X.
                 for (int i = col, j = (CREATE_COLUMNS / 3); i < j + col; i++)
                 {
-                    if (modelPanel.Children.OfType<ModelUIElement3D>().Where(mo => (mo.Model.Bounds.X == (double)i)).Count() == 0)
+                    if (modelPanel.Children.OfType<ModelUIElement3D>().Where(mo => (mo.Model.Bounds.X == i)).Count() == 0)
                         modelPanel.Children.Add(CreateModel(row, i));
                 }
                 break;
@@ -609,7 +609,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
             {
                 // Each pass also removes the model removed in the previous pass. Removing a model
                 // that is already gone does nothing.
-                modelPanel.Children.Remove((Visual3D)this.previusModel);
+                modelPanel.Children.Remove(this.previusModel);
                 modelPanel.Children.Remove(mod);
                 this.previusModel = mod;
                 mod.SetValue(KeyboardNavigation.IsTabStopProperty, false);
@@ -621,7 +621,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views
                 Where(mod => (mod.Model.Bounds.X < this.CurrentColumn - ((CREATE_COLUMNS / 3) * 2))).ToList()
                 )
             {
-                modelPanel.Children.Remove((Visual3D)this.previusModel);
+                modelPanel.Children.Remove(this.previusModel);
                 modelPanel.Children.Remove(mod);
                 this.previusModel = mod;
                 mod.SetValue(KeyboardNavigation.IsTabStopProperty, false);
