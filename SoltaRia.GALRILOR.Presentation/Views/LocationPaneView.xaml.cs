@@ -69,9 +69,9 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         }
 
         /// <summary>
-        ///     The method LoadDrives2.
+        ///     The method LoadDrives.
         /// </summary>
-        private void LoadDrives2()
+        private void LoadDrives()
         {
         }
 

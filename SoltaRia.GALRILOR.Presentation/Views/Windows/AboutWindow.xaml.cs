@@ -26,8 +26,7 @@ namespace SoltaRia.GALRILOR.Presentation.Views.Windows
             InitializeComponent();
             
             System.Version ver = Assembly.GetExecutingAssembly().GetName().Version;
-            string dvep = ver.Major + "." + ver.Minor + "." + ver.Build;
-            labelVersion.Text=dvep;
+            labelVersion.Text = ver.Major + "." + ver.Minor + "." + ver.Build;
             txtProductName.Text = Assembly.GetExecutingAssembly().GetCustomAttribute<AssemblyProductAttribute>()?.Product;
 
         }
