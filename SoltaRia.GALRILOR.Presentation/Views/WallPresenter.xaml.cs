@@ -293,11 +293,11 @@ namespace SoltaRia.GALRILOR.Presentation.Views
 
         private Border CreateBorder(int col, int row)
         {
-            Border image = new Border();
+            Border border = new Border();
             System.Windows.Size size = new System.Windows.Size();
-            image.Width = size.Width > 0 ? size.Width : 210;
-            image.Height = size.Height > 0 ? size.Height : 310;
-            return image;
+            border.Width = size.Width > 0 ? size.Width : 210;
+            border.Height = size.Height > 0 ? size.Height : 310;
+            return border;
         }
 
         private Border CreateBorderReflection(FrameworkElement bord, int col, int row)
@@ -630,15 +630,12 @@ namespace SoltaRia.GALRILOR.Presentation.Views
         private double GetMaxRightBoundsX()
         {
             // With CREATE_COLUMNS at 30, this works out to CurrentColumn + 5.
-            double maxcolumn = (this.CurrentColumn - 15) + ((CREATE_COLUMNS / 3) * 2);
-            return maxcolumn;
+            return (this.CurrentColumn - 15) + ((CREATE_COLUMNS / 3) * 2);
         }
         private double GetLeftMinBoundsX()
         {
             // (1 / 3) is integer division and equals 0, so this returns CurrentColumn - 15.
-            double mincolumn = (this.CurrentColumn - 15) + ((1 / 3) * 3);
-
-            return mincolumn;
+            return (this.CurrentColumn - 15) + ((1 / 3) * 3);
         }
         public void Refresh()
         {
